@@ -1,0 +1,6 @@
+namespace Android
+{
+    public class Resource : global::_Microsoft.Android.Resource.Designer.ResourceConstant
+    {
+    }
+}

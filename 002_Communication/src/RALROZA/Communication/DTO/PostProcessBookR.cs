@@ -1,0 +1,24 @@
+using RALROZA.Common;
+using RALROZA.Common.Communication;
+using RALROZA.Model.ProgramPublication.Common;
+using ProtoBuf;
+using System.Text.Json;
+using System.Text.Json.Serialization;
+
+namespace RALROZA.Communication.DTO
+{
+    [ProtoContract]
+    public class PostProcessBookR : IPostProcessBookR
+    {
+        [ProtoMember(1)]
+        public StatusCode Status { get; set; }
+        public PostProcessBookR() { }
+        /// <summary>
+        /// The response argument is accepted but never stored, so only Status reaches the receiver.
+        /// </summary>
+        public PostProcessBookR(StatusCode status, byte[]? response)
+        {
+            Status = status;
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using RALROZA.Common;
+using RALROZA.Common.Communication;
+using RALROZA.Common.Utility;
+using RALROZA.Model;
+using ProtoBuf;
+using System;
+using System.Text.Json;
+using System.Text.Json.Serialization;
+
+namespace RALROZA.Communication.DTO
+{
+    /// <summary>
+    /// Defaults make a parameterless instance carry an empty SessionRef and ProtocolId 0.
+    /// </summary>
+    [ProtoContract]
+    public class PutAnnouncementReadReceiptUploadResponse : IPutAnnouncementReadReceiptUploadResponse
+    {
+        /// <summary>
+        /// Notification is copied without checks; its meaning is set by the sender.
+        /// </summary>
+        public PutAnnouncementReadReceiptUploadResponse(StatusCode status, int protocolId, Guid sessionRef, long notification)
+        {
+            this.Status = status; 
+            this.SessionRef = sessionRef; 
+            this.ProtocolId = protocolId; 
+            this.Notification = notification;
+        }
+        public PutAnnouncementReadReceiptUploadResponse()
+        {
+        }
+        [ProtoMember(1)]
+        public StatusCode Status { get; set; }
+        [ProtoMember(2)]
+        public Guid SessionRef { get; set; } = Guid.Empty;
+        [ProtoMember(3)]
+        public int ProtocolId { get; set; } = 0;
+        [ProtoMember(4)]
+        public long Notification { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+namespace Common.Utility
+{
+    /// <summary>
+    /// Review state of a user comment.
+    /// </summary>
+    public enum CommentState
+    {
+        NeedsReview,
+
+        Published,
+
+        Rejected,
+    }
+}

@@ -1,0 +1,12 @@
+namespace Common.Utility
+{
+    /// <summary>
+    /// Kinds of locally stored configuration pairs.
+    /// </summary>
+    public enum ConfigPairType
+    {
+        LibraryLastRefresh,
+
+        BookOpens,
+    }
+}

@@ -1,0 +1,12 @@
+namespace Common.Utility
+{
+    /// <summary>
+    /// Payout state of money owed to a publisher.
+    /// </summary>
+    public enum PublisherPayoutStatus
+    {
+        Pending,
+
+        Paid,
+    }
+}

@@ -1,0 +1,18 @@
+namespace Common.Utility
+{
+    /// <summary>
+    /// Review and completion states of a user form submission.
+    /// </summary>
+    public enum SubmissionState
+    {
+        New,
+
+        UnderReview,
+
+        Published,
+
+        Rejected,
+
+        Completed,
+    }
+}

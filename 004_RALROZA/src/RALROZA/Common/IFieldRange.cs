@@ -1,0 +1,12 @@
+using System.Security.Cryptography.X509Certificates;
+using Common.Model;
+
+namespace RALROZA.Common;
+
+/// <summary>
+/// Range tagged with the id of the field it belongs to.
+/// </summary>
+public interface IFieldRange : IRange {
+    int FieldId { get; set; }
+
+}

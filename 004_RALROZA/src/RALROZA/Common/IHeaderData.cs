@@ -1,0 +1,14 @@
+using System.Security.Cryptography.X509Certificates;
+using Common.Model;
+
+namespace RALROZA.Common;
+
+/// <summary>
+/// Header row with its document, its parent and a count of children.
+/// </summary>
+public interface IHeaderData : IIntValuePairData {
+    int Document { get; set; }
+    int Parent { get; set; }
+    int ChildCount { get; set; }
+
+}
