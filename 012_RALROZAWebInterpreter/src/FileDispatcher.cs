@@ -66,7 +66,7 @@ namespace RALROZA.WebInterpreter
             // folders use underscores; file names keep their hyphens.
             string folder = Path.GetDirectoryName(urlParts[0]).Replace("-", "_");
 
-            assemblyPath = Assembly.GetName().Name + "." + (folder + Path.DirectorySeparatorChar + file)
+            assemblyPath = Assembly.GetName().Name + "." + Path.Combine(folder, file)
                     .Replace(Path.DirectorySeparatorChar, '.');
 
             // Trailing dots are trimmed, so a URL ending in a separator still names a resource

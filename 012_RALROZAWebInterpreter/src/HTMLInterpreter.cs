@@ -271,9 +271,6 @@ namespace RALROZA.WebInterpreter
                 // Get custome tags prepared
                 filesource = ProcessTags(MimeType.HTML, filesource).Item2;
 
-                // The match collection and the list of loaded files are only index-aligned when
-                // every fragment read is non-empty; a whitespace-only fragment is skipped in the
-                // list and shifts every later index.
                 var matches = FindInterpretedHTML(filesource);
 
                 var updatedSnippets = ProcessTags(matches.Value);
@@ -364,11 +361,7 @@ namespace RALROZA.WebInterpreter
 
                     // Note: this content may be stylesheets.
                     string htmlContent = ReadFile(htmlHref);
-                    // The IsNullOrWhiteSpace check already covers null and empty.
-                    if (!string.IsNullOrEmpty(htmlContent) && !string.IsNullOrWhiteSpace(htmlContent))
-                    {
-                        files.Add(new Tuple<MimeType, string>(MimeType.INTERPRETEDHTML, htmlContent));
-                    }
+                    files.Add(new Tuple<MimeType, string>(MimeType.INTERPRETEDHTML, htmlContent));
                 }
             }
 
@@ -390,8 +383,6 @@ namespace RALROZA.WebInterpreter
 
             StringBuilder stylesheet = new StringBuilder();
 
-            // Loops over link matches but indexes the loaded-file list, which lacks entries for
-            // empty sheets, so an empty sheet throws or misaligns later ones.
             for (int i = 0; i < links.Count; i++)
             {
                 //Get actual content of sheet.
@@ -431,10 +422,7 @@ namespace RALROZA.WebInterpreter
 
                     // Note: this content may be html.
                     string cssContent = ReadFile(cssHref);
-                    if (!string.IsNullOrEmpty(cssContent) && !string.IsNullOrWhiteSpace(cssContent))
-                    {
-                        files.Add(new Tuple<MimeType, string>(MimeType.CSS, cssContent));
-                    }
+                    files.Add(new Tuple<MimeType, string>(MimeType.CSS, cssContent));
                 }
             }
 
@@ -637,11 +625,10 @@ namespace RALROZA.WebInterpreter
 
         private string InsertInitializationObject(string filesource, JObject json)
         {
-            // Pages with no head tag get the script prepended. Note the escaping differs between
-            // the two branches: here backslashes are not doubled and quotes become entity text.
+            // Pages with no head tag get the script prepended.
             if (platform == Platform.WebReader && !HeadMatcher.IsMatch(filesource))
             {
-                string jsonString = (json.ToString()).Replace("\r", " ").Replace("\n", " ").Replace("\\n", " ").Replace('"', '"').Replace("'", "&#8216;").Replace(">", "&gt;").Replace("<", "\\u003c");
+                string jsonString = (json.ToString()).Replace("\r", " ").Replace("\n", " ").Replace("\\", "\\\\").Replace("'", "\\'").Replace("<", "\\u003c");
                 return "<script>var initializationVariable;(function(){initializationVariable = JSON.parse('" + jsonString + "');})();</script>" + filesource;
             }
             else

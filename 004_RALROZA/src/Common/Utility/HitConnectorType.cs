@@ -10,5 +10,9 @@ namespace Common.Utility
         Annotation,
 
         UserFormSubmission,
+
+        Not,
+
+        Submission = UserFormSubmission,
     }
 }

@@ -20,5 +20,7 @@ namespace Common.Utility
         SavvyQuery,
 
         UserTitleSlot,
+
+        CasualSale,
     }
 }

@@ -31,7 +31,7 @@ namespace RALROZA.Common
     /// </summary>
     public interface ITerminalRequest
     {
-        StatusCode Check();
+        StatusCode Check() => StatusCode.SUCCESS;
     }
 
     /// <summary>

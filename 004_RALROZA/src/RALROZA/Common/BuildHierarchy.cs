@@ -16,7 +16,7 @@ namespace RALROZA.Common
         Delete = 8
     }
 
-    public interface IBuildHierarchy
+    public partial interface IBuildHierarchy
     {
         /// <summary>
         /// Parent holds another node's SSGuid, which links these nodes into a tree.

@@ -48,7 +48,7 @@ namespace RALROZA.Common
     /// One node of the writable publisher, title and version hierarchy. ParentId holds the TableId
     /// of the parent row, so a node refers up to its parent by id and not by Guid.
     /// </summary>
-    public interface IBuildHierarchy
+    public partial interface IBuildHierarchy
     {
         public Int64 TableId { get; set; }
         public Guid TableGuid { get; set; }
@@ -157,7 +157,7 @@ namespace RALROZA.Common
     /// One purchasable product. Marketplace tells which store or sandbox the codes and prices
     /// belong to.
     /// </summary>
-    public interface IProductInfo
+    public partial interface IProductInfo
     {
         string ProductCode { get; set; }
         string MasterCode { get; set; }

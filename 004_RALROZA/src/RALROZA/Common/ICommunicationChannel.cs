@@ -1,10 +1,5 @@
 using Common.Communication;
 using Common.Utility;
-using RALROZA.Client.Common.NetworkGateway;
-using RALROZA.Common.Utils;
-using RALROZA.Common.Exceptions;
-using RALROZA.Common.Services;
-using RALROZA.Generators.StatusCode;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -217,7 +212,7 @@ namespace RALROZA.Common
         /// This is asynchronous and returns a stream that the caller must read and dispose; the
         /// HTTP client is passed in.
         /// </summary>
-        Task<(Stream responseStream, StatusCode result)> PostChatRequest(int protocolId, Guid sessionRef, IChatRequest chatRequest, HttpClient professorClient);
+        Task<(Stream ChatStream, StatusCode status)> PostChatRequest(int protocolId, Guid sessionRef, IChatRequest chatRequest, HttpClient professorClient);
 
         IPostProcessBookR PostProcessBookRequest(int protocolId, Guid sessionRef, Guid versionRef, out StatCode wireStat, out UserSessionStatusValues sessionInfo);
 

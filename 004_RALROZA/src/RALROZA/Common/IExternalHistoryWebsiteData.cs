@@ -1,12 +1,11 @@
 using System.Security.Cryptography.X509Certificates;
-using Common.Model;
 
 namespace RALROZA.Common;
 
 /// <summary>
 /// User content item holding a path string under an integer id.
 /// </summary>
-public interface IExternalHistoryWebsiteData : IUserContentData {
+public interface IExternalHistoryWebsiteData : IUserContentData, IHistoryData {
     int Id { get; set; }
     string Path { get; set; }
 

@@ -1,4 +1,3 @@
-using Common.Model;
 
 namespace RALROZA.Common;
 

@@ -1,5 +1,4 @@
 using System;
-using Common.Model.Service;
 using Common.Utility;
 
 namespace RALROZA.Common;

@@ -1,5 +1,4 @@
 using System;
-using Common.Model.Service;
 
 namespace RALROZA.Common;
 

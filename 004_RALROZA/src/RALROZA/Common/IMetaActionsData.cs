@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using Common.Model;
 
 namespace RALROZA.Common;
 

@@ -1,4 +1,3 @@
-using Common.Model.Service;
 using Common.Utility;
 
 namespace RALROZA.Common;

@@ -1,8 +1,5 @@
 using System.Collections.Generic;
-using Common.Interface;
-using Common.Model;
 using Common.Utility;
-using Common.Tools;
 
 namespace RALROZA.Common;
 

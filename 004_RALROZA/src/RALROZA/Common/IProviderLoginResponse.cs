@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Common.Communication;
-using Common.Model;
 
 namespace RALROZA.Common;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Common.Model;
 
 namespace RALROZA.Common;
 

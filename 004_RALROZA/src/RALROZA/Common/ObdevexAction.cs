@@ -9,6 +9,11 @@ namespace RALROZA.Common
         Append = 0,
         Prepend = 1,
         Insert = 2,
-        NavAppend = 3
+        NavAppend = 3,
+        MoreBack = 4,
+        MoreForward = 5,
+        Initialize = 6,
+        Refresh = 7,
+        Update = 8
     }
 }

@@ -236,7 +236,12 @@ namespace RALROZA.Common
         /// Codes for test traffic, kept well above every business message code.
         /// </summary>
         TEST_REQUEST = 1000,
-        TEST_RESPONSE = 1001
+        TEST_RESPONSE = 1001,
+
+        RequestDL = DOWNLOAD_REQUEST,
+        RequestPublisherTitlesRequest = PUBLISHERTITLES_REQUEST,
+        RequestNextNPublisherTitlesRequest = NEXTN_PUBLISHERTITLES_REQUEST,
+        PostChatRequest = POST_CHAT_REQUEST
     }
 }
 namespace RALROZA.Common.Product

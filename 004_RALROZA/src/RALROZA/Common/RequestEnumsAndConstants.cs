@@ -50,6 +50,15 @@ namespace RALROZA.Common
         /// tables.
         /// </summary>
         UserFormDefinition = ( 1ul << 31 ),             // 2147483648 
+        PanCollection = 1ul << 32,
+        PanCollectionUser = 1ul << 33,
+        PanCollectionShared = 1ul << 34,
+        PanCollectionSystem = 1ul << 35,
+        None = 0,
+        Ver = VersionMeta,
+        ResourceMeta = MetaResource,
+        GenericHistoryItem = History,
+        UpdateInstructionCollection = UpdateInstruction,
     }
 
     [Flags]
@@ -58,6 +67,9 @@ namespace RALROZA.Common
         Undefined = 0,
         Copy = 1,
         Print = 2,
+        AllowCopy = Copy,
+        AllowPrint = Print,
+        AllowAll = Copy | Print,
     }
 
     public enum Operation: Int16
@@ -86,6 +98,7 @@ namespace RALROZA.Common
     {
         English = 1,
         French = 2,
+        FR = French,
     }
 
 
@@ -108,7 +121,10 @@ namespace RALROZA.Common
     {
         Insert = 1,
         Delete = 2,
-        Update = 3
+        Update = 3,
+        New = Insert,
+        Removed = Delete,
+        Changed = Update
     }
 
     /// <summary>
@@ -162,6 +178,7 @@ namespace RALROZA.Common
         StripeSandbox           = 6,
         AppleMacAppStore        = 7,
         AppleMacSandbox         = 8,
+        Google                  = GooglePlayStore,
 
     }
 
@@ -221,7 +238,8 @@ namespace RALROZA.Common
         EOT = 23,
         TTF = 24,
         GLB = 25,
-        OTF = 26
+        OTF = 26,
+        ARGUMENT_FRAME = 27
     }
 
     /// <summary>
@@ -282,7 +300,7 @@ namespace RALROZA.Common
         FormProvision = (Int64)2 << 11,
     }
 
-    public enum FormType: Int16
+    public enum FormAction: Int16
     {
         Undefined = 0,
         Edit = 1,

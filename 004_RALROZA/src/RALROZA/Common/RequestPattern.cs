@@ -99,6 +99,23 @@ namespace RALROZA.Common
 
         // SQL: 3300 - 3399
         AuthOUPConcurrencyExceeded = 3300,
+
+        // CLIENT: 4000 - 4099
+        BCAST = 4000,
+        COMM_ERROR = 4001,
+        ERROR = 4002,
+        HTTP_ERROR = 4003,
+        UNKOWN = 4004,
+        Failed = 4005,
+        LoginNoLocalData = 4006,
+        UncaughtFail = 4007,
+        UserPasswordStrengthOverRequested = 4008,
+
+        Success = SUCCESS,
+        OK = SUCCESS,
+        FailNoInet = NO_CONNECTION,
+        UserAlreadyExist = AccountAlreadyExists,
+        UserPasswordStrengthFail = PASSWORD_NOT_STRONG,
     }
 
     /// <summary>

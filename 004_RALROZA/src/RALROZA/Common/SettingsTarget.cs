@@ -10,6 +10,9 @@ namespace RALROZA.Common
         Staging = 2,
         Testing = 3,
         LocalStack = 4,
+        Kiosk = 5,
+        Player = 6,
+        Test = Testing,
     }
 
 

@@ -86,19 +86,19 @@ namespace RALROZA.Interfaces
             // milliseconds under 1000).
             if (_MaxSizes.ContainsKey(TableOperatingOn))
             {
-                if (_MaxSizes[TableOperatingOn].Minutes > ai.Minutes)
+                if (_MaxSizes[TableOperatingOn].Minutes < ai.Minutes)
                 {
                     _MaxSizes[TableOperatingOn] = ai;
                 }
                 else if (_MaxSizes[TableOperatingOn].Minutes == ai.Minutes)
                 {
-                    if (_MaxSizes[TableOperatingOn].Seconds > ai.Seconds)
+                    if (_MaxSizes[TableOperatingOn].Seconds < ai.Seconds)
                     {
                         _MaxSizes[TableOperatingOn] = ai;
                     }
                     else if (_MaxSizes[TableOperatingOn].Seconds == ai.Seconds)
                     {
-                        if (_MaxSizes[TableOperatingOn].MiliSeconds > ai.MiliSeconds)
+                        if (_MaxSizes[TableOperatingOn].MiliSeconds < ai.MiliSeconds)
                         {
                             _MaxSizes[TableOperatingOn] = ai;
                         }
@@ -111,19 +111,19 @@ namespace RALROZA.Interfaces
             }
             if (_MinSizes.ContainsKey(TableOperatingOn))
             {
-                if (_MinSizes[TableOperatingOn].Minutes < ai.Minutes)
+                if (_MinSizes[TableOperatingOn].Minutes > ai.Minutes)
                 {
                     _MinSizes[TableOperatingOn] = ai;
                 }
                 else if (_MinSizes[TableOperatingOn].Minutes == ai.Minutes)
                 {
-                    if (_MinSizes[TableOperatingOn].Seconds < ai.Seconds)
+                    if (_MinSizes[TableOperatingOn].Seconds > ai.Seconds)
                     {
                         _MinSizes[TableOperatingOn] = ai;
                     }
                     else if (_MinSizes[TableOperatingOn].Seconds == ai.Seconds)
                     {
-                        if (_MinSizes[TableOperatingOn].MiliSeconds < ai.MiliSeconds)
+                        if (_MinSizes[TableOperatingOn].MiliSeconds > ai.MiliSeconds)
                         {
                             _MinSizes[TableOperatingOn] = ai;
                         }

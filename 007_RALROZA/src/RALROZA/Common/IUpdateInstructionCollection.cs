@@ -11,11 +11,11 @@ namespace RALROZA.Common
         /// </summary>
         void AddAction(UpdateAction action, int targetRowId, int targetSourceId, TableRef tableRef);
 
-        IEnumerable<IUpdateInstruction> Fetch(UpdateAction action, TableRef table);
+        IEnumerable<ICommonUpdateInstruction> Fetch(UpdateAction action, TableRef table);
 
         /// <summary>
         /// The indexer returns instructions for an action across all tables.
         /// </summary>
-        IEnumerable<IUpdateInstruction> this[UpdateAction action] { get; }
+        IEnumerable<ICommonUpdateInstruction> this[UpdateAction action] { get; }
     }
 }

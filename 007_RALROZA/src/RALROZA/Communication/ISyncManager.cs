@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Common.Communication;
 using RALROZA.Common;
 using RALROZA.Interfaces;
-using RALROZA.IO;
 using RALROZA.Model.Interfaces.Community;
 
 namespace RALROZA.Communication
@@ -121,7 +120,7 @@ namespace RALROZA.Communication
         /// The endList and initialList parameters default to null.
         /// </summary>
         StatusCode UploadNewActions(Model.Interfaces.Configuration.IDownloadStateInfoLocal downloadInfo, IProgress<Model.Interfaces.Configuration.IDownloadStateInfoLocal> progress, Model.Interfaces.Configuration.IConfiguration config, Model.Interfaces.MetaUserContent.IMetaUserContent metaUserContent,
-           Model.Interfaces.UserContent.IUserContent userContent, Model.Interfaces.Configuration.IUser user, List<Model.Interfaces.MetaUserContent.IMetaActions> endList = null, List<Model.Interfaces.MetaUserContent.IMetaActions> initialList = null);
+           Model.Interfaces.UserContent.IUserContent userContent, Model.Interfaces.Configuration.IUser user, List<IMetaActionsData> endList = null, List<IMetaActionsData> initialList = null);
 
         /// <summary>
         /// The first overload fetches the new version's response and returns it for reuse by the

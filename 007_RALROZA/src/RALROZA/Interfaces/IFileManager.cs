@@ -1,4 +1,3 @@
-using RALROZA.IO;
 using RALROZA.Model.Interfaces.ComPipeline;
 
 namespace RALROZA.Interfaces

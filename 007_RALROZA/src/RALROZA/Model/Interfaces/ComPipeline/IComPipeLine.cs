@@ -23,8 +23,8 @@ namespace RALROZA.Model.Interfaces.ComPipeline
         void DeleteDatabase();
         bool CheckDatabaseIntegrity();
         bool CheckDatabaseData();
-        int DeleteRow(TableRef table, IUpdateInstruction rowData);
-        int DeleteRows(IEnumerable<IUpdateInstruction> rowDatas);
+        int DeleteRow(TableRef table, ICommonUpdateInstruction rowData);
+        int DeleteRows(IEnumerable<ICommonUpdateInstruction> rowDatas);
         IEnumerable<IResource> GetResourcesByType(ResourceType resourceType);
         IEnumerable<IResource> GetAboutResources(IEnumerable<int> ids);
         void ClearTable(TableRef table);

@@ -19,7 +19,7 @@ namespace RALROZA.Model.Interfaces.Community
     /// </summary>
     public interface ICommunity
     {
-        IConnection GetConnection();
+        global::Common.SqlLite.IRepositoryConnection GetConnection();
         void Close();
         void SetMetaContent(IMetaContent metaContent);
         /// <summary>

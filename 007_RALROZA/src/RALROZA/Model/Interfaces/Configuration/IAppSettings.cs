@@ -32,9 +32,9 @@ namespace RALROZA.Model.Interfaces.Configuration
         AnnotationGrouping AnnotationGrouping { get; set; }
         AnnotationTypeSorting AnnotationTypeSorting { get; set; }
         bool AnnotationTypeSortingReversed { get; set; }
-        global::Utility.Enums.FavouriteSorting FavouriteSorting { get; set; }
+        FavouriteSorting FavouriteSorting { get; set; }
         bool FavouriteSortingReversed { get; set; }
-        global::Utility.Enums.FavouriteGrouping FavouriteGrouping { get; set; }
+        FavouriteGrouping FavouriteGrouping { get; set; }
         /// <summary>
         /// A HashSet, so adding the same library id twice stores it once.
         /// </summary>

@@ -6,7 +6,7 @@ namespace RALROZA.Model.Interfaces.Configuration
     /// <summary>
     /// Local user; declares Id and Value next to its inherited IIntValuePair.
     /// </summary>
-    public interface IUser : ICommonUser, IIntValuePair
+    public interface IUser : ICommonUser, IIntValuePair, IUserData
     {
         int Id { get; set; }
         string Value { get; set; }

@@ -42,7 +42,7 @@ namespace RALROZA.Model.Interfaces.MetaContent
         ITermToDoc GetLastTermToDocOfDoc(int headId);
 
         IEnumerable<ITermToDoc> GetAllDocOccurences(IEnumerable<int> TermIds);
-        IConnection GetConnection();
+        global::Common.SqlLite.IRepositoryConnection GetConnection();
         HashSet<int> GetDocumentsForTerm(IEnumerable<int> termIds);
         IEnumerable<int> GetTermsForDocument(int headId);
         IMetaDocument GetMetaDocument(int headId);

@@ -12,7 +12,7 @@ namespace RALROZA.Model.Interfaces.MetaUserContent
     /// </summary>
     public interface IMetaUserContent
     {
-        IConnection GetConnection();
+        global::Common.SqlLite.IRepositoryConnection GetConnection();
         IEnumerable<IMetaNote> GetAllNoteDocOccurences(IEnumerable<int> fielding1, IEnumerable<int> fielding2, HashSet<int> tocFilter);
         void Dispose();
         IMetaNote GetMetaNote(int annotationId);
@@ -21,7 +21,7 @@ namespace RALROZA.Model.Interfaces.MetaUserContent
         /// </summary>
         void ClearMetaActions();
         void SetMetaNote(IAnnotation annotation, IEnumerable<IAnnotationRange> ranges);
-        void DeleteMetaAction(IMetaActions action);
+        void DeleteMetaAction(IMetaActionsData action);
         IModel GetUCObjectByGuid(IModel Object);
         void DeleteMetaNote(IMetaNote oldMeta, IAnnotation oldAnno);
         IAnnotationType GetAnnotationTypeByGuid(System.Guid ident);
@@ -31,17 +31,17 @@ namespace RALROZA.Model.Interfaces.MetaUserContent
         /// order.
         /// </summary>
         IEnumerable<IContentFavourite> CreateContentFavourites(IEnumerable<IFavourite> faves, IEnumerable<int[]> heightOffsetHead);
-        IMetaActions GetMetaAction(int id);
+        IMetaActionsData GetMetaAction(int id);
         /// <summary>
         /// Queues a change for sync: the row, its table, the change kind and the serialized object.
         /// </summary>
         void SetMetaAction(int actionID, TableRef actionType, ModificationType modification, System.Guid UCGuid, byte[] serializedUC);
-        void SetMetaAction(IMetaActions action);
+        void SetMetaAction(IMetaActionsData action);
         /// <summary>
         /// Builds a new action from an old one, replacing the object, its guid and the change kind.
         /// </summary>
-        IMetaActions BuildMetaAction(IMetaActions oldAction, byte[] UCObject, System.Guid newGuid, ModificationType newModificationType);
-        IEnumerable<IMetaActions> GetMetaActionsList();
+        IMetaActionsData BuildMetaAction(IMetaActionsData oldAction, byte[] UCObject, System.Guid newGuid, ModificationType newModificationType);
+        IEnumerable<IMetaActionsData> GetMetaActionsList();
         /// <summary>
         /// Highest user term id not yet synced.
         /// </summary>

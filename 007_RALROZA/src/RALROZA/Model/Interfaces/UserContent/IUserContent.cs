@@ -33,7 +33,7 @@ namespace RALROZA.Model.Interfaces.UserContent
         /// </summary>
         IEnumerable<int> DeleteHistory();
 
-        IConnection GetConnection();
+        global::Common.SqlLite.IRepositoryConnection GetConnection();
         IList<IFavourite> Favourites { get; }
         IList<IAnnotation> Annotations { get; }
         IList<IAnnotationType> AnnotationTypes { get; }

@@ -1,0 +1,11 @@
+using RALROZA.Common;
+
+namespace RALROZA.Model.Interfaces.UserContent
+{
+    /// <summary>
+    /// A user's annotation type: its name and colour.
+    /// </summary>
+    public interface IAnnotationType : ICommonAnnotationType
+    {
+    }
+}

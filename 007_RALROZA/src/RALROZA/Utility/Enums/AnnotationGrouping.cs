@@ -1,0 +1,9 @@
+namespace RALROZA.Utility.Enums
+{
+    /// <summary>
+    /// Grouping of annotations.
+    /// </summary>
+    public enum AnnotationGrouping
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace RALROZA.Utility.Enums
+{
+    /// <summary>
+    /// Sort order of annotation types.
+    /// </summary>
+    public enum AnnotationTypeSorting
+    {
+    }
+}

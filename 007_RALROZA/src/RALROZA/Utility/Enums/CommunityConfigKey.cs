@@ -1,0 +1,9 @@
+namespace RALROZA.Utility.Enums
+{
+    /// <summary>
+    /// Keys of the stored community settings.
+    /// </summary>
+    public enum CommunityConfigKey
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace RALROZA.Utility.Enums
+{
+    /// <summary>
+    /// Kind of a migration conflict.
+    /// </summary>
+    public enum ConflictType
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace RALROZA.Utility.Enums
+{
+    /// <summary>
+    /// Kind of a version download.
+    /// </summary>
+    public enum DownloadType
+    {
+    }
+}

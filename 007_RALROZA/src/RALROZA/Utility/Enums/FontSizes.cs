@@ -1,0 +1,9 @@
+namespace RALROZA.Utility.Enums
+{
+    /// <summary>
+    /// Font size setting.
+    /// </summary>
+    public enum FontSizes
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace RALROZA.Utility.Enums
+{
+    /// <summary>
+    /// Sort order of the library.
+    /// </summary>
+    public enum LibrarySorting
+    {
+    }
+}

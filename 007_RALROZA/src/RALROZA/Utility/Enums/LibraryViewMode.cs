@@ -1,0 +1,9 @@
+namespace RALROZA.Utility.Enums
+{
+    /// <summary>
+    /// How the library is shown.
+    /// </summary>
+    public enum LibraryViewMode
+    {
+    }
+}

@@ -1,0 +1,12 @@
+namespace RALROZA.Utility.Enums
+{
+    /// <summary>
+    /// Kind of a store product.
+    /// </summary>
+    public enum PurchaseType
+    {
+        Consumable,
+        NonConsumable,
+        Subscription,
+    }
+}

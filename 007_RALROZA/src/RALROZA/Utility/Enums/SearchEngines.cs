@@ -1,0 +1,9 @@
+namespace RALROZA.Utility.Enums
+{
+    /// <summary>
+    /// Search engine setting.
+    /// </summary>
+    public enum SearchEngines
+    {
+    }
+}

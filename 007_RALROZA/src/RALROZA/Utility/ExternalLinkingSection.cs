@@ -1,0 +1,13 @@
+namespace RALROZA.Utility
+{
+    /// <summary>
+    /// A part of a link into the app.
+    /// </summary>
+    public enum ExternalLinkingSection
+    {
+        Operation,
+        Hit,
+        Resource,
+        Block,
+    }
+}
