@@ -1,4 +1,3 @@
-using Common.Logging;
 using ProtoBuf;
 using RALROZA.Common;
 using System;
@@ -116,5 +115,10 @@ public class PanCollection : IPanCollection, IModel
         // Returns the live dictionary, so changes by the caller bypass the list and desynchronize
         // the indexes.
         return stringLookup;
+    }
+
+    public void AppendToStringBuilder(System.Text.StringBuilder sb)
+    {
+        throw new NotImplementedException();
     }
 }

@@ -6,7 +6,7 @@ namespace RALROZA.Model;
 /// Not a SQLite table type here; it carries only protobuf field numbers.
 /// </summary>
 [ProtoContract]
-public class Rating : Common.Announcement.IRating
+public class Rating : global::Common.Announcement.IRating
 {
     public Rating()
     { }

@@ -14,7 +14,7 @@ namespace RALROZA.Model
     /// attribute set controls only its own format.
     /// </summary>
     [ProtoContract]
-    public class SocketChatRequest : Common.Professor.ISocketChatRequest
+    public class SocketChatRequest : global::Common.Professor.ISocketChatRequest
     {
         /// <summary>
         /// Local SQLite key only. It has no ProtoMember and is JSON-ignored, so it never leaves the
@@ -66,7 +66,7 @@ namespace RALROZA.Model
         /// so the public properties can stay concrete for the serializers.
         /// </summary>
         [JsonIgnore]
-        Common.Professor.ICogniAIModel? Common.Professor.ISocketChatRequest.Model
+        Common.Professor.ICogniAIModel? global::Common.Professor.ISocketChatRequest.Model
         {
             get
             {
@@ -75,7 +75,7 @@ namespace RALROZA.Model
         }
 
         [JsonIgnore]
-        IEnumerable<Common.Professor.IChatMessage>? Common.Professor.ISocketChatRequest.Messages
+        IEnumerable<Common.Professor.IChatMessage>? global::Common.Professor.ISocketChatRequest.Messages
         { 
             get
             {
@@ -84,7 +84,7 @@ namespace RALROZA.Model
         }
 
         [JsonIgnore]
-        Common.Professor.ICogniAITitle? Common.Professor.ISocketChatRequest.Title
+        Common.Professor.ICogniAITitle? global::Common.Professor.ISocketChatRequest.Title
         {
             get
             {

@@ -6,7 +6,7 @@ namespace RALROZA.Model
     /// through binary transport.
     /// </summary>
     [ProtoContract]
-    public class StoreListing : Common.StoreFront.IStoreListing
+    public class StoreListing : global::Common.StoreFront.IStoreListing
     {
         [Preserve, SQLite.PrimaryKey, ProtoMember(1)]
         public long TableId { get; set; }

@@ -6,7 +6,7 @@ namespace RALROZA.Model
     /// data, so new fields should get new numbers.
     /// </summary>
     [ProtoContract]
-    public class StoreListingReview : Common.StoreFront.IStoreListingReview
+    public class StoreListingReview : global::Common.StoreFront.IStoreListingReview
     {
         [ProtoMember(1)]
         public long TableId { get; set; }

@@ -5,7 +5,7 @@ namespace RALROZA.Model
     /// One price option for a listing, linked to the listing through StoreListingId.
     /// </summary>
     [ProtoContract]
-    public class StoreListingTermLength : Common.StoreFront.IStoreListingTermLength
+    public class StoreListingTermLength : global::Common.StoreFront.IStoreListingTermLength
     {
         [ProtoMember(1)]
         public long TableId { get; set; }

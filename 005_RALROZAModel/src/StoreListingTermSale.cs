@@ -6,7 +6,7 @@ namespace RALROZA.Model
     /// listing.
     /// </summary>
     [ProtoContract]
-    public class StoreListingTermSale : Common.StoreFront.IStoreListingTermSale
+    public class StoreListingTermSale : global::Common.StoreFront.IStoreListingTermSale
     {
         [ProtoMember(1)]
         public long TableId { get; set; }

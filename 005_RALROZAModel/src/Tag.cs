@@ -5,7 +5,7 @@ namespace RALROZA.Model
     /// must assign it.
     /// </summary>
     [ProtoBuf.ProtoContract]
-    public class Tag : Common.Announcement.ITag
+    public class Tag : global::Common.Announcement.ITag
     {
         [Preserve, SQLite.PrimaryKey, ProtoBuf.ProtoMember(1)]
         public long TableId { get; set; }

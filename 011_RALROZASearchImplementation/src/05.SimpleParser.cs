@@ -5,8 +5,6 @@ using RALROZA.Common;
 using RALROZA.Utility;
 using RALROZA.Utility.Enums;
 using RALROZA.Utility.Interfaces;
-using RALROZA.Search.Models.Interfaces;
-using RALROZA.Search.Implementation.Extensions;
 
 namespace RALROZA.Search.Implementation;
 
@@ -139,7 +137,7 @@ static internal partial class SimpleParser
                 if (parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].Any(X => X.Value.ToLower().Equals(wildedQuery[0].Escaped ? Regexes.UnscapeString(wildedQuery[0].Token.ToLower()) : wildedQuery[0].Token.ToLower())))
                 {
                     local_ParseResult_CTR |= ParseResult.MATCH | ParseResult.WILD;
-                    parsedTerms.Terms.Add(parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].First().Key);
+                    parsedTerms.Terms.Add(parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].First(X => X.Value.ToLower().Equals(wildedQuery[0].Escaped ? Regexes.UnscapeString(wildedQuery[0].Token.ToLower()) : wildedQuery[0].Token.ToLower())).Key);
                     manager.TermSubset.UnionWith(manager.Book.MetaContent.GetTermsForField(parsedTerms.Terms));
                 }
                 else

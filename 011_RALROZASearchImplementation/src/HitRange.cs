@@ -2,12 +2,7 @@ using Common.Utility;
 using RALROZA.Common;
 using RALROZA.Interfaces;
 using RALROZA.Model.Interfaces.MetaContent;
-using RALROZA.Model.Interfaces.UI;
-using RALROZA.Model.Search;
 using RALROZA.Search.Interfaces;
-using RALROZA.UI;
-using RALROZA.UI.Interfaces;
-using RALROZA.UI.Setup;
 using RALROZA.Utility;
 using RALROZA.Utility.Enums;
 using RALROZA.Utility.Interfaces;
@@ -18,7 +13,7 @@ namespace RALROZA.Search.Implementation
     /// A hit within the book's text: a start and end Position plus the item id, hit count, item
     /// length and connector type.
     /// </summary>
-    public class HitRange : ContentRange, IHitRange
+    public class HitRange : ContentRange, IHitRange, IHitConnectorRange
     {
         public int ItemId { get; set; }
         public int HitCount { get; set; }

@@ -2,7 +2,6 @@ using RALROZA.Common;
 using RALROZA.Interfaces;
 using RALROZA.Search.Implementation;
 using RALROZA.Search.Interfaces;
-using RALROZA.Search.Interfaces.Parser;
 using RALROZA.Utility.Interfaces;
 using System;
 using System.Collections.Generic;

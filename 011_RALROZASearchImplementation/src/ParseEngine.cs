@@ -255,13 +255,16 @@ namespace RALROZA.Search.Implementation
                 loop++;
             }
 
+            // An error token is parsed again from the token before it, whose reading may have
+            // depended on the text that followed.
+            while (loop > 0 && formattedTokens[loop].ParseState.HasFlag(ParseResult.EndTokenList) && !formattedTokens[loop].ParseState.HasFlag(ParseResult.Tokens))
+            {
+                TermSubset.Clear();
+                loop--;
+                indexCount -= formattedTokens[loop].CharacterCount;
+            }
             if (loop > 0)
             {
-                while (formattedTokens[loop].ParseState.HasFlag(ParseResult.EndTokenList) && !formattedTokens[loop].ParseState.HasFlag(ParseResult.Tokens))
-                {
-                    TermSubset.Clear();
-                    loop--;
-                }
                 // Keeps the tokens before the change and tokenizes the text from indexCount
                 // onward.
                 formattedTokens = formattedTokens.GetRange(0, loop);

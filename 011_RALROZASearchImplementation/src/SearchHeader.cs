@@ -1,11 +1,7 @@
 using RALROZA.Interfaces;
 using RALROZA.Utility.Enums;
-using UICommand = Common.Utility.UiCommand;
 using Common.Utility;
 using Interfaces.Views;
-using Model.Interfaces.UI;
-using Model.Interfaces;
-using static Common.Utility.HandleToUiCommands;
 using static System.Collections.Specialized.BitVector32;
 using RALROZA.Utility;
 using System.Runtime;

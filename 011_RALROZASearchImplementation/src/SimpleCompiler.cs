@@ -1,24 +1,14 @@
 using Common.Utility;
-using Interfaces.Logging;
 using RALROZA;
 using RALROZA.Common;
 using RALROZA.Model;
-using RALROZA.Model.Entities.Content;
 using RALROZA.Model.Interfaces;
 using RALROZA.Model.Interfaces.Community;
 using RALROZA.Model.Interfaces.MetaContent;
 using RALROZA.Model.Interfaces.MetaUserContent;
 using RALROZA.Search.Interfaces;
-using RALROZA.Search.Interfaces.Queries;
-using RALROZA.Search.Interfaces.Responses;
-using RALROZA.Search.Interfaces.Responses.Debug;
-using RALROZA.Search.Interfaces.Responses.LiveData;
-using RALROZA.Search.Interfaces.Responses.Ranges;
-using RALROZA.Search.Interfaces.Responses.Tabs;
-using RALROZA.Search.Interfaces.Responses.Toc;
 using RALROZA.Utility;
 using RALROZA.Utility.Enums;
-using RALROZA.Utility.Extensions;
 using RALROZA.Utility.Interfaces;
 using System;
 using System.Collections;
@@ -288,7 +278,7 @@ namespace RALROZA.Search.Implementation
             var sectionRanges = new List<IHitConnectorRange>();
             foreach (var submission in metaSubmissionDocOccurences)
             {
-                if (submission.DocumentId != submissionId)
+                if (submission.SubmissionId != submissionId)
                 {
                     submissionId = submission.SubmissionId;
                     sectionRanges = sectionOneResolution.RangesByRangeGroupingThenHeaders[parseEngine.RangeId][submissionId].ToList();
@@ -429,7 +419,7 @@ namespace RALROZA.Search.Implementation
                     // and the next word is at 6, so distance is 6 - 5 - 1 = 0. The range here is
                     // the formattedPosition passed in, which ResolveSubmissionPhrase sets to 0.
                     var distance = occurrence.Position - match.endPosition.TermIndex - 1;
-                    if (distance > range)
+                    if (distance > range || occurrence.HeadId != match.endHeadID)
                     {
                         CurrentMatches.RemoveAt(i);
                         continue;
@@ -945,7 +935,7 @@ namespace RALROZA.Search.Implementation
             {
                 if (isSection1)
                 {
-                    if(!section1FieldResult.Equals(default(KeyValuePair<ComplexToken, TOKENTYPE>)))
+                    if(!section1FieldResult.Equals(default(KeyValuePair<IComplexToken, TOKENTYPE>)))
                         section1FieldResult = new KeyValuePair<IComplexToken, TOKENTYPE>(section1FieldResult.Key, preProcessGroup.PreProcesssedTokens[ctr].Key.QueryTokens.First().Type);
                 }
                 else
@@ -1012,7 +1002,7 @@ namespace RALROZA.Search.Implementation
             // generated.
             if (generateRanges && ctr + 2 < preProcessGroup.PreProcesssedTokens.Count() && preProcessGroup.PreProcesssedTokens[ctr + 1].Value == TOKENTYPE.UNION && new TOKENTYPE[] { TOKENTYPE.BUILDORdTERMCHAIN, TOKENTYPE.BUILDORdQUERYCHAIN }.Contains(preProcessGroup.PreProcesssedTokens[ctr + 2].Value))
             {
-                var orResultToken = ConstructTermChain(TOKENTYPE.UNION, preProcessGroup, parseEngine, filter, ref ctr);
+                IComplexToken orResultToken = ConstructTermChain(TOKENTYPE.UNION, preProcessGroup, parseEngine, filter, ref ctr);
                 if (generateRanges)
                 {
                     ResolveORedTermChain(parseEngine, orResultToken, filter, cancelToken);
@@ -1030,7 +1020,7 @@ namespace RALROZA.Search.Implementation
             }
             else if (generateRanges && ctr + 2 < preProcessGroup.PreProcesssedTokens.Count() && preProcessGroup.PreProcesssedTokens[ctr + 1].Value == TOKENTYPE.INTERSECT && new TOKENTYPE[] { TOKENTYPE.BUILDORdTERMCHAIN, TOKENTYPE.BUILDORdQUERYCHAIN }.Contains(preProcessGroup.PreProcesssedTokens[ctr + 2].Value))
             {
-                var andResultToken = ConstructTermChain(TOKENTYPE.INTERSECT, preProcessGroup, parseEngine, filter, ref ctr);
+                IComplexToken andResultToken = ConstructTermChain(TOKENTYPE.INTERSECT, preProcessGroup, parseEngine, filter, ref ctr);
                 if (generateRanges)
                 {
                     ResolveANDedTermChain(parseEngine, andResultToken, filter, cancelToken);
@@ -1704,7 +1694,7 @@ namespace RALROZA.Search.Implementation
                     for (var i = sectionRanges.Count - 1; i >= 0; --i)
                     {
                         if (t.Position >= sectionRanges[i].Start.TermIndex
-                            && t.Position <= sectionRanges[i].End.TermIndex)
+                            && (t.Position <= sectionRanges[i].End.TermIndex || sectionRanges[i].End.TermIndex == Position.AbsoluteEnd.TermIndex))
                         {
                             if (generateRanges)
                             {
@@ -1843,7 +1833,7 @@ namespace RALROZA.Search.Implementation
                 {
                     // Unlike ResolveHighlightTerm, open ends here are compared by their raw value.
                     if (n.AnchorTerm >= sectionRanges[i].Start.TermIndex
-                        && n.AnchorTerm <= sectionRanges[i].End.TermIndex)
+                        && (n.AnchorTerm <= sectionRanges[i].End.TermIndex || sectionRanges[i].End.TermIndex == Position.AbsoluteEnd.TermIndex))
                     {
                         if (!tokenToBeResolved.RangesByRangeGroupingThenHeaders.ContainsKey(parseEngine.RangeId))
                             tokenToBeResolved.RangesByRangeGroupingThenHeaders.Add(parseEngine.RangeId, new Dictionary<int, List<IHitConnectorRange>>());
@@ -1958,7 +1948,7 @@ namespace RALROZA.Search.Implementation
                 {
                     var match = (PartialMatchRev)CurrentMatches[i];
                     var distance = occurrence.Position - match.endPosition.TermIndex - 1;
-                    if (distance > range)
+                    if (distance > range || occurrence.HeadId != match.endHeadID)
                     {
                         CurrentMatches.RemoveAt(i);
                         continue;
@@ -2253,8 +2243,8 @@ namespace RALROZA.Search.Implementation
                             // For an occurrence in a later section, the distance counts the rest
                             // of the match's section plus the offset into the new one. Example:
                             // the match ends at 95 in a section whose last position is 99, and the
-                            // occurrence is at 2. That gives 2 + 99 - 95 - 1 = 5.
-                            distance = (occurence.Position + lastPositions[match.endHeadID]) - match.endPosition.TermIndex - 1;
+                            // occurrence is at 2. That gives 2 + 99 - 95 = 6.
+                            distance = (occurence.Position + lastPositions[match.endHeadID]) - match.endPosition.TermIndex;
                         }
                         else
                         {
@@ -2272,7 +2262,7 @@ namespace RALROZA.Search.Implementation
                         {
                             start = parseEngine.Book.MetaContent.SpineToHeader[parseEngine.Book.MetaContent.HeaderToSpine[start] + 1];
                             if (start != occurence.HeadId && lastPositions.ContainsKey(start))
-                                distance += lastPositions[start];
+                                distance += lastPositions[start] + 1;
                         }
 
                         if (distance > range)
@@ -2502,7 +2492,7 @@ namespace RALROZA.Search.Implementation
                         }
                         // The distance across sections is computed the same way as in
                         // ProxResolution. Popup-member matches are dropped before the lookup.
-                        distance = (occurence.Position + lastPositions[match.endHeadID]) - match.endPosition.TermIndex - 1;
+                        distance = (occurence.Position + lastPositions[match.endHeadID]) - match.endPosition.TermIndex;
                     }
 
                     var start = match.endHeadID;
@@ -2510,7 +2500,7 @@ namespace RALROZA.Search.Implementation
                     {
                         start = parseEngine.Book.MetaContent.SpineToHeader[parseEngine.Book.MetaContent.HeaderToSpine[start] + 1];
                         if (start != occurence.HeadId && lastPositions.ContainsKey(start))
-                            distance += lastPositions[start];
+                            distance += lastPositions[start] + 1;
                     }
 
                     if (distance > range)

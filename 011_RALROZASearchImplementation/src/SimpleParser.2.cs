@@ -61,9 +61,7 @@ namespace RALROZA.Search.Implementation
             if (TokenWild(token.QueryTokens))
             {
                 token.RelatedTermsForRangeGrouping.Add(manager.RangeId, manager.Book.MetaUserContent.ResolveNoteTermList(token.QueryTokens).ToDictionary(X => X.Id, X => X.Value));
-                // First() throws when the lookup returns nothing, so this branch assumes at least
-                // one match.
-                token.Terms.Add(token.RelatedTermsForRangeGrouping[manager.RangeId].First().Key);
+                token.Terms.UnionWith(token.RelatedTermsForRangeGrouping[manager.RangeId].Keys.Take(1));
                 manager.TermSubset.UnionWith(manager.Book.MetaUserContent.GetTermsForNote(token.Terms));
 
                 if (token.RelatedTermsForRangeGrouping[manager.RangeId].Count > 0)
@@ -146,9 +144,7 @@ namespace RALROZA.Search.Implementation
             if (TokenWild(token.QueryTokens))
             {
                 token.RelatedTermsForRangeGrouping.Add(manager.RangeId, manager.Book.MetaUserContent.ResolveNoteTermTermList(token.QueryTokens).Where(x => manager.TermSubset.Contains(x.Id)).ToDictionary(X => X.Id, X => X.Value));
-                // As in ParseNoteName, First() throws when no candidate survives the TermSubset
-                // filter.
-                token.Terms.Add(token.RelatedTermsForRangeGrouping[manager.RangeId].First().Key);
+                token.Terms.UnionWith(token.RelatedTermsForRangeGrouping[manager.RangeId].Keys.Take(1));
 
                 if (token.RelatedTermsForRangeGrouping[manager.RangeId].Count > 0)
                 {

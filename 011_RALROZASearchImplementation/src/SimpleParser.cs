@@ -479,7 +479,7 @@ namespace RALROZA.Search.Implementation
                 // token.
                 tmpToken.ParseState |= ParseResult.Header;
                 if (manager.rawTokens[queryTokenCTR + offset].Type == TOKENTYPE.SPACE) offset++;
-                if ((manager.rawTokens[queryTokenCTR + offset].Type & (TOKENTYPE.BOOKMARK | TOKENTYPE.COMMUNITY | TOKENTYPE.SUBMISSION | TOKENTYPE.CONTENT | TOKENTYPE.CHAPTER | TOKENTYPE.ANNOTATION)) > 0)
+                if ((manager.rawTokens[queryTokenCTR + offset].Type & (TOKENTYPE.BOOKMARK | TOKENTYPE.COMMUNITY | TOKENTYPE.SUBMISSION | TOKENTYPE.CONTENT | TOKENTYPE.CHAPTER | TOKENTYPE.ANNOTATION | TOKENTYPE.HIGHLIGHT | TOKENTYPE.NOTE)) > 0)
                 {
                     var x = manager.rawTokens[queryTokenCTR + offset].Type;
                     if (x == TOKENTYPE.COMMUNITY) tmpToken.ParseState |= ParseResult.COMMUNITY_NEXT;

@@ -6,8 +6,6 @@ using System.Linq;
 using RALROZA.Model.Interfaces.MetaContent;
 using System.Runtime.CompilerServices;
 using System.Text;
-using RALROZA.Model.Interfaces.Common;
-using RALROZA.Utility.Extensions;
 
 namespace RALROZA.Search.Implementation
 {

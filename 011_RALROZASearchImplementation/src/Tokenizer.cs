@@ -83,6 +83,12 @@ namespace RALROZA.Search.Implementation
                     }
                     else
                     {
+                        // An escape after whitespace starts a new text run.
+                        if (currToken.Type == TOKENTYPE.SPACE)
+                        {
+                            tokens.Add(currToken);
+                            currToken = new QueryToken(string.Empty, TOKENTYPE.NONE);
+                        }
                         // The backslash stays in the token text; only the flag records that the
                         // next character is literal.
                         currToken.Token += currChar.ToString();
@@ -167,7 +173,7 @@ namespace RALROZA.Search.Implementation
                     type = TOKENTYPE.BLANK;
                     break;
                 case "\"":
-                    type = TOKENTYPE.QUOTE;
+                    type = TOKENTYPE.PHRASE;
                     break;
                 case @"\":
                     type = TOKENTYPE.ESCAPE;

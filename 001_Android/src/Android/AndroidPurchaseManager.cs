@@ -15,15 +15,10 @@ using Interfaces.Views;
 using RALROZA.AndroidReader;
 using RALROZA.Common;
 using Common.Communication;
-using RALROZA.Common.Controllers.Views;
 using Common.StoreFront;
 using RALROZA.Controllers;
 using RALROZA.Controllers.DTO.Library;
-using RALROZA.Controllers.Controllers.Views;
-using RALROZA.Controllers.Listeners;
 using RALROZA.Controllers.Utilities;
-using RALROZA.Controllers.Views;
-using RALROZA.Interfaces.Controllers;
 using RALROZA.Interfaces;
 using RALROZA.Presenters.Default;
 using RALROZA.Utility.Enums;
@@ -36,7 +31,7 @@ namespace Android
     public class AndroidPurchaseManager : INativePurchaseHandler
     {
         private const string PUBLIC_KEY = "NONE";
-        private readonly ILogManager logger;
+        private readonly ILogManager logger = Service.Log;
         private readonly Guid DefaultPublisher;
         private readonly PurchasePresenter Presenter;
         private readonly Presenter.StorefrontPresenter StorefrontPresenter;
@@ -74,7 +69,7 @@ namespace Android
                 // throws an IllegalStateException where the app hasn't detected view does not have a window (the AlertDialog crashes the app)
                 await Task.Delay(1000);
 
-                currentFactory.currentPurchaseSockets[creditPackId] = activeSocket;
+                currentFactory.currentPurchaseSockets[creditPackId.ToLower()] = activeSocket;
 
                 var purchaseListener = new PurchaseUpdateListener();
                 purchaseListener.Initialize(this, currentFactory.currentPurchaseSockets, logger);

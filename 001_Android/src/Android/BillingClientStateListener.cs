@@ -89,15 +89,13 @@ namespace Android
             }
             else
             {
-                connectionTaskCompletionSource.SetResult(false);
+                connectionTaskCompletionSource.TrySetResult(false);
             }
         }
 
         public void OnBillingServiceDisconnected()
         {
-            // SetResult throws if the task was already completed, so a disconnect arriving after a
-            // setup failure raises here.
-            connectionTaskCompletionSource.SetResult(false);
+            connectionTaskCompletionSource.TrySetResult(false);
         }
     }
 }

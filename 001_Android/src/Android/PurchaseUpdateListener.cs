@@ -1,5 +1,4 @@
 using Android.BillingClient.Api;
-using GooglePlayBilling;
 using RALROZA.Common;
 using RALROZA.Controllers.DTO.Library;
 using System;
@@ -29,7 +28,14 @@ namespace Android
             this.logger = logger;
             this.handler = handler;
 
-            this.billingHelper = new GooglePlayBillingHelper();
+            try
+            {
+                this.billingHelper = new GooglePlayBillingHelper();
+            }
+            catch (Exception e)
+            {
+                logger?.Error("Error adding Google Play billing helper: " + e.Message);
+            }
 
             var pendingPurchasesParams = PendingPurchasesParams.NewBuilder()
                 .EnableOneTimeProducts()

@@ -15,8 +15,6 @@ using RALROZA.Interfaces;
 using RALROZA.Model.Interfaces.Configuration;
 using RALROZA.Model.Interfaces.MetaContent;
 using RALROZA.Model.sqlitenet.Configuration;
-using RALROZA.Model.sqlitenet.MetaUserContent;
-using RALROZA.Presenter;
 using RALROZA.Presenters.Default;
 using RALROZA.Presenters.Interfaces;
 using RALROZA.Utility.Enums;
@@ -70,7 +68,7 @@ namespace RALROZA.Controllers.Utilities
 						throw new Exception("Could not fetch key from SecureStorage. The keychain could not be reached.");
 					}
 
-					ps = Encoding.UTF8.GetBytes(keyString);
+					ps = Encoding.UTF8.GetBytes(keyString ?? "");
 				}
 
 				if (user == null)

@@ -10,9 +10,8 @@ using RALROZA.Controllers.DTO;
 using RALROZA.Controllers.Requests;
 using RALROZA.Controllers.Routing;
 using RALROZA.Controllers.ViewHandlers;
-using RALROZA.Interfaces.Service;
+using static RALROZA.Interfaces.Service;
 using RALROZA.Presenters.Default;
-using RALROZA.Resources;
 using RALROZA.Utility.Enums;
 using RALROZA.Views.Interfaces;
 

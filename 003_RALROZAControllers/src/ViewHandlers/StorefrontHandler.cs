@@ -19,7 +19,7 @@ using RALROZA.Controllers.Requests;
 using RALROZA.Controllers.Routing;
 using RALROZA.Interfaces;
 using RALROZA.Model.Interfaces.Configuration;
-using RALROZA.Presenter;
+using Presenter;
 using RALROZA.Presenters.Default;
 using RALROZA.Utility.Enums;
 

@@ -69,12 +69,12 @@ namespace Indexer
 
             // Escapes any & that does not start an entity (letters then ;, or # plus three digits
             // then ;), so that setting InnerXml below does not fail on a bare ampersand.
-            var innerXml = Regex.Replace(text, @"&(?!(\w*;|#[0-9]{3};))", "&amp;").Trim();
+            var innerXml = Regex.Replace(text.Replace("&nbsp;", " "), @"&(?!(\w*;|#[0-9]{3};))", "&amp;").Trim();
             // Every < is escaped, so tags in the text become literal characters rather than child
-            // elements. The string read back from InnerXml is what gets tokenized.
+            // elements. The text read back from InnerText, entities decoded, is what gets tokenized.
             contentContainer.DocumentElement.InnerXml = innerXml.Replace("<", "&lt;"); //Set the incoming string to the document and it will parse it out
             
-            return Index(appendingOrderedContent, contentContainer.DocumentElement.InnerXml);
+            return Index(appendingOrderedContent, contentContainer.DocumentElement.InnerText);
         }
 
         public int IndexXMLTextNode(List<int> appendingOrderedContent, XmlReader reader)

@@ -1,7 +1,6 @@
 using Common.Announcement;
 using Common.Communication;
 using Communication;
-using Communication.Sender;
 using RALROZA;
 using RALROZA.Common;
 using RALROZA.Communication;
@@ -142,8 +141,7 @@ namespace Presenter
 
             if (response.Status != RALROZA.Common.StatusCode.Success)
             {
-                // This message says "attachments" even though the request here is for scores.
-                throw new Exception($"Could not download attachments. Comm status was {response.Status}");
+                throw new Exception($"Could not download scores. Comm status was {response.Status}");
             }
 
             if (response.AnnouncementScores == null)
@@ -172,9 +170,7 @@ namespace Presenter
             }
             catch (Exception e)
             {
-                // The exception is passed as a format argument, and the format string has no
-                // placeholder for it.
-                Log.WarnFormat("Could not fetch announcement attachments.", e);
+                Log.Warn("Could not fetch announcement attachments.", e);
             }
         }
 

@@ -6,7 +6,6 @@ using RALROZA.Communication;
 using RALROZA.Model;
 using RALROZA.Model.Interfaces.Configuration;
 using Common.StoreFront;
-using Communication.Sender;
 using Communication;
 using Communication.DTO;
 using Interfaces.Model.Configuration;
@@ -117,8 +116,8 @@ namespace Presenter
             foreach (var cell in storeListingCells)
             {
                 // The cast requires the configuration to return StoreListingCell instances from
-                // Model_sqlitenet. Any other implementation throws InvalidCastException.
-                var c = (Model_sqlitenet.Configuration.StoreListingCell)cell;
+                // RALROZA.Model.sqlitenet. Any other implementation throws InvalidCastException.
+                var c = (RALROZA.Model.sqlitenet.Configuration.StoreListingCell)cell;
                 c.IndexFirst = 0;
                 c.IndexLast = lastIndex;
                 c.Index = index;
@@ -165,7 +164,7 @@ namespace Presenter
                 var latestVersionDate = DateTime.MinValue;
                 foreach (var version in title.Versions)
                 {
-                    var versionMeta = versionConverter.Deserialize(TableRef.Ver, version.MetaData) as VersionMeta;
+                    var versionMeta = versionConverter.Deserialize(TableRef.VersionMeta, version.MetaData) as VersionMeta;
                     if (versionMeta.CoverImage == null || versionMeta.CoverImage.Length == 0)
                     {
                         continue;

@@ -9,7 +9,6 @@ using RALROZA.Controllers.Utilities;
 using Localization;
 using Android.Widget;
 using Android.Webkit;
-using Controllers.Utilities;
 using Android.Content;
 using AndroidX.Core.Content;
 using RALROZA.Presenters.Default;
@@ -45,7 +44,6 @@ using Android.Util;
 using AndroidX.Core.App;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using RALROZA.Utilities;
 using Service = RALROZA.Interfaces.Service;
 
 namespace RALROZA.AndroidReader
@@ -577,6 +575,7 @@ namespace RALROZA.AndroidReader
                         catch (ActivityNotFoundException)
                         {
                         }
+                        return true;
                     }
                     //External format
                     if (extLink != null && extLink.Match(urlString).Success || (prefixUrl != null && urlString.StartsWith(prefixUrl)))
@@ -737,8 +736,8 @@ namespace RALROZA.AndroidReader
                         Intent intent = new Intent(Intent.ActionView);
                         intent.SetDataAndType(uri, "application/" + Enum.GetName(typeof(ResourceType), type).ToLower());
                         intent.SetFlags(ActivityFlags.NoHistory);
-                        intent.SetFlags(ActivityFlags.NewTask | ActivityFlags.NewDocument);
-                        intent.SetFlags(ActivityFlags.GrantReadUriPermission);
+                        intent.AddFlags(ActivityFlags.NewTask | ActivityFlags.NewDocument);
+                        intent.AddFlags(ActivityFlags.GrantReadUriPermission);
                         MainActivity.Instance.StartActivity(Intent.CreateChooser(intent, MediaView.LABEL_CHOOSE_APP + ":"));
                     }
                     catch (Exception e)

@@ -1,5 +1,4 @@
 using Common.Communication;
-using Common.Models;
 using ProtoBuf;
 using RALROZA.Common;
 using RALROZA.Model;

@@ -6,7 +6,7 @@ namespace RALROZA.Common
     [ProtoContract]
     public class UpdateCollection : ICommonUpdateCollection
     {
-        [ProtoMember(0)]
+        [ProtoMember(4)]
         public Guid StartingVersionUId { get; set; }
         /// <summary>
         /// Member names are used as they stand; protobuf-net reads only the tag numbers.

@@ -89,9 +89,7 @@ public class AnnotationData : IAnnotationData
         Note = data.Note;
         LastUpdate = data.LastUpdate;
         AnnotationTypeId = data.AnnotationTypeId;
-        // AnnotationTypeRowUID is assigned from itself, not from data, so the copy starts without
-        // it.
-        AnnotationTypeRowUID = AnnotationTypeRowUID;
+        AnnotationTypeRowUID = data.AnnotationTypeRowUID;
         RowUID = data.RowUID;
     }
 }
@@ -583,6 +581,7 @@ public class CommunityPackage
 }
 
 [ProtoContract()]
+[ProtoInclude(5, typeof(AnnotationRangeData))]
 public class RangeData : IRangeData
 {
     [ProtoMember(1)]

@@ -8,7 +8,6 @@ using Android.Views;
 using Android.Webkit;
 using Android.Widget;
 using AndroidX.Core.Content;
-using Model.UserConfiguration;
 using RALROZA.AndroidReader.Src;
 using RALROZA.AndroidReader.Src.Utils;
 using RALROZA.Common;
@@ -17,7 +16,6 @@ using RALROZA.Controllers.DTO;
 using RALROZA.Controllers.DTO.Library;
 using RALROZA.Controllers.Utilities;
 using RALROZA.Model;
-using RALROZA.Utility.DTO;
 using RALROZA.Utility.Enums;
 using System;
 using System.IO;
@@ -28,10 +26,10 @@ using System.Net.Security;
 using System.Net;
 using System.Threading;
 using System.Threading.Tasks;
-using GooglePlayBilling;
 using Localization;
 using Microsoft.Maui.ApplicationModel;
 using Interfaces.Views;
+using Resource = Android.Resource;
 
 namespace RALROZA.AndroidReader.Activities
 {
@@ -93,7 +91,7 @@ namespace RALROZA.AndroidReader.Activities
             }
             catch (Exception e)
             {
-                ReaderApplication.AttemptConnectFatalError(e, RALROZA.Utility.Enums.Platform.iOS);
+                ReaderApplication.AttemptConnectFatalError(e, RALROZA.Utility.Enums.Platform.Android);
                 throw;
             }
         }

@@ -141,7 +141,8 @@ namespace RALROZA.Communication.BuildManifestModels
     {
           Skip,
           Overwrite,
-          New
+          New,
+          doNothing = Skip
     }
 
     public enum OnFinishState

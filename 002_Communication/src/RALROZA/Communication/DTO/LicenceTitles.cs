@@ -1,10 +1,10 @@
 using RALROZA.Common;
-using RALROZA.Common.StoreFront;
-using RALROZA.Common.Utility;
+using Common.StoreFront;
+using Common.Utility;
 using RALROZA.Model;
 using ProtoBuf;
 
-namespace RALROZA.Communication.DTO
+namespace Communication.DTO
 {
     /// <summary>
     /// Titles is not serialized; only the _Titles list travels on the wire, so the public accessor

@@ -1,7 +1,7 @@
 using RALROZA.Common;
-using RALROZA.Common.Communication;
+using Common.Communication;
 using RALROZA.Common.Professor;
-using RALROZA.Common.Utility;
+using Common.Utility;
 using RALROZA.Model;
 using RALROZA.Model.Professor;
 using ProtoBuf;
@@ -9,7 +9,7 @@ using System;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 
-namespace RALROZA.Communication.DTO
+namespace Communication.DTO
 {
     [ProtoContract]
     public class PostChatRequest : IPostChatRequest

@@ -1,14 +1,14 @@
 using RALROZA.Common;
-using RALROZA.Common.Communication;
+using Common.Communication;
 using RALROZA.Common.Professor;
-using RALROZA.Common.Utility;
+using Common.Utility;
 using RALROZA.Model;
 using RALROZA.Model.Professor;
 using ProtoBuf;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 
-namespace RALROZA.Communication.DTO
+namespace Communication.DTO
 {
     [ProtoContract]
     public class PostChatResponse : IPostChatResponse

@@ -1,13 +1,11 @@
 using RALROZA.Common;
-using RALROZA.Common.Communication;
-using RALROZA.Model.ProgramPublication;
-using RALROZA.Model.ProgramPublication.Common;
+using Common.Communication;
 using ProtoBuf;
 using System;
 using System.IO.Compression;
 using System.Text.Json.Serialization;
 
-namespace RALROZA.Communication.DTO
+namespace Communication.DTO
 {
     /// <summary>
     /// Only the three numbered members are serialized.

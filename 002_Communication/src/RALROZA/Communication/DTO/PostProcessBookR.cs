@@ -1,11 +1,10 @@
 using RALROZA.Common;
-using RALROZA.Common.Communication;
-using RALROZA.Model.ProgramPublication.Common;
+using Common.Communication;
 using ProtoBuf;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 
-namespace RALROZA.Communication.DTO
+namespace Communication.DTO
 {
     [ProtoContract]
     public class PostProcessBookR : IPostProcessBookR

@@ -1,13 +1,13 @@
 using RALROZA.Common;
-using RALROZA.Common.Communication;
-using RALROZA.Common.Utility;
+using Common.Communication;
+using Common.Utility;
 using RALROZA.Model;
 using ProtoBuf;
 using System;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 
-namespace RALROZA.Communication.DTO
+namespace Communication.DTO
 {
     [ProtoContract]
     public class PurchaseProduct : IPurchaseProduct

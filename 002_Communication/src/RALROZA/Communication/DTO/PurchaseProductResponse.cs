@@ -1,18 +1,14 @@
 using RALROZA.Common;
-using RALROZA.Common.Communication;
-using RALROZA.Common.Utility;
+using Common.Communication;
+using Common.Utility;
 using RALROZA.Model;
 using ProtoBuf;
 using System;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 
-namespace RALROZA.Communication.DTO
+namespace Communication.DTO
 {
-    /// <summary>
-    /// None of these properties carry ProtoMember, so this message serializes with no fields and
-    /// Status, ProtocolId and SessionRef arrive as defaults.
-    /// </summary>
     [ProtoContract]
     public class PurchaseProductResponse : IPurchaseProductResponse
     {
@@ -24,8 +20,11 @@ namespace RALROZA.Communication.DTO
             this.SessionRef = sessionRef;
         }
 
+        [ProtoMember(1)]
         public StatusCode Status { get; set; }
+        [ProtoMember(2)]
         public int ProtocolId { get; set; }
+        [ProtoMember(3)]
         public Guid SessionRef { get; set; }
     }
 }

@@ -1,16 +1,12 @@
 using ProtoBuf;
 using RALROZA.Common;
-using RALROZA.Common.Communication;
-using RALROZA.Common.Inventory;
-using RALROZA.Common.Utility;
+using Common.Communication;
+using Common.Utility;
 using RALROZA.Model;
-using RALROZA.Model.Inventory;
-using RALROZA.Model.StoreFront;
-using RALROZA.Utility;
 using System;
 using System.Text.Json.Serialization;
 
-namespace RALROZA.Communication.DTO
+namespace Communication.DTO
 {
     [ProtoContract]
     public partial class PurchaseUnitProductResponse : IPurchaseUnitProductResponse

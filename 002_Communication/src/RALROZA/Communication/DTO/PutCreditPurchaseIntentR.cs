@@ -1,14 +1,13 @@
 using RALROZA.Common;
-using RALROZA.Common.Communication;
-using RALROZA.Common.Purchasing;
-using RALROZA.Common.Utility;
+using Common.Communication;
+using Common.Utility;
 using RALROZA.Model;
 using ProtoBuf;
 using System;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 
-namespace RALROZA.Communication.DTO
+namespace Communication.DTO
 {
     /// <summary>
     /// The response echoes the request fields and adds the payment intent id and client secret as

@@ -1,12 +1,12 @@
 using RALROZA.Common;
-using RALROZA.Common.Utility;
+using Common.Utility;
 using RALROZA.Model;
 using ProtoBuf;
 using System;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 
-namespace RALROZA.Communication.DTO
+namespace Communication.DTO
 {
     /// <summary>
     /// Carries no attachment data back; the result is shown by Status and Notification.

@@ -86,9 +86,9 @@ namespace RALROZA.Indexer.Implementation
                                 contentMeta.Add(currentTerm, new List<int>());
                             }
 
-                            // Added after terms.Add, so positions are 1-based. The first word gets
-                            // 1.
-                            contentMeta[currentTerm].Add(terms.Count);
+                            // Positions are 0-based, the word's index in Terms, like the field
+                            // ranges.
+                            contentMeta[currentTerm].Add(terms.Count - 1);
 
                             foreach (var ctx in fieldContext)
                             {

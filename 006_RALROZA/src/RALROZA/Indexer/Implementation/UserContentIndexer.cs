@@ -72,8 +72,7 @@ namespace RALROZA.Indexer.Implementation
                                 contentMeta.Add(currentTerm, new List<int>());
 
                             // Recorded before terms.Add, so positions are 0-based and equal the
-                            // word's index in Terms. This differs from ContentIndexer's 1-based
-                            // positions.
+                            // word's index in Terms.
                             contentMeta[currentTerm].Add(terms.Count);
 
                             terms.Add(currentTerm);

@@ -4,7 +4,7 @@ using System.Diagnostics;
 using Common.Communication;
 using RALROZA.Common;
 using RALROZA.Communication;
-using RALROZA.Interfaces.Service;
+using static RALROZA.Interfaces.Service;
 
 namespace RALROZA.Presenters.Default
 {
@@ -14,8 +14,7 @@ namespace RALROZA.Presenters.Default
 
         public IGetPublisherInfoResponse GetPublisherInfo(int publisherId)
         {
-            // Both locals must be definitely assigned before they are passed by ref. The channel
-            // may overwrite them, but this method never reads them afterwards.
+            // The channel sets both locals, but this method never reads them afterwards.
             StatCode status = default;
             UserSessionStatusValues sessionValues = default;
             try
@@ -24,16 +23,16 @@ namespace RALROZA.Presenters.Default
                 // error.
                 var stopwatch = new Stopwatch();
                 stopwatch.Start();
-                var Response = channel.GetPublisherInfo(channel.ProtocolId, Session, publisherId, ref status, ref sessionValues);
+                var Response = channel.GetPublisherInfo(channel.ProtocolId, Session, publisherId, out status, out sessionValues);
                 stopwatch.Stop();
-                Log.InfoFormat("GetSpotlightProductsRequest request took {0} ms", stopwatch.ElapsedMilliseconds);
+                Log.InfoFormat("GetPublisherInfo request took {0} ms", stopwatch.ElapsedMilliseconds);
                 return Response;
             }
             catch (Exception ex)
             {
                 // The exception is passed as log4net's separate exception argument, so its type
                 // and stack trace are logged next to the message.
-                Log.Error("Failed to get spotlight products. Exception was: ", ex);
+                Log.Error("Failed to get publisher info. Exception was: ", ex);
                 // Every exception becomes null, and a null returned by the channel itself passes
                 // through too. Callers must null-check and cannot tell the two cases apart.
                 return null;
@@ -48,7 +47,7 @@ namespace RALROZA.Presenters.Default
             {
                 var stopwatch = new Stopwatch();
                 stopwatch.Start();
-                var Response = channel.GetUserStoreBalance(channel.ProtocolId, Session, ref status, ref sessionValues);
+                var Response = channel.GetUserStoreBalance(channel.ProtocolId, Session, out status, out sessionValues);
                 stopwatch.Stop();
                 Log.InfoFormat("GetUserStoreBalance request took {0} ms", stopwatch.ElapsedMilliseconds);
                 return Response;
@@ -72,14 +71,14 @@ namespace RALROZA.Presenters.Default
             {
                 var stopwatch = new Stopwatch();
                 stopwatch.Start();
-                var Response = channel.PurchaseUnitProduct(channel.ProtocolId, Session, dataTransactionType, dataQuantity, ref status, ref sessionValues);
+                var Response = channel.PurchaseUnitProduct(channel.ProtocolId, Session, dataTransactionType, dataQuantity, out status, out sessionValues);
                 stopwatch.Stop();
-                Log.InfoFormat("GetUserStoreBalance request took {0} ms", stopwatch.ElapsedMilliseconds);
+                Log.InfoFormat("PurchaseUnitProduct request took {0} ms", stopwatch.ElapsedMilliseconds);
                 return Response;
             }
             catch (Exception ex)
             {
-                Log.Error("Failed to get User Store Balance. Exception was: ", ex);
+                Log.Error("Failed to purchase unit product. Exception was: ", ex);
                 return null;
             }
         }
@@ -95,7 +94,7 @@ namespace RALROZA.Presenters.Default
             {
                 var stopwatch = new Stopwatch();
                 stopwatch.Start();
-                var Response = channel.GetCreditPacks(channel.ProtocolId, Session, targetMarketplace, ref status, ref sessionValues);
+                var Response = channel.GetCreditPacks(channel.ProtocolId, Session, targetMarketplace, out status, out sessionValues);
                 stopwatch.Stop();
                 Log.InfoFormat("GetCreditPacks request took {0} ms", stopwatch.ElapsedMilliseconds);
                 return Response;
@@ -119,7 +118,7 @@ namespace RALROZA.Presenters.Default
             {
                 var stopwatch = new Stopwatch();
                 stopwatch.Start();
-                var Response = channel.CalculateTaxesRequest(channel.ProtocolId, Session, billingInfo, productId, ref status, ref sessionValues);
+                var Response = channel.CalculateTaxesRequest(channel.ProtocolId, Session, billingInfo, productId, out status, out sessionValues);
                 stopwatch.Stop();
                 Log.InfoFormat("Calculate taxes request took {0} ms", stopwatch.ElapsedMilliseconds);
                 return Response;
@@ -142,7 +141,7 @@ namespace RALROZA.Presenters.Default
             {
                 var stopwatch = new Stopwatch();
                 stopwatch.Start();
-                var Response = channel.ValidateAffiliateCodeRequest(channel.ProtocolId, Session, affiliateCode, publisherId, ref status, ref sessionValues);
+                var Response = channel.ValidateAffiliateCodeRequest(channel.ProtocolId, Session, affiliateCode, publisherId, out status, out sessionValues);
                 stopwatch.Stop();
                 Log.InfoFormat("Validate affiliate code request took {0} ms", stopwatch.ElapsedMilliseconds);
                 return Response;
@@ -168,7 +167,7 @@ namespace RALROZA.Presenters.Default
                 stopwatch.Start();
                 // No Session is passed, so account creation runs without a signed-in session. The
                 // password is not written to any log line here.
-                var Response = channel.CreateUserAccountRequest(channel.ProtocolId, email, password, promoConsent, privacyConsent, ref status, ref sessionValues);
+                var Response = channel.CreateUserAccountRequest(channel.ProtocolId, email, password, promoConsent, privacyConsent, out status, out sessionValues);
                 stopwatch.Stop();
                 Log.InfoFormat("Create User Account request took {0} ms", stopwatch.ElapsedMilliseconds);
                 // If the channel returns null, reading Status throws inside the try, so the caller
@@ -194,7 +193,7 @@ namespace RALROZA.Presenters.Default
                 var stopwatch = new Stopwatch();
                 stopwatch.Start();
                 // Like account creation, this sends no Session and needs only the email.
-                var Response = channel.ForgotPasswordReset(channel.ProtocolId, email, ref status, ref sessionValues);
+                var Response = channel.ForgotPasswordReset(channel.ProtocolId, email, out status, out sessionValues);
                 stopwatch.Stop();
                 Log.InfoFormat("Forgot Password Reset request took {0} ms", stopwatch.ElapsedMilliseconds);
                 return Response.Status;

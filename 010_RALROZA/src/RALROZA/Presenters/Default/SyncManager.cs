@@ -4,20 +4,13 @@ using RALROZA.Common.Professor;
 using RALROZA.Interfaces;
 using RALROZA.Model;
 using RALROZA.Communication;
-using RALROZA.Common.StoreFront;
 using System.Diagnostics;
 using Common.StoreFront;
-using RALROZA.Common.Models;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Runtime.Serialization.Json;
-using Common.Models;
-using RALROZA.Communication.DTO;
-using RALROZA.Communication.DTO.Model;
-using Common.DTOs;
-using RALROZA.Models;
 using System.Collections.Concurrent;
 using System.Threading.Tasks;
 
@@ -312,7 +305,7 @@ namespace RALROZA.Presenters.Default
 			}
 			catch (Exception ex)
 			{
-				Service.Log?.Error($"Could not GetProcessingUserTitles. Exception was: ", ex);
+				Service.Log?.Error($"Could not DeleteUserTitle. Exception was: ", ex);
 			}
 
 			return response;
@@ -490,7 +483,7 @@ namespace RALROZA.Presenters.Default
 			}
 			catch (Exception ex)
 			{
-				Service.Log.Error("Could not download user form submission(s). Exception was: ", ex);
+				Service.Log.Error("Could not download announcement attachments. Exception was: ", ex);
 				return null;
 			}
 		}
@@ -511,7 +504,7 @@ namespace RALROZA.Presenters.Default
 			}
 			catch (Exception ex)
 			{
-				Service.Log.Error("Could not download user form submission(s). Exception was: ", ex);
+				Service.Log.Error("Could not download announcement scores. Exception was: ", ex);
 				return null;
 			}
 		}

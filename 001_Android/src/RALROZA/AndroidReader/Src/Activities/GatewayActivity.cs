@@ -12,7 +12,6 @@ using RALROZA.Common;
 using Common.Communication;
 using Common.StoreFront;
 using RALROZA.Controllers.DTO;
-using RALROZA.Controllers.DTO.CreditPurchase;
 using RALROZA.Controllers.DTO.Library;
 using RALROZA.Controllers.Utilities;
 using RALROZA.Utility.Enums;

@@ -2,7 +2,7 @@ using System;
 using ProtoBuf;
 using RALROZA.Common;
 
-namespace Communication.DTO.RALROZA.Communication
+namespace Communication.DTO
 {
     [ProtoContract]
     public class RequWritableInfo : ITerminalRequest, IRequestWritableInfo, IRequestPattern

@@ -1,0 +1,7 @@
+namespace RALROZA.Controllers.DTO.Library
+{
+    public enum StoreMessageType
+    {
+        Success,
+    }
+}

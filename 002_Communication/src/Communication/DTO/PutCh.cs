@@ -1,0 +1,40 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Common.Communication;
+using ProtoBuf;
+using RALROZA.Common;
+using RALROZA.Communication;
+using RALROZA.Model;
+
+namespace Communication.DTO;
+
+[ProtoContract]
+public class PutCh : IPutChunk
+{
+    public PutCh() { }
+
+    public PutCh(int protocolId, Guid versionRef, Guid sessionRef, int endRange, int startRange, TableRef tableIds, IEnumerable<ICorrelatedIds> rows)
+    {
+        ProtocolId = protocolId;
+        VersionRef = versionRef;
+        SessionRef = sessionRef;
+        EndRange = endRange;
+        StartRange = startRange;
+        TableIds = tableIds;
+        Rows = rows;
+    }
+
+    [ProtoMember(1)] public int ProtocolId { get; set; }
+    [ProtoMember(2)] public Guid SessionRef { get; set; }
+    [ProtoMember(3)] public Guid VersionRef { get; set; }
+    [ProtoMember(4)] public int StartRange { get; set; }
+    [ProtoMember(5)] public int EndRange { get; set; }
+    [ProtoMember(6)] public TableRef TableIds { get; set; }
+    public IEnumerable<ICorrelatedIds> Rows
+    {
+        get => _Rows;
+        set => _Rows = value?.OfType<CorrelatedIds>().ToList();
+    }
+    [ProtoMember(7)] public List<CorrelatedIds> _Rows { get; set; } = new List<CorrelatedIds>();
+}

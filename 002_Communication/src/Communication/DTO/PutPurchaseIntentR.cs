@@ -1,0 +1,24 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Common.Communication;
+using ProtoBuf;
+using RALROZA.Common;
+using RALROZA.Communication;
+using RALROZA.Model;
+
+namespace Communication.DTO;
+
+[ProtoContract]
+public class PutPurchaseIntentR : IPutPurchaseIntentResponse
+{
+    public PutPurchaseIntentR() { }
+
+    [ProtoMember(1)] public StatusCode Status { get; set; }
+    [ProtoMember(2)] public int ProtocolId { get; set; }
+    [ProtoMember(3)] public Guid SessionRef { get; set; }
+    [ProtoMember(4)] public Guid PublisherRef { get; set; }
+    [ProtoMember(5)] public int StoreId { get; set; }
+    [ProtoMember(6)] public string ProductCode { get; set; }
+    [ProtoMember(7)] public Guid TransactionRef { get; set; }
+}

@@ -1,0 +1,29 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Common.Communication;
+using ProtoBuf;
+using RALROZA.Common;
+using RALROZA.Communication;
+using RALROZA.Model;
+
+namespace Communication.DTO;
+
+[ProtoContract]
+public class RequAccess : IRequestAccess
+{
+    public RequAccess() { }
+
+    public RequAccess(int protocolId, Guid titleRef, Guid versionRef, Guid sessionRef)
+    {
+        ProtocolId = protocolId;
+        TitleRef = titleRef;
+        VersionRef = versionRef;
+        SessionRef = sessionRef;
+    }
+
+    [ProtoMember(1)] public int ProtocolId { get; set; }
+    [ProtoMember(2)] public Guid SessionRef { get; set; }
+    [ProtoMember(3)] public Guid TitleRef { get; set; }
+    [ProtoMember(4)] public Guid VersionRef { get; set; }
+}

@@ -1,0 +1,21 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Common.Communication;
+using ProtoBuf;
+using RALROZA.Common;
+using RALROZA.Communication;
+using RALROZA.Model;
+
+namespace Communication.DTO;
+
+[ProtoContract]
+public class RequBuildShellR : IRequestBuildShellResponse
+{
+    public RequBuildShellR() { }
+
+    [ProtoMember(1)] public StatusCode Status { get; set; }
+    [ProtoMember(2)] public int ProtocolId { get; set; }
+    [ProtoMember(3)] public Guid SessionRef { get; set; }
+    [ProtoMember(4)] public Guid VersionRef { get; set; }
+}

@@ -1,0 +1,40 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Common.Communication;
+using ProtoBuf;
+using RALROZA.Common;
+using RALROZA.Communication;
+using RALROZA.Model;
+
+namespace Communication.DTO;
+
+[ProtoContract]
+public class RequMigratableUcR : IRequestMigratableUCDownloadResponse
+{
+    public RequMigratableUcR() { }
+
+    [ProtoMember(1)] public StatusCode Status { get; set; }
+    [ProtoMember(2)] public int ProtocolId { get; set; }
+    [ProtoMember(3)] public Guid SessionRef { get; set; }
+    [ProtoMember(4)] public Guid VersionRef { get; set; }
+    public IEnumerable<IUCTableRows> NewRows
+    {
+        get => _NewRows;
+        set => _NewRows = value?.OfType<UCTableRows>().ToList();
+    }
+    [ProtoMember(5)] public List<UCTableRows> _NewRows { get; set; } = new List<UCTableRows>();
+    public IEnumerable<IUCTableRows> ModifiedRows
+    {
+        get => _ModifiedRows;
+        set => _ModifiedRows = value?.OfType<UCTableRows>().ToList();
+    }
+    [ProtoMember(6)] public List<UCTableRows> _ModifiedRows { get; set; } = new List<UCTableRows>();
+    public IEnumerable<IUCTableRows> DeletedRows
+    {
+        get => _DeletedRows;
+        set => _DeletedRows = value?.OfType<UCTableRows>().ToList();
+    }
+    [ProtoMember(7)] public List<UCTableRows> _DeletedRows { get; set; } = new List<UCTableRows>();
+    [ProtoMember(8)] public long Notification { get; set; }
+}

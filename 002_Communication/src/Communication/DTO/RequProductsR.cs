@@ -1,0 +1,26 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Common.Communication;
+using ProtoBuf;
+using RALROZA.Common;
+using RALROZA.Communication;
+using RALROZA.Model;
+
+namespace Communication.DTO;
+
+[ProtoContract]
+public class RequProductsR : IRequestProductsResponse
+{
+    public RequProductsR() { }
+
+    [ProtoMember(1)] public StatusCode Status { get; set; }
+    [ProtoMember(2)] public int ProtocolId { get; set; }
+    [ProtoMember(3)] public Guid SessionRef { get; set; }
+    public IEnumerable<IProductInfo> Products
+    {
+        get => _Products;
+        set => _Products = value?.OfType<ProductInfo>().ToList();
+    }
+    [ProtoMember(4)] public List<ProductInfo> _Products { get; set; } = new List<ProductInfo>();
+}

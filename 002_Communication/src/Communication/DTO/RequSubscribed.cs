@@ -1,0 +1,33 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Common.Communication;
+using ProtoBuf;
+using RALROZA.Common;
+using RALROZA.Communication;
+using RALROZA.Model;
+
+namespace Communication.DTO;
+
+[ProtoContract]
+public class RequSubscribed : IRequestSubscribed
+{
+    public RequSubscribed() { }
+
+    public RequSubscribed(int protocolId, Guid sessionRef, Guid publisherRef, string language, string token, DateTime? lastUpdate)
+    {
+        ProtocolId = protocolId;
+        SessionRef = sessionRef;
+        PublisherRef = publisherRef;
+        Language = language;
+        Token = token;
+        LastUpdate = lastUpdate;
+    }
+
+    [ProtoMember(1)] public int ProtocolId { get; set; }
+    [ProtoMember(2)] public Guid SessionRef { get; set; }
+    [ProtoMember(3)] public Guid PublisherRef { get; set; }
+    [ProtoMember(4)] public string Language { get; set; }
+    [ProtoMember(5)] public string Token { get; set; }
+    [ProtoMember(6)] public DateTime? LastUpdate { get; set; }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace RALROZA.Controllers.DTO
+{
+	/// <summary>
+	/// The data of a route that takes none.
+	/// </summary>
+	public class Empty
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace RALROZA.Controllers.DTO
+{
+	public class ForgotPasswordR
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Controllers.DTO.Storefront
+{
+	public class CreateCreditPurchaseIntent
+	{
+		public string CreditPackId { get; set; }
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Controllers.DTO.Storefront
+{
+	public class ExecuteCreditPurchaseR
+	{
+		public bool Success { get; set; }
+	}
+}

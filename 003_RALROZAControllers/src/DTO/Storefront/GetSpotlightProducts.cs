@@ -1,0 +1,9 @@
+using System;
+
+namespace RALROZA.Controllers.DTO.Storefront
+{
+	public class GetSpotlightProducts
+	{
+		public long? PublisherId { get; set; }
+	}
+}

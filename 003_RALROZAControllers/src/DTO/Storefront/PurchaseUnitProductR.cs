@@ -1,0 +1,8 @@
+using System;
+
+namespace Controllers.DTO.Storefront
+{
+	public class PurchaseUnitProductR
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace RALROZA.Controllers.DTO.Storefront
+{
+	public class SearchStoreListings
+	{
+		public string Query { get; set; }
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace RALROZA.Controllers.Requests
+{
+	public class ForgotPassword
+	{
+		public string Email { get; set; }
+	}
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace RALROZA.Controllers.Requests
+{
+	public class TocGetInitial
+	{
+	}
+}

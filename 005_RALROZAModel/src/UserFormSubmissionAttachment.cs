@@ -1,0 +1,24 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Common.Communication;
+using ProtoBuf;
+using RALROZA.Common;
+using Common.Announcement;
+using Common.StoreFront;
+using Common.Utility;
+
+namespace RALROZA.Model;
+
+[ProtoContract]
+public class UserFormSubmissionAttachment : IUserFormSubmissionAttachment
+{
+    [ProtoMember(1)] public Int64 TableId { get; set; }
+    [ProtoMember(2)] public Int64 UserFormSubmissionId { get; set; }
+    [ProtoMember(3)] public string AttachmentExtension { get; set; }
+    [ProtoMember(4)] public byte[] AttachmentData { get; set; }
+    [ProtoMember(5)] public DateTime CreationDate { get; set; }
+    [ProtoMember(6)] public DateTime LastModificationDate { get; set; }
+    [ProtoMember(7)] public Guid TableGuid { get; set; }
+    [ProtoMember(8)] public string Name { get; set; }
+}

@@ -1,0 +1,261 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
+using Interfaces.Views;
+using Newtonsoft.Json.Linq;
+using Presenter;
+using RALROZA.Common;
+using RALROZA.Communication;
+using RALROZA.Controllers;
+using RALROZA.Controllers.Interfaces;
+using RALROZA.Controllers.Utilities;
+using RALROZA.Interfaces;
+using RALROZA.Model;
+using RALROZA.Model.sqlitenet;
+using RALROZA.Presenters.Default;
+using RALROZA.Utility;
+using RALROZA.Utility.Enums;
+using RALROZA.Views.Interfaces;
+using Server;
+using Xunit;
+
+namespace RALROZA.Tests
+{
+    /// <summary>
+    /// The routes of 003 posted through ReaderApplication.Current.Router as the page posts them,
+    /// against stubs/Server started in-process.
+    /// </summary>
+    [Collection("ReaderApplication")]
+    public class RoutingTests : IDisposable
+    {
+        private const string Reader = "reader@example.org";
+        private const string ReaderPassword = "correct horse";
+
+        private readonly string root = Path.Combine(Path.GetTempPath(), "routing-" + Guid.NewGuid());
+        private readonly StubServer server;
+        private readonly ReaderApplication app;
+
+        public RoutingTests()
+        {
+            Directory.CreateDirectory(root);
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            server = StubServer.Start(port);
+
+            string repository = Path.Combine(root, "BrandingRepository.db");
+            File.Copy(Path.Combine(RepositoryDir(), "001_Android", "Assets", "BrandingRepository.db"), repository);
+            using (var db = SqliteKey.Open(repository, null))
+            {
+                db.Execute("UPDATE AppBranding SET SiteUrl = ?", server.Url);
+            }
+
+            app = new ReaderApplication(Platform.Android, new TestPlatformFactory(), repository, root, "obrefen", "4.0.11", "5410", 800, 600, false);
+            app.CommonFactory.CreateConfiguration(null);
+            app.Launch();
+        }
+
+        private static string RepositoryDir([CallerFilePath] string file = null) => Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), "..", ".."));
+
+        public void Dispose()
+        {
+            server.Dispose();
+            try { Directory.Delete(root, true); } catch (IOException) { }
+        }
+
+        /// <summary>
+        /// Posts the message as the page does and returns the JSON the router hands back to it.
+        /// </summary>
+        private JObject Post(string url, object data, Guid session = default)
+        {
+            var view = new View();
+            ReaderApplication.Current.Router.PostMessage(JObject.FromObject(new { url, sequence = "9", session, data }).ToString(), view);
+            var reply = JObject.Parse((string)view.Sent);
+            Assert.Equal(url, (string)reply["url"]);
+            Assert.Equal("9", (string)reply["sequence"]);
+            return reply;
+        }
+
+        private Guid Login(string username = Reader, string password = ReaderPassword)
+        {
+            var reply = Post("login/login", new { Username = username, Password = password });
+            Assert.Equal("Success", (string)reply["status"]);
+            return (Guid)reply["data"]["Session"];
+        }
+
+        private static StatusCode Result(JObject reply) => reply["data"]["Result"].ToObject<StatusCode>();
+
+        [Fact]
+        public void LoginWithTheRightPasswordOpensASessionAndLogoutEndsIt()
+        {
+            var wrong = Post("login/login", new { Username = Reader, Password = "wrong" });
+            Assert.Equal(StatusCode.INVALID_USERNAME_PASSWORD, Result(wrong));
+            Assert.Equal(Guid.Empty, (Guid)wrong["data"]["Session"]);
+
+            var first = Post("login/login", new { Username = Reader, Password = ReaderPassword, RememberMe = true });
+            Assert.Equal(StatusCode.LoginNoLocalData, Result(first));
+            Assert.Equal(Reader, (string)first["data"]["Username"]);
+            Assert.Equal("obrefen", (string)first["data"]["LibraryKey"]);
+            Guid session = (Guid)first["data"]["Session"];
+            Assert.Equal(Reader, app.AppSession.LoggedInSessions[session].User.Value);
+            Assert.Equal("Success", (string)Post("storefront/getUserStoreBalance", new { }, session)["status"]);
+
+            Assert.Equal("Success", (string)Post("login/logout", new { InvalidateUser = true }, session)["status"]);
+            Assert.False(app.AppSession.LoggedInSessions.ContainsKey(session));
+            Assert.Equal("AuthenticationFailed", (string)Post("storefront/getUserStoreBalance", new { }, session)["status"]);
+
+            var again = Post("login/login", new { Username = Reader, Password = ReaderPassword });
+            Assert.Equal(StatusCode.Success, Result(again));
+            Assert.Equal(StatusCode.UncaughtFail, Result(Post("login/login", new { Username = Reader })));
+        }
+
+        [Fact]
+        public void AnonymousLoginOnlyWhereTheBrandAllowsIt()
+        {
+            Assert.Equal(StatusCode.UncaughtFail, Result(Post("login/login", new { IsAnonymous = true })));
+
+            app.ActiveBrand.IsAnonymousEnabled = true;
+            var reply = Post("login/login", new { IsAnonymous = true });
+
+            Assert.Equal(StatusCode.Success, Result(reply));
+            Assert.Equal("Anonymous", (string)reply["data"]["Username"]);
+            Assert.True(app.AppSession.LoggedInSessions[(Guid)reply["data"]["Session"]].User.IsAnonymous);
+        }
+
+        [Fact]
+        public void AccountCreationChecksItsInputBeforeTheServer()
+        {
+            object Account(string email, string password, string confirm, bool consent) =>
+                new { Email = email, Password = password, ConfirmPassword = confirm, PrivacyConsent = consent };
+
+            Assert.Equal("InvalidParameters", (string)Post("login/createUserAccount", Account("new@example.org", "long enough", "long enougH", true))["status"]);
+            Assert.Equal("InvalidParameters", (string)Post("login/createUserAccount", Account("new@example.org", "abcdefg", "abcdefg", true))["status"]);
+            Assert.Equal("AwaitingUserMissingConsents", (string)Post("login/createUserAccount", Account("new@example.org", "long enough", "long enough", false))["status"]);
+
+            Assert.Equal("Success", (string)Post("login/createUserAccount", Account("new@example.org", "long enough", "long enough", true))["status"]);
+            var taken = Post("login/createUserAccount", Account("new@example.org", "long enough", "long enough", true));
+            Assert.Equal("AuthenticationFailed", (string)taken["status"]);
+            Assert.Contains("already exists", (string)taken["error"]["message"]);
+            Login("new@example.org", "long enough");
+
+            Assert.Equal("Success", (string)Post("login/userForgotPassword", new { Email = "new@example.org" })["status"]);
+            Assert.Equal("UnknownError", (string)Post("login/userForgotPassword", new { Email = "nobody@example.org" })["status"]);
+        }
+
+        [Fact]
+        public void StorefrontRoutesServeListingsPurchasesLicencesBalanceAndAffiliateCodes()
+        {
+            Guid session = Login();
+
+            var slide = Post("storefront/slideStoreListings", new { ObdevexAction = (int)ObdevexAction.Refresh, BatchSize = 2, Index = 0 }, session);
+            Assert.Equal(new[] { "Lighthouse Keeping", "Night Gardens" }, slide["data"]["StoreListings"].Select(l => (string)l["StoreListing"]["Name"]));
+
+            var flow = Post("storefront/flowStoreListings", new { Batches = new object[0], PublisherId = 1 }, session);
+            var cells = Assert.Single(flow["data"]["Batches"])["Nodes"];
+            Assert.Equal(new[] { 0, 1 }, cells.Select(c => (int)c["Index"]));
+
+            Guid tide = Guid.Parse("5b000000-0001-4000-8000-000000000001");
+            Guid term = Guid.Parse("3c000000-0001-4000-8000-000000000001");
+            Guid gardens = Guid.Parse("5b000000-0003-4000-8000-000000000003");
+            Assert.Equal("Night Gardens", (string)Post("storefront/getStoreListing", new { StoreListingRef = gardens }, session)["data"]["StoreListingData"]["StoreListing"]["Name"]);
+            Assert.Equal("Tide Tables", (string)Post("storefront/searchStoreListings", new { Query = "almanac" }, session)["data"]["SearchResults"].Single()["Name"]);
+            Assert.Equal(2, Post("storefront/getSpotlightProducts", new { }, session)["data"]["SpotlightProducts"].Count());
+
+            Post("storefront/purchaseProduct", new { StoreListingRef = tide, StoreListingTermRef = term }, session);
+            Assert.Empty(Post("storefront/getActiveLicences", new { }, session)["data"]["Licences"]);
+            server.PurchasesPaid = true;
+            Post("storefront/purchaseProduct", new { StoreListingRef = tide, StoreListingTermRef = term }, session);
+            long licence = (long)Assert.Single(Post("storefront/getActiveLicences", new { }, session)["data"]["Licences"])["LicenceId"];
+            Assert.Equal("Success", (string)Post("storefront/hideLicence", new { LicenceId = licence }, session)["status"]);
+            Assert.Equal("Success", (string)Post("storefront/deleteLicence", new { LicenceId = licence }, session)["status"]);
+            Assert.Empty(Post("storefront/getActiveLicences", new { }, session)["data"]["Licences"]);
+
+            var balance = Post("storefront/getUserStoreBalance", new { }, session)["data"];
+            Assert.Equal(250, (int)balance["Balance"]);
+            Assert.Equal(100, (int)balance["TitleSlotPrice"]);
+            Assert.Equal("Harbour Press", (string)Post("storefront/getPublisherInfo", new { PublisherId = 1 }, session)["data"]["Name"]);
+
+            var code = Post("storefront/validateAffiliateCode", new { AffiliateCode = "HARBOUR10", PublisherId = 1 }, session)["data"];
+            Assert.Equal(1, (long)code["AffiliateCodeId"]);
+            Assert.Equal(10, (int)code["ReductionAmount"]);
+        }
+
+        [Fact]
+        public void AUserRouteWithoutALoggedInSessionIsRefusedBeforeItsHandlerRuns()
+        {
+            var none = Post("storefront/getUserStoreBalance", new { });
+            Assert.Equal("AuthenticationFailed", (string)none["status"]);
+            Assert.Equal(JTokenType.Null, none["data"].Type);
+
+            Assert.Equal("AuthenticationFailed", (string)Post("tableOfContents/getInitial", new { }, Guid.NewGuid())["status"]);
+            Assert.Equal("InvalidParameters", (string)Post("storefront/noSuchRoute", new { }, Login())["status"]);
+            Assert.Equal("Success", (string)Post("login/logout", new { }, Guid.NewGuid())["status"]);
+        }
+
+        [Fact]
+        public void CallsNoRouteReachesRunOnTheSyncManagerCommonFactoryCreates()
+        {
+            var user = app.AppSession.LoggedInSessions[Login()].User;
+            var sync = app.CommonFactory.CreateSyncManager(false, Guid.Parse(user.SessionUID));
+            var harbour = Guid.Parse("6f1c2a10-0001-4000-8000-000000000001");
+            var tideVersion = Guid.Parse("9d000000-0001-4000-8000-000000000001");
+
+            Assert.Equal("harbour", sync.GetLibraryConfig("harbour", DateTime.MinValue).LibraryConfig.BrandKey);
+            Assert.Single(sync.GetUserPermissions(user.Id, out StatusCode status).UserPermissions);
+            Assert.Equal(StatusCode.SUCCESS, status);
+
+            sync.PutGlobalNote(tideVersion, new GlobalNote { TableGuid = Guid.NewGuid(), Note = "high water" }, new IGlobalNoteRange[0], out status);
+            Assert.Equal("high water", Assert.Single(sync.GetGlobalNotesForVersion(tideVersion, DateTime.MinValue, out status).Notes).Note);
+
+            Guid uploaded = sync.UploadUserBook("Log", new byte[] { 1 }, "log.txt", out status).TitleRef;
+            Assert.Single(sync.GetProcessingUserTitles(out status).UploadedTitles);
+            sync.DeleteUserTitle(uploaded, out status);
+            Assert.Equal(StatusCode.SUCCESS, status);
+            Assert.Equal(2, sync.GetChatTitles().ChatTitles.Count());
+            Assert.Single(sync.GetChatModels().ChatModels);
+
+            var announcements = new AnnouncementPresenter(app.CommonFactory.CreateConfiguration(user), sync);
+            Assert.Equal(2, announcements.DownloadNewAnnouncements(sync, harbour).Count());
+            Assert.Equal(2, announcements.GetAllAnnouncements(harbour).Count());
+        }
+
+        [Fact]
+        public void LoginPresenterMapsWireCodesToViewCodes()
+        {
+            Assert.Equal(StatusCode.Success, LoginPresenter.ToViewCode(StatusCode.SUCCESS));
+            Assert.Equal(StatusCode.FailNoInet, LoginPresenter.ToViewCode(StatusCode.COMM_ERROR));
+            Assert.Equal(StatusCode.FailNoInet, LoginPresenter.ToViewCode(StatusCode.HTTP_ERROR));
+            Assert.Equal(StatusCode.UserAlreadyExist, LoginPresenter.ToViewCode(StatusCode.USERNAME_TAKEN));
+            Assert.Equal(StatusCode.UserPasswordStrengthFail, LoginPresenter.ToViewCode(StatusCode.PASSWORD_TOO_SHORT));
+            Assert.Equal(StatusCode.UncaughtFail, LoginPresenter.ToViewCode(StatusCode.UNKOWN));
+            Assert.Equal(StatusCode.INVALID_USERNAME_PASSWORD, LoginPresenter.ToViewCode(StatusCode.INVALID_USERNAME_PASSWORD));
+        }
+
+        private class View : IWebAbstractionLayer
+        {
+            public object Sent;
+            public void SendResponse(object rawResponse) => Sent = rawResponse;
+            public object GetViewElement() => null;
+        }
+
+        /// <summary>
+        /// The platform services the routes ask for: EmptyCK's key, no native purchases.
+        /// </summary>
+        private class TestPlatformFactory : IPlatformFactory
+        {
+            public ICK CreateCK() => new EmptyCK();
+            public IFileManager CreateFileManager(string rootPath) => null;
+            public ISocketConnector CreateSocketConnector() => new FakeSocketConnector();
+            public INativePurchaseHandler CreateNativePurchaseHandler(PurchasePresenter presenter, StorefrontPresenter storefrontPresenter, Guid defaultPublisher, string cultureCode, string storeRoot, ISyncManager syncManager) => null;
+            public INativeMediaHandler CreateNativeMediaHandler() => throw new NotSupportedException();
+            public INativeMediaHandler CreateNativeMediaHandler(IProgress<ExternalLinkingPayload> externalLinkProg, ExternalLinkingPayload flatPayload, string prefixUrl, Regex vuforia, Regex extLink) => throw new NotSupportedException();
+            public INativePrintHandler CreateNativePrintHandler() => throw new NotSupportedException();
+            public IShutdownHandler CreateShutdownHandler(string dataRedirectUrl) => throw new NotSupportedException();
+            public INativeSsoHandler CreateNativeSsoHandler(string microsoftClientId) => throw new NotSupportedException();
+            public INativeOptionsHandler CreateNativeOptionsHandler() => throw new NotSupportedException();
+            public string TriggerNativeFileSelector(string title, string defaultExtension, string filter) => throw new NotSupportedException();
+        }
+    }
+}
