@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using RALROZA.Common;
 using RALROZA.Controllers.Routing;
 using RALROZA.Interfaces;
+using RALROZA.Model.Interfaces.Configuration;
 using RALROZA.Utility;
 
 namespace RALROZA.Controllers
@@ -50,14 +53,39 @@ namespace RALROZA.Controllers
 			}
 		}
 
+		/// <summary>
+		/// Records the reading time of the open books since they were opened or resumed, and sends
+		/// the recorded activities to the server; those it took are removed.
+		/// </summary>
 		public static void RecordActivities()
 		{
-			throw new NotSupportedException();
+			foreach (LibrarySession session in ReaderApplication.Current.AppSession.LoggedInSessions.Values)
+			{
+				IConfiguration configuration = ReaderApplication.Current.CommonFactory.CreateConfiguration(session.User);
+				foreach (int versionId in session.OpenBooks.Keys)
+				{
+					configuration.PutLocalActivity(session.ActivityStart, (int)(DateTime.UtcNow - session.ActivityStart).TotalSeconds, "", configuration.VersionInfo[versionId].TitleId);
+				}
+				session.ActivityStart = DateTime.UtcNow;
+
+				ICollection<IActivity> activities = configuration.GetCurrentActivities();
+				if (activities.Count > 0 &&
+					ReaderApplication.Current.CommonFactory.CreateSyncManager(false, Guid.Parse(session.User.SessionUID)).PutActivities(activities, out _, out _)?.Status == StatusCode.SUCCESS)
+				{
+					configuration.DeleteCurrentActivities();
+				}
+			}
 		}
 
+		/// <summary>
+		/// Reading time counts again from now.
+		/// </summary>
 		public static void ResumeActivities()
 		{
-			throw new NotSupportedException();
+			foreach (LibrarySession session in ReaderApplication.Current.AppSession.LoggedInSessions.Values)
+			{
+				session.ActivityStart = DateTime.UtcNow;
+			}
 		}
 	}
 }

@@ -55,15 +55,22 @@ namespace RALROZA.Search.Implementation
                 else if (type == TOKENTYPE.PHRASE && current.ParseState.HasFlag(ParseResult.phraseStart | ParseResult.inPhrase))
                 {
                     var end = FindClose(tokens, i, x => false, x => x.HasFlag(TOKENTYPE.PHRASE));
-                    // A phrase with no word yet finds nothing.
-                    if (!tokens.Skip(i + 1).Take(end - i - 1).Any(x => x.ParseState.HasFlag(ParseResult.SUCCESSFULL_TERM)))
+                    var words = tokens.Skip(i + 1).Take(end - i - 1).Where(IsWord).ToList();
+                    // A phrase of one word is that word.
+                    if (words.Count == 1)
+                        AddOperand(group, ReformatTerms(rangeId, MarkTerm(rangeId, words[0])), TOKENTYPE.BUILDORdTERMCHAIN, null, ref pendingOp, ref pendingOpToken, ref negate);
+                    if (words.Count < 2)
                     {
                         i = end;
                         continue;
                     }
+                    // The phrase reader takes the token after the opening quote as its first word.
                     var sub = new PreProcessGroup();
-                    foreach (var t in tokens.GetRange(i, Math.Min(end, tokens.Count - 1) - i + 1))
+                    foreach (var t in tokens.GetRange(i + 1, Math.Min(end, tokens.Count - 1) - i).SkipWhile(x => !IsWord(x)).Prepend(current))
                         sub.PreProcesssedTokens.Add(new KeyValuePair<IComplexToken, TOKENTYPE>(MarkTerm(rangeId, t), TOKENTYPE.BUILDORdTERMCHAIN));
+                    // An unclosed phrase gets an empty closing token, as the reader drops the last one.
+                    if (end >= tokens.Count)
+                        sub.PreProcesssedTokens.Add(new KeyValuePair<IComplexToken, TOKENTYPE>(new ComplexToken(), TOKENTYPE.BUILDORdTERMCHAIN));
                     AddOperand(group, current, GroupOperand, sub, ref pendingOp, ref pendingOpToken, ref negate);
                     i = end;
                 }
@@ -72,7 +79,7 @@ namespace RALROZA.Search.Implementation
                     var end = FindClose(tokens, i, x => x == TOKENTYPE.COLON, x => x == TOKENTYPE.RBRACE);
                     var scope = tokens.GetRange(i, Math.Min(end, tokens.Count - 1) - i + 1);
                     // A proximity reads its distance from the third token and needs a word after it.
-                    if (current.ParseState.HasFlag(ParseResult.PROXED) && !scope.Skip(4).Any(x => x.ParseState.HasFlag(ParseResult.SUCCESSFULL_TERM) && (x.QueryTokens[0].Type & TOKENTYPE.TERMPART) != 0))
+                    if (current.ParseState.HasFlag(ParseResult.PROXED) && !scope.Skip(4).Any(IsWord))
                     {
                         i = end;
                         continue;
@@ -81,7 +88,7 @@ namespace RALROZA.Search.Implementation
                     AddOperand(group, current, GroupOperand, sub, ref pendingOp, ref pendingOpToken, ref negate);
                     i = end;
                 }
-                else if (current.ParseState.HasFlag(ParseResult.SUCCESSFULL_TERM) && (type & TOKENTYPE.TERMPART) != 0)
+                else if (IsWord(current))
                 {
                     AddOperand(group, ReformatTerms(rangeId, MarkTerm(rangeId, current)), TOKENTYPE.BUILDORdTERMCHAIN, null, ref pendingOp, ref pendingOpToken, ref negate);
                 }
@@ -89,8 +96,13 @@ namespace RALROZA.Search.Implementation
             return group;
         }
 
+        private static bool IsWord(ComplexToken token)
+        {
+            return token.ParseState.HasFlag(ParseResult.SUCCESSFULL_TERM) && token.QueryTokens.Count > 0 && (token.QueryTokens[0].Type & TOKENTYPE.TERMPART) != 0;
+        }
+
         /// <summary>
-        /// Index of the token that closes the one at start, or the last index when none does.
+        /// Index of the token that closes the one at start, or the token count when none does.
         /// </summary>
         private static int FindClose(List<ComplexToken> tokens, int start, Func<TOKENTYPE, bool> opens, Func<TOKENTYPE, bool> closes)
         {
@@ -112,7 +124,7 @@ namespace RALROZA.Search.Implementation
         /// </summary>
         private static ComplexToken MarkTerm(int rangeId, ComplexToken current)
         {
-            if (current.ParseState.HasFlag(ParseResult.SUCCESSFULL_TERM) && !SimpleParser.TokenWild(current.QueryTokens) && (current.QueryTokens[0].Type & TOKENTYPE.TERMPART) != 0
+            if (IsWord(current) && !SimpleParser.TokenWild(current.QueryTokens)
                 && current.RelatedTermsForRangeGrouping.TryGetValue(rangeId, out var related) && related.Count > 0)
                 current.ParseState |= ParseResult.ResolveWildCardFromLeft;
             return current;
@@ -184,7 +196,7 @@ namespace RALROZA.Search.Implementation
                     if (named && sub.PreProcesssedTokens.Count % 2 == 1)
                         sub.PreProcesssedTokens.Add(new KeyValuePair<IComplexToken, TOKENTYPE>(t, type));
                 }
-                else if (t.ParseState.HasFlag(ParseResult.SUCCESSFULL_TERM) && (type & TOKENTYPE.TERMPART) != 0)
+                else if (IsWord(t))
                 {
                     if (named && sub.PreProcesssedTokens.Count % 2 == 0)
                         sub.PreProcesssedTokens.Add(new KeyValuePair<IComplexToken, TOKENTYPE>(t, TOKENTYPE.INTERSECT));
@@ -237,6 +249,9 @@ namespace RALROZA.Search.Implementation
                     if (section1FieldResult.Key != null)
                         section1FieldResult.Key.RangesByRangeGroupingThenHeaders.TryAdd(parseEngine.RangeId, new Dictionary<int, List<IHitConnectorRange>>());
                 }
+                // Without ranges a field term only records its hit positions.
+                if (!generateRanges && resultToken != null && resultToken != section1FieldResult.Key)
+                    resultToken.HitDocs.UnionWith(resultToken.ScoreDataByHeader.Keys);
             }
             else
             {
@@ -258,15 +273,30 @@ namespace RALROZA.Search.Implementation
                     {
                         ProcessTerms(preProcessGroup, parseEngine, filter, ref resultToken, ref ctr, generateRanges, token);
                         // Without ranges only the hit documents are counted, so the term is
-                        // combined here.
+                        // combined here, as ProcessTerms does with ranges.
                         if (!generateRanges)
-                            resolveSimple(entries[ctr].Key, ref resultToken, ctr == 0 ? TOKENTYPE.INTERSECT : entries[ctr - 1].Value, book);
+                        {
+                            var comparionToken = entries[ctr].Key;
+                            if (ctr >= 2 && entries[ctr - 2].Value.HasFlag(TOKENTYPE.EXCEPT))
+                            {
+                                resolveSimple(resultToken, ref comparionToken, TOKENTYPE.EXCEPT, book);
+                                resultToken = comparionToken;
+                            }
+                            else
+                                resolveSimple(comparionToken, ref resultToken, ctr == 0 ? TOKENTYPE.INTERSECT : entries[ctr - 1].Value, book);
+                        }
                     }
                 }
             }
 
+            // Negated parts alone leave nothing to take them from.
+            if (entries.Count > 0 && entries.Where((x, i) => i % 2 == 0).All(x => x.Value == NotGroupOperand))
+                resultToken = new ComplexToken();
             if (resultToken != null && (resultToken.IsCommunity || preProcessGroup.IsCommunity))
+            {
+                resultToken.IsCommunity = true;
                 preProcessGroup.CommunityResultToken = resultToken;
+            }
             preProcessGroup.GroupResultToken = resultToken;
             if (resultToken != null)
             {

@@ -176,7 +176,7 @@ namespace Android.BillingClient.Api
     {
         private IPurchasesUpdatedListener listener;
 
-        /// <summary>Purchase screens opened, in order (the products each one offered).</summary>
+        /// <summary>Purchase screens opened and left unpaid, in order (the products each one offered).</summary>
         public static List<BillingFlowParams> LaunchedFlows { get; } = new List<BillingFlowParams>();
 
         public static Builder NewBuilder(Android.Content.Context context) => new Builder();
@@ -196,9 +196,9 @@ namespace Android.BillingClient.Api
 
         public BillingResult LaunchBillingFlow(Android.App.Activity activity, BillingFlowParams flowParams)
         {
+            listener?.OnPurchasesUpdated(new BillingResult { ResponseCode = BillingResponseCode.UserCancelled }, null);
             lock (LaunchedFlows)
                 LaunchedFlows.Add(flowParams);
-            listener?.OnPurchasesUpdated(new BillingResult { ResponseCode = BillingResponseCode.UserCancelled }, null);
             return new BillingResult { ResponseCode = BillingResponseCode.Ok };
         }
 

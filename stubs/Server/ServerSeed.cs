@@ -63,6 +63,6 @@ public class ServerSeed
 
     public static ServerSeed Load(string path)
     {
-        return JsonSerializer.Deserialize<ServerSeed>(File.ReadAllText(path), new JsonSerializerOptions { PropertyNameCaseInsensitive = true });
+        return JsonSerializer.Deserialize<ServerSeed>(File.ReadAllText(path), new JsonSerializerOptions { PropertyNameCaseInsensitive = true, ReadCommentHandling = JsonCommentHandling.Skip });
     }
 }

@@ -8,9 +8,9 @@ using Android.Views;
 using Android.Widget;
 using Newtonsoft.Json.Linq;
 using RALROZA.AndroidReader;
-using RALROZA.Common;
 using RALROZA.AndroidReader.Activities;
 using RALROZA.AndroidReader.Src.Activities;
+using RALROZA.Common;
 using RALROZA.Controllers;
 using RALROZA.Model.sqlitenet;
 using RALROZA.Utility;
@@ -65,11 +65,11 @@ namespace RALROZA.Tests
             try { Directory.Delete(root, true); } catch (IOException) { }
         }
 
+        private static string RepositoryDir([CallerFilePath] string file = null) => Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), "..", ".."));
+
         /// <summary>
         /// Posts the message as the page does and returns the answer the app hands to receive().
         /// </summary>
-        private static string RepositoryDir([CallerFilePath] string file = null) => Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), "..", ".."));
-
         private JObject Post(object message)
         {
             int before = main.MainBrowser.Evaluated.Count;

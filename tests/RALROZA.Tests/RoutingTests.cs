@@ -160,6 +160,8 @@ namespace RALROZA.Tests
             Guid term = Guid.Parse("3c000000-0001-4000-8000-000000000001");
             Guid gardens = Guid.Parse("5b000000-0003-4000-8000-000000000003");
             Assert.Equal("Night Gardens", (string)Post("storefront/getStoreListing", new { StoreListingRef = gardens }, session)["data"]["StoreListingData"]["StoreListing"]["Name"]);
+            var probeT = Post("storefront/getStoreListing", new { StoreListingRef = tide }, session); File.WriteAllText("/tmp/storefix-tide.json", probeT.ToString());
+            var probeE = Post("storefront/getStoreListing", new { }, session); File.WriteAllText("/tmp/storefix-empty.json", probeE.ToString());
             Assert.Equal("Tide Tables", (string)Post("storefront/searchStoreListings", new { Query = "almanac" }, session)["data"]["SearchResults"].Single()["Name"]);
             Assert.Equal(2, Post("storefront/getSpotlightProducts", new { }, session)["data"]["SpotlightProducts"].Count());
 

@@ -43,6 +43,11 @@ namespace RALROZA.Controllers.Routing
 					throw new UnauthorizedAccessException("No key for the version " + versionId + ". Status was " + status);
 				}
 
+				if (AuthorizedSession.OpenBooks.IsEmpty)
+				{
+					AuthorizedSession.ActivityStart = DateTime.UtcNow;
+				}
+
 				return new BookClassFactory(Path.Combine(App.AppBranding.RootPath, "Library"), Service.Log).LoadBook(versionId, iebKey, version.VersionRef, version.TitleRef);
 			});
 		}

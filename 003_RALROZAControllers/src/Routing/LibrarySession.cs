@@ -21,6 +21,11 @@ namespace RALROZA.Controllers.Routing
 		public ConcurrentDictionary<string, Socket> Sockets { get; }
 		public ConcurrentDictionary<int, IBookClass> OpenBooks { get; }
 
+		/// <summary>
+		/// When the reading time not yet recorded for the open books began.
+		/// </summary>
+		public DateTime ActivityStart { get; set; }
+
 		private readonly ISocketConnector connector;
 
 		public LibrarySession(Guid sessionId, IUser user, Guid defaultPublisher, ISocketConnector connector)
@@ -33,6 +38,7 @@ namespace RALROZA.Controllers.Routing
 			ActiveDownloads = new ConcurrentDictionary<int, Tuple<IDownloadStateInfoLocal, CancellationTokenSource>>();
 			Sockets = new ConcurrentDictionary<string, Socket>();
 			OpenBooks = new ConcurrentDictionary<int, IBookClass>();
+			ActivityStart = DateTime.UtcNow;
 		}
 
 		public void UpdatePermissions(IEnumerable<IPermission> permissions)

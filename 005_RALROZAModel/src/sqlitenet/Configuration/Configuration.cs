@@ -47,6 +47,8 @@ namespace RALROZA.Model.sqlitenet.Configuration
             db.CreateTable<ConfigPair>();
             db.CreateTable<TitleLicense>();
             db.CreateTable<VersionLicense>();
+            db.CreateTable<VersionInfoLocal>();
+            db.CreateTable<LocalActivity>();
             db.CreateTable<PermissionComm>();
             db.CreateTable<LibraryConfigComm>();
             db.CreateTable<LibraryInternationalizationComm>();
@@ -378,6 +380,65 @@ namespace RALROZA.Model.sqlitenet.Configuration
 
         #endregion
 
+        #region Library versions and activities
+
+        public Dictionary<int, IVersionInfoLocal> VersionInfo =>
+            db.Table<VersionInfoLocal>().ToList().ToDictionary(v => v.Id, v => (IVersionInfoLocal)v);
+
+        /// <summary>
+        /// Stores the version under a local id, or updates it where its VersionRef is stored
+        /// already. The versions of one title share the title's local id.
+        /// </summary>
+        public IVersionInfoLocal ParseVersion(ISubscribedPublisherInfo publisher, ITitleInfo title, IVersionInfo version)
+        {
+            Guid versionRef = version.VersionRef;
+            Guid titleRef = title.TitleRef;
+            VersionInfoLocal local = db.Table<VersionInfoLocal>().Where(v => v.VersionRef == versionRef).FirstOrDefault()
+                ?? new VersionInfoLocal { VersionRef = versionRef };
+            local.TitleId = db.Table<VersionInfoLocal>().Where(v => v.TitleRef == titleRef).FirstOrDefault()?.TitleId
+                ?? db.ExecuteScalar<int>("SELECT IFNULL(MAX(TitleId), 0) + 1 FROM VersionInfoLocal");
+            local.TitleRef = titleRef;
+            local.PublisherRef = publisher.PublisherRef;
+            local.VersionStatus = version.VersionStatus;
+            local.MetaData = version.MetaData;
+            if (local.Id == 0)
+            {
+                db.Insert(local);
+            }
+            else
+            {
+                db.Update(local);
+            }
+            return local;
+        }
+
+        public IVersionInfoLocal GetVersionForTitle(int titleId, int versionId)
+        {
+            return db.Table<VersionInfoLocal>().Where(v => v.Id == versionId && v.TitleId == titleId).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// Records a reading session of the initialized user, kept until DeleteCurrentActivities.
+        /// </summary>
+        public void PutLocalActivity(DateTime startTime, int duration, string ipAddr, int titleId)
+        {
+            Guid titleRef = db.Table<VersionInfoLocal>().Where(v => v.TitleId == titleId).First().TitleRef;
+            db.Insert(new LocalActivity { UserId = InitializedUserId, TitleRef = titleRef, StartTime = startTime, Duration = duration, IPAddr = ipAddr });
+        }
+
+        public ICollection<IActivity> GetCurrentActivities()
+        {
+            int userId = InitializedUserId;
+            return db.Table<LocalActivity>().Where(a => a.UserId == userId).ToList<IActivity>();
+        }
+
+        public void DeleteCurrentActivities()
+        {
+            db.Execute("DELETE FROM LocalActivity WHERE UserId = ?", InitializedUserId);
+        }
+
+        #endregion
+
         #region A
 
         public IA GetA(int b)
@@ -648,11 +709,9 @@ namespace RALROZA.Model.sqlitenet.Configuration
 
         public Dictionary<int, IPublisherInfoLocal> PublisherInfo => throw new NotSupportedException();
         public Dictionary<int, ITitleInfoLocal> TitleInfo => throw new NotSupportedException();
-        public Dictionary<int, IVersionInfoLocal> VersionInfo => throw new NotSupportedException();
         public void AddAboutListResource(int versionId, IEnumerable<IResource> list) => throw new NotSupportedException();
         public void AddAboutListResource(int versionId, int resourceId, string content) => throw new NotSupportedException();
         public bool AddIncompleteTransactionRecord(string transactionId, Guid sessionRef) => throw new NotSupportedException();
-        public void DeleteCurrentActivities() => throw new NotSupportedException();
         public void DeleteDownloadState(int versionId) => throw new NotSupportedException();
         public bool DeleteIncompleteTransactionRecord(string transactionId) => throw new NotSupportedException();
         public void DeleteMigrationSets(int version) => throw new NotSupportedException();
@@ -661,7 +720,6 @@ namespace RALROZA.Model.sqlitenet.Configuration
         public int FindMostRecentVersion(int versionId) => throw new NotSupportedException();
         public bool FindTitleDownloadedRelative(int versionId, out int titleRelativeId) => throw new NotSupportedException();
         public IAboutListResources GetAboutListResource(int versionId, int resourceId) => throw new NotSupportedException();
-        public ICollection<IActivity> GetCurrentActivities() => throw new NotSupportedException();
         public DateTime GetCurrentEndDate(int titleId) => throw new NotSupportedException();
         public IDownloadStateInfoLocal GetDownloadState(int versionId) => throw new NotSupportedException();
         public IActivity GetLastActivity() => throw new NotSupportedException();
@@ -670,13 +728,11 @@ namespace RALROZA.Model.sqlitenet.Configuration
         public IDownloadStateInfoLocal GetPartialDownload(int versionId, string fromVersion = "") => throw new NotSupportedException();
         public bool GetPartialDownloadState(int versionId) => throw new NotSupportedException();
         public Guid GetSessionForIncompleteTransaction(string transactionId) => throw new NotSupportedException();
-        public IVersionInfoLocal GetVersionForTitle(int titleId, int versionId) => throw new NotSupportedException();
         public Tuple<bool, bool> HandleOfflineMode(int currentTitleId) => throw new NotSupportedException();
         public void InsertMigrationSet(IMigrationSet mig) => throw new NotSupportedException();
         public void InsertMigrationSet(KeyValuePair<int, int> fromTo) => throw new NotSupportedException();
         public void InsertMigrationSet(int versionFrom, int versionTo) => throw new NotSupportedException();
         public bool IsDownloadPaused(int versionId) => throw new NotSupportedException();
-        public void PutLocalActivity(DateTime startTime, int duration, string ipAddr, int titleId) => throw new NotSupportedException();
         public void RemoveLocalDownloadState(int versionId) => throw new NotSupportedException();
         public void ResetUcSyncTimeForUser(int versionId) => throw new NotSupportedException();
         public void SetCurrentVersionWhenOffline(int titleId) => throw new NotSupportedException();
@@ -710,7 +766,6 @@ namespace RALROZA.Model.sqlitenet.Configuration
         public IAppSettings GetSettings(Guid deviceId, Platform platform) => throw new NotSupportedException();
         public void SaveSettings(IAppSettings settings) => throw new NotSupportedException();
         public ITitleInfoLocal ParseTitle(ISubscribedPublisherInfo publisher, ISubscribedInfo title) => throw new NotSupportedException();
-        public IVersionInfoLocal ParseVersion(ISubscribedPublisherInfo publisher, ITitleInfo title, IVersionInfo version) => throw new NotSupportedException();
         public ILibraryCell GetLibraryCell(ITitleInfoLocal title, ITitleLicense titleLicense, LibraryCellType type = LibraryCellType.Normal) => throw new NotSupportedException();
         public void InsertOrUpdatePublisherSync(Dictionary<Guid, DateTime> results) => throw new NotSupportedException();
         public void InsertOrUpdatePublisherSync(Guid publisherRef, DateTime lastSync) => throw new NotSupportedException();

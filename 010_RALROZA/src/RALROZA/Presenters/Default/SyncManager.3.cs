@@ -276,9 +276,32 @@ namespace RALROZA.Presenters.Default
 			throw new NotSupportedException();
 		}
 
+		/// <summary>
+		/// One request per publisher, each for the titles changed since its own last request date.
+		/// </summary>
 		public IEnumerable<ISubscribedPublisherInfo> GetAvailableTitles(IEnumerable<Guid> publisherRefs, Dictionary<Guid, DateTime> lastRequestDates, string language, out Dictionary<Guid, StatusCode> status, out Dictionary<Guid, DateTime> serverTimestamp)
 		{
-			throw new NotSupportedException();
+			status = new Dictionary<Guid, StatusCode>();
+			serverTimestamp = new Dictionary<Guid, DateTime>();
+			List<ISubscribedPublisherInfo> publishers = new List<ISubscribedPublisherInfo>();
+			foreach (Guid publisherRef in publisherRefs)
+			{
+				lastRequestDates.TryGetValue(publisherRef, out DateTime lastRequestDate);
+				IRequestPublisherTitlesResponse response = Call("GetAvailableTitles", (out StatCode w, out UserSessionStatusValues s) =>
+				{
+					s = default;
+					return channel.PublisherTitlesRequest(channel.ProtocolId, Session, publisherRef, lastRequestDate, language, out w);
+				}, r => r.Status, out StatusCode publisherStatus);
+
+				status[publisherRef] = publisherStatus;
+				if (publisherStatus == StatusCode.SUCCESS)
+				{
+					serverTimestamp[publisherRef] = response.Timestamp;
+					publishers.AddRange(response.AvailablePublishers);
+				}
+			}
+
+			return publishers;
 		}
 
 		public IUpdateInstructionCollection GetUpdateDataAndSetHashes(Guid oldBookRef, Guid newBookRef, out HashSet<int> Insert, out HashSet<int> Delete, out HashSet<int> Modify)
