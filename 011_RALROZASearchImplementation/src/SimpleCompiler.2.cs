@@ -240,18 +240,16 @@ namespace RALROZA.Search.Implementation
             }
             else if (first.Key != null && Enum.IsDefined(typeof(INTERNALFIELDTOKENTYPE), (long)first.Value))
             {
+                // A field's hit documents come from its ranges, so they are always generated.
                 for (int ctr = 0; ctr < entries.Count; ctr++)
                 {
                     token.ThrowIfCancellationRequested();
-                    resultToken = ProcessFielded(preProcessGroup, parseEngine, filter, ref section1FieldResult, ref section2FieldResult, ref coveredGroups, ctr, generateRanges);
+                    resultToken = ProcessFielded(preProcessGroup, parseEngine, filter, ref section1FieldResult, ref section2FieldResult, ref coveredGroups, ctr, true);
                     // A field that resolves to nothing leaves section one without ranges; the
                     // terms then find nothing in it.
                     if (section1FieldResult.Key != null)
                         section1FieldResult.Key.RangesByRangeGroupingThenHeaders.TryAdd(parseEngine.RangeId, new Dictionary<int, List<IHitConnectorRange>>());
                 }
-                // Without ranges a field term only records its hit positions.
-                if (!generateRanges && resultToken != null && resultToken != section1FieldResult.Key)
-                    resultToken.HitDocs.UnionWith(resultToken.ScoreDataByHeader.Keys);
             }
             else
             {

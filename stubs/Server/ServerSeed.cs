@@ -37,6 +37,8 @@ public class ServerSeed
         public long ListingId { get; set; }
         public string Title { get; set; }
         public string File { get; set; }
+        /// <summary>Sent with the version as VersionInfo.MetaData, in RowSerializer's VersionMeta form.</summary>
+        public VersionMeta Meta { get; set; }
     }
 
     public class AffiliateCode

@@ -604,7 +604,7 @@ public sealed class StubServer : IDisposable
         MasterCode = Product(l)?.MasterCode,
         StartDate = l.StartDate,
         EndDate = l.EndDate,
-        Versions = new List<VersionInfo> { new VersionInfo { VersionRef = v.VersionRef } }
+        Versions = new List<VersionInfo> { new VersionInfo { VersionRef = v.VersionRef, MetaData = new RowSerializer().Serialize(TableRef.VersionMeta, v.Meta) } }
     });
 
     private readonly Dictionary<long, (long UserId, long ListingId)> licenceOwners = new();

@@ -13,6 +13,9 @@ using RALROZA.Controllers.Utilities;
 using RALROZA.Interfaces;
 using RALROZA.Model;
 using RALROZA.Model.sqlitenet;
+using RALROZA.Model.sqlitenet.Book;
+using RALROZA.Model.sqlitenet.Configuration;
+using RALROZA.Model.sqlitenet.Content;
 using RALROZA.Presenters.Default;
 using RALROZA.Utility;
 using RALROZA.Utility.Enums;
@@ -68,10 +71,10 @@ namespace RALROZA.Tests
         /// <summary>
         /// Posts the message as the page does and returns the JSON the router hands back to it.
         /// </summary>
-        private JObject Post(string url, object data, Guid session = default)
+        private JObject Post(string url, object data, Guid session = default, int version = -1)
         {
             var view = new View();
-            ReaderApplication.Current.Router.PostMessage(JObject.FromObject(new { url, sequence = "9", session, data }).ToString(), view);
+            ReaderApplication.Current.Router.PostMessage(JObject.FromObject(new { url, sequence = "9", session, version, data }).ToString(), view);
             var reply = JObject.Parse((string)view.Sent);
             Assert.Equal(url, (string)reply["url"]);
             Assert.Equal("9", (string)reply["sequence"]);
@@ -86,6 +89,37 @@ namespace RALROZA.Tests
         }
 
         private static StatusCode Result(JObject reply) => reply["data"]["Result"].ToObject<StatusCode>();
+
+        /// <summary>
+        /// Leaves a version as the library sync and an earlier open with the licence server's key
+        /// would have: stored in the library, licensed to the user or not, and its book (written
+        /// under a key of the test's own) open in the session.
+        /// </summary>
+        private int OpenBook(Guid session, bool licensed)
+        {
+            var user = app.AppSession.LoggedInSessions[session].User;
+            Guid titleRef = Guid.NewGuid(), versionRef = Guid.NewGuid();
+            var version = app.CommonFactory.CreateConfiguration(user).ParseVersion(new SubscribedPublisherInfo { PublisherRef = Guid.NewGuid() },
+                new SubscribedInfo { TitleRef = titleRef }, new VersionInfo { VersionRef = versionRef, VersionStatus = (short)VersionStatus.Release });
+            if (licensed)
+            {
+                using (var db = SqliteKey.Open(Path.Combine(app.AppBranding.RootPath, app.AppBranding.ConfigurationName), new EmptyCK().GetPlatformString(root)))
+                {
+                    db.Insert(new VersionLicense { LocalVersionId = version.Id, UserId = user.Id, VersionRef = versionRef, TitleRef = titleRef });
+                    db.Insert(new TitleLicense { LocalTitleId = version.TitleId, TitleRef = titleRef, UserId = user.Id, EndDate = DateTime.UtcNow.AddDays(1) });
+                }
+            }
+
+            var factory = new BookClassFactory(Path.Combine(app.AppBranding.RootPath, "Library"), null);
+            using (var content = new Content("book-key", factory.GetPath(versionRef, titleRef, BookClassFactory.ContentFile), null))
+            {
+                content.AddHeader(1, 0, "Part One", 1);
+                content.AddHeader(2, 1, "Chapter 1", 0);
+                content.AddHeader(3, 0, "Part Two", 0);
+            }
+            app.AppSession.LoggedInSessions[session].OpenBooks[version.Id] = factory.LoadBook(version.Id, "book-key", versionRef, titleRef);
+            return version.Id;
+        }
 
         [Fact]
         public void LoginWithTheRightPasswordOpensASessionAndLogoutEndsIt()
@@ -160,8 +194,7 @@ namespace RALROZA.Tests
             Guid term = Guid.Parse("3c000000-0001-4000-8000-000000000001");
             Guid gardens = Guid.Parse("5b000000-0003-4000-8000-000000000003");
             Assert.Equal("Night Gardens", (string)Post("storefront/getStoreListing", new { StoreListingRef = gardens }, session)["data"]["StoreListingData"]["StoreListing"]["Name"]);
-            var probeT = Post("storefront/getStoreListing", new { StoreListingRef = tide }, session); File.WriteAllText("/tmp/storefix-tide.json", probeT.ToString());
-            var probeE = Post("storefront/getStoreListing", new { }, session); File.WriteAllText("/tmp/storefix-empty.json", probeE.ToString());
+            Assert.Equal(new[] { tide.ToString() }, ((JObject)Post("storefront/getStoreListing", new { StoreListingRef = tide }, session)["data"]["TitleImages"]).Properties().Select(p => p.Name));
             Assert.Equal("Tide Tables", (string)Post("storefront/searchStoreListings", new { Query = "almanac" }, session)["data"]["SearchResults"].Single()["Name"]);
             Assert.Equal(2, Post("storefront/getSpotlightProducts", new { }, session)["data"]["SpotlightProducts"].Count());
 
@@ -194,6 +227,45 @@ namespace RALROZA.Tests
             Assert.Equal("AuthenticationFailed", (string)Post("tableOfContents/getInitial", new { }, Guid.NewGuid())["status"]);
             Assert.Equal("InvalidParameters", (string)Post("storefront/noSuchRoute", new { }, Login())["status"]);
             Assert.Equal("Success", (string)Post("login/logout", new { }, Guid.NewGuid())["status"]);
+        }
+
+        [Fact]
+        public void AnOpenLicensedBookGivesItsTopLevelTableOfContentsThroughTheRoute()
+        {
+            Guid session = Login();
+            int version = OpenBook(session, true);
+
+            var toc = Post("tableOfContents/getInitial", new { }, session, version);
+
+            Assert.Equal("Success", (string)toc["status"]);
+            Assert.Equal(new[] { "Part One", "Part Two" }, toc["data"]["rootNodes"].Select(h => (string)h["Value"]));
+        }
+
+        [Fact]
+        public void BookRoutesRefuseAVersionTheConfigurationDoesNotLicense()
+        {
+            Guid session = Login();
+            int version = OpenBook(session, false);
+
+            var refused = Post("tableOfContents/getInitial", new { }, session, version);
+
+            Assert.Equal("UnknownError", (string)refused["status"]);
+            Assert.Contains("may not be opened", (string)refused["error"]["message"]);
+            Assert.Contains("not in the library", (string)Post("tableOfContents/getInitial", new { }, session, version + 1)["error"]["message"]);
+        }
+
+        [Fact]
+        public void ReadingTimeOfTheOpenBooksIsRecordedAndHandedToTheServer()
+        {
+            Guid session = Login();
+            int version = OpenBook(session, true);
+            var configuration = app.CommonFactory.CreateConfiguration(app.AppSession.LoggedInSessions[session].User);
+            Guid titleRef = configuration.VersionInfo[version].TitleRef;
+
+            StaticRouteContext.RecordActivities();
+
+            Assert.Contains("activity " + titleRef + " x1", server.Received);
+            Assert.Empty(configuration.GetCurrentActivities());
         }
 
         [Fact]

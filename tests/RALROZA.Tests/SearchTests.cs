@@ -1,5 +1,4 @@
 using System.Reflection;
-using System.Xml;
 using Indexer;
 using RALROZA.Common;
 using RALROZA.Indexer.Implementation;
@@ -20,6 +19,9 @@ namespace RALROZA.Tests
     /// </summary>
     public class SearchTests : IDisposable
     {
+        /// <summary>
+        /// A logger that drops everything.
+        /// </summary>
         public class NullLog : DispatchProxy
         {
             protected override object Invoke(MethodInfo targetMethod, object[] args) => targetMethod.ReturnType == typeof(bool) ? false : null;
@@ -82,6 +84,7 @@ namespace RALROZA.Tests
         public void Dispose()
         {
             book.DisposeBook();
+            Directory.Delete(folder, true);
         }
 
         private List<int> Search(string query, HashSet<int> filter = null)
@@ -97,7 +100,8 @@ namespace RALROZA.Tests
         [Fact]
         public void WordQueryRanksTheHeadersThatHoldIt()
         {
-            // "fox" once in 9 words beats once in 10 words and twice in 12.
+            // Ranked by sqrt(hits / words): "fox" twice in 13 words beats once in 11, "dog" once
+            // in 5 beats once in 13.
             Assert.Equal(new[] { 2, 4 }, Search("fox"));
             Assert.Equal(new[] { 3, 2 }, Search("dog"));
         }
@@ -114,6 +118,10 @@ namespace RALROZA.Tests
         public void QueryFormsFindTheRightHeaders(string query, int[] expected)
         {
             Assert.Equal(expected.OrderBy(x => x), Search(query).OrderBy(x => x));
+
+            var engine = new ParseEngine("", Log, book);
+            engine.Parse(query);
+            Assert.Equal(expected.Length, engine.GetHitsForQuery(new HashSet<int>(book.MetaContent.EveryDoc), CancellationToken.None));
         }
 
         [Fact]
@@ -121,8 +129,12 @@ namespace RALROZA.Tests
         {
             var filter = new TOCFilter(book);
             filter.ModifySelections(1, true);
+            filter.ModifySelections(2, false);
+            var restored = new TOCFilter(book);
+            restored.Parse(filter.ToString());
 
-            Assert.Equal(new[] { 1, 2 }, Search("red", filter.Filter).OrderBy(x => x));
+            Assert.Equal(new[] { 1, 3 }, restored.Filter.OrderBy(x => x));
+            Assert.Equal(new[] { 1 }, Search("red", restored.Filter));
         }
 
         [Fact]
@@ -136,7 +148,7 @@ namespace RALROZA.Tests
         }
 
         [Fact]
-        public void SearchManagerBuildsHeadersWithExcerpts()
+        public void SearchManagerBuildsRankedHeadersWithExcerptsAndMovesBetweenHits()
         {
             var manager = new SearchManager(book, Log);
             manager.ParseSearch("lazy");
@@ -146,6 +158,8 @@ namespace RALROZA.Tests
             Assert.Equal((3, 1, "animals > dogs"), (header.ItemId, header.Rank, header.Path));
             Assert.Equal(new[] { 3, 2 }, manager.SearchHeaders.Select(x => x.ItemId));
             Assert.Equal("dogs the [lazy] dog sleeps", string.Concat(header.Excerpts.Select(x => x.IsHighlight ? "[" + x.Content + "]" : x.Content)));
+            Assert.Contains(manager.GetHighlightRangesForHeader(book.MetaContent.GetHeader(3)), x => x.Start.TermIndex == 2 && x.End.TermCharacterIndex == 4);
+            Assert.Equal((3, 2, 2), (manager.NextHitDoc(2, false), manager.NextHitDoc(3, true), manager.PrevHitDoc(3, false)));
         }
 
         [Fact]
