@@ -6,7 +6,7 @@ public static class Program
 {
     public static void Main(string[] args)
     {
-        int port = args.Length > 0 ? int.Parse(args[0]) : 8085;
+        int port = args.Length > 0 ? int.Parse(args[0]) : 5000;
         using StubServer server = StubServer.Start(port, args.Length > 1 ? args[1] : null);
         Console.WriteLine("Stand-in server listening on " + server.Url);
         ManualResetEventSlim stop = new ManualResetEventSlim();
