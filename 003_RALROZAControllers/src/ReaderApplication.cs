@@ -25,18 +25,15 @@ namespace RALROZA.Controllers
 		public IBrandingProvider BrandingProvider { get; }
 		public IAppBrandingConfiguration AppBranding { get; }
 		public Platform Platform { get; }
-		public SettingsTarget BuildConfiguration { get; set; } = SettingsTarget.Player;
+		public SettingsTarget BuildConfiguration { get; } = SettingsTarget.Player;
 		public IPlatformFactory PlatformFactory { get; }
 		public ICommonFactory CommonFactory { get; }
 		public Router Router { get; }
-		public IReachability Reachability { get; set; }
+		public IReachability Reachability { get; }
 		public AppSession AppSession { get; }
 		public string MicrosoftSSOProLibroClientId { get; set; }
 		public int AppHeight { get; }
 		public int AppWidth { get; }
-		public string CacheRoot { get; }
-		public string DeviceType { get; }
-		public bool IsProlibroBranding { get; }
 
 		/// <summary>
 		/// The library configuration of the app's own brand.
@@ -52,11 +49,8 @@ namespace RALROZA.Controllers
 			Current = this;
 			Platform = platform;
 			PlatformFactory = platformFactory;
-			CacheRoot = cacheRoot;
-			DeviceType = deviceType;
 			AppHeight = height;
 			AppWidth = width;
-			IsProlibroBranding = isProlibroBranding;
 
 			BrandingProvider = new BrandingProvider(brandingRepositoryPath, deviceType, cacheRoot, appVersion, versionCode);
 			AppBranding = BrandingProvider.ApplicationBranding;

@@ -10,7 +10,7 @@ using RALROZA.Model.Interfaces.MetaContent;
 namespace RALROZA.Model
 {
     /// <summary>
-    /// One node of the table of contents; Value is its title and Parent is -1 at the top level.
+    /// One node of the table of contents; Value is its title and Parent is 0 at the top level.
     /// The search fields are not stored.
     /// </summary>
     [ProtoContract]

@@ -1831,7 +1831,6 @@ namespace RALROZA.Search.Implementation
 
                 for (var i = sectionRanges.Count - 1; i >= 0; --i)
                 {
-                    // Unlike ResolveHighlightTerm, open ends here are compared by their raw value.
                     if (n.AnchorTerm >= sectionRanges[i].Start.TermIndex
                         && (n.AnchorTerm <= sectionRanges[i].End.TermIndex || sectionRanges[i].End.TermIndex == Position.AbsoluteEnd.TermIndex))
                     {

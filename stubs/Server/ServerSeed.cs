@@ -60,6 +60,7 @@ public class ServerSeed
     public List<ChatModel> ChatModels { get; set; } = new();
     public Account User { get; set; }
     public List<Announcement> Announcements { get; set; } = new();
+    public List<AnnouncementAttachment> AnnouncementAttachments { get; set; } = new();
     public int TitleSlotPrice { get; set; }
     public int SavvyQueryPrice { get; set; }
 

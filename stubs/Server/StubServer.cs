@@ -1,8 +1,8 @@
 // Stands in for the remote server that the program reaches through IAppBrandingConfiguration.SiteUrl; the real
 // one cannot be had. It listens on 127.0.0.1 only, reads each POST body as the program's own WireRequest, dispatches
 // on RequestType and answers with a WireResponse built from the program's own DTO classes. State lives in memory,
-// seeded from seed.json. Purchases answer unpaid unless a test sets PurchasesPaid; the licence calls (access 1,
-// check access 89, key/file 45) always refuse.
+// seeded from seed.json. Purchases answer unpaid unless a test sets PurchasesPaid, and a book downloads only to a
+// licence holder; the licence calls (access 1, check access 89, key/file 45) always refuse.
 using System.Net;
 using System.Reflection;
 using System.Text;
@@ -374,7 +374,12 @@ public sealed class StubServer : IDisposable
             AnnouncementScores = seed.Announcements.Where(a => a.PublisherId == Publisher(r.PublisherRef)?.Id && a.AllowScoreDisplay)
                 .ToDictionary(a => a.TableGuid, a => ratings.Where(x => x.Key.Item1 == a.TableGuid).Select(x => (int)x.Value).DefaultIfEmpty(0).Sum())
         });
-        On<GetAnnouncementAttachments, GetAnnouncementAttachmentsResponse>(WireCommunicationType.GET_ANNOUNCEMENT_ATTACHMENTS_REQUEST, (r, _) => new GetAnnouncementAttachmentsResponse());
+        On<GetAnnouncementAttachments, GetAnnouncementAttachmentsResponse>(WireCommunicationType.GET_ANNOUNCEMENT_ATTACHMENTS_REQUEST, (r, _) =>
+        {
+            Announcement a = seed.Announcements.FirstOrDefault(x => x.TableGuid == r.AnnouncementRef);
+            return a == null ? Status(new GetAnnouncementAttachmentsResponse(), StatusCode.RECORD_NOT_FOUND)
+                : new GetAnnouncementAttachmentsResponse { Attachments = seed.AnnouncementAttachments.Where(x => x.AnnouncementId == a.TableId && x.LastModificationDate > r.LastAttachmentRequestDate).ToList() };
+        });
         On<PutAnnouncementReadReceiptUpload, PutAnnouncementReadReceiptUploadResponse>(WireCommunicationType.ANNOUNCEMENTS_READRECEIPT_UP, (r, u) =>
         {
             if (seed.Announcements.All(a => a.TableGuid != r.AnnouncementRef)) return Status(new PutAnnouncementReadReceiptUploadResponse(), StatusCode.RECORD_NOT_FOUND);
@@ -634,8 +639,10 @@ public sealed class StubServer : IDisposable
         ServerSeed.Version v;
         lock (gate)
         {
-            if (User(r) == null) { context.Response.StatusCode = 403; return; }
+            ServerSeed.Account u = User(r);
+            if (u == null) { context.Response.StatusCode = 403; return; }
             v = seed.Versions.FirstOrDefault(x => x.VersionRef == r.VersionRef);
+            if (v != null && !licences.Any(x => licenceOwners[x.LicenceId] == (u.UserId, v.ListingId))) { context.Response.StatusCode = 403; return; }
         }
         if (v == null) { context.Response.StatusCode = 404; return; }
         byte[] file = Encoding.UTF8.GetBytes(v.File);

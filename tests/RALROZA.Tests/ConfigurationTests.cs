@@ -1,23 +1,14 @@
-using System.Text.RegularExpressions;
 using Common.Announcement;
-using Common.StoreFront;
 using Common.Utility;
-using Communication.DTO;
-using Interfaces.Views;
 using Presenter;
 using RALROZA.Common;
 using RALROZA.Communication;
 using RALROZA.Controllers;
-using RALROZA.Controllers.Interfaces;
-using RALROZA.Controllers.Utilities;
 using RALROZA.Interfaces;
 using RALROZA.Model;
 using RALROZA.Model.sqlitenet;
 using RALROZA.Model.sqlitenet.Configuration;
-using RALROZA.Presenters.Default;
-using RALROZA.Utility;
 using RALROZA.Utility.Enums;
-using RALROZA.Views.Interfaces;
 using Xunit;
 
 namespace RALROZA.Tests
@@ -67,7 +58,7 @@ namespace RALROZA.Tests
         [Fact]
         public void CommonFactoryResetsAConfigurationKeyedWithAnotherKey()
         {
-            var app = new ReaderApplication(Platform.Android, new TestPlatformFactory(), BuildBrandingRepository(), root, "obrefen", "4.0.11", "5410", 800, 600, false);
+            var app = new ReaderApplication(Platform.Android, new RoutingTests.TestPlatformFactory(), BuildBrandingRepository(), root, "obrefen", "4.0.11", "5410", 800, 600, false);
             Assert.Equal("http://127.0.0.1:1/", app.AppBranding.SiteUrl);
             Assert.Equal("obrefen", app.ActiveBrand.BrandKey);
 
@@ -136,22 +127,6 @@ namespace RALROZA.Tests
         }
 
         [Fact]
-        public void FlowedStoreListingsAreNumberedCellsOfTheConfiguration()
-        {
-            var infos = new IStoreListingProductInfo[]
-            {
-                new StoreListingProductInfo { StoreListing = new StoreListing { TableGuid = Guid.NewGuid(), Name = "a" }, ProductDefinition = new ProductDefinition { Thumbnail = new byte[] { 7 } } },
-                new StoreListingProductInfo { StoreListing = new StoreListing { TableGuid = Guid.NewGuid(), Name = "b" } },
-            };
-
-            var cells = new StorefrontPresenter(null, Open()).GetFlowedStoreListings(infos, new ObdevexBatch { Action = ObdevexAction.Update }, 2).ToList();
-
-            Assert.Equal(new[] { "a", "b" }, cells.Select(c => c.Name));
-            Assert.Equal(new byte[] { 7 }, cells[0].Thumbnail);
-            Assert.True(cells[0].IsFirst && !cells[0].IsLast && cells[1].IsLast);
-        }
-
-        [Fact]
         public void OnlyALicensedUnexpiredVersionCanBeAccessed()
         {
             var configuration = Open();
@@ -171,24 +146,6 @@ namespace RALROZA.Tests
                 db.Execute("UPDATE TitleLicense SET EndDate = ? WHERE UserId = ?", DateTime.UtcNow.AddDays(1).Ticks, user.Id);
             }
             Assert.Equal(AccessResult.Granted, configuration.CanAccessVersion(10, root));
-        }
-
-        /// <summary>
-        /// The platform services CommonFactory asks for: the fixed key of EmptyCK and nothing else.
-        /// </summary>
-        private class TestPlatformFactory : IPlatformFactory
-        {
-            public ICK CreateCK() => new EmptyCK();
-            public IFileManager CreateFileManager(string rootPath) => null;
-            public ISocketConnector CreateSocketConnector() => new FakeSocketConnector();
-            public INativePurchaseHandler CreateNativePurchaseHandler(PurchasePresenter presenter, StorefrontPresenter storefrontPresenter, Guid defaultPublisher, string cultureCode, string storeRoot, ISyncManager syncManager) => throw new NotSupportedException();
-            public INativeMediaHandler CreateNativeMediaHandler() => throw new NotSupportedException();
-            public INativeMediaHandler CreateNativeMediaHandler(IProgress<ExternalLinkingPayload> externalLinkProg, ExternalLinkingPayload flatPayload, string prefixUrl, Regex vuforia, Regex extLink) => throw new NotSupportedException();
-            public INativePrintHandler CreateNativePrintHandler() => throw new NotSupportedException();
-            public IShutdownHandler CreateShutdownHandler(string dataRedirectUrl) => throw new NotSupportedException();
-            public INativeSsoHandler CreateNativeSsoHandler(string microsoftClientId) => throw new NotSupportedException();
-            public INativeOptionsHandler CreateNativeOptionsHandler() => throw new NotSupportedException();
-            public string TriggerNativeFileSelector(string title, string defaultExtension, string filter) => throw new NotSupportedException();
         }
     }
 }

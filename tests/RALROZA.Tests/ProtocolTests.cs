@@ -155,14 +155,18 @@ public class ProtocolTests : IDisposable
     }
 
     [Fact]
-    public void Download_ReturnsTheRequestedByteRange()
+    public void Download_ReturnsTheRequestedByteRangeOnlyToALicenceHolder()
     {
-        using HttpWebResponse r = channel.FileRequestDL(Proto, TideVersion, Login(), 0, 5, 6);
+        Guid session = Login();
+        Assert.Throws<WebException>(() => channel.FileRequestDL(Proto, TideVersion, session, 0, 5, 6));
+        server.PurchasesPaid = true;
+        channel.PurchaseProductRequest(Proto, session, TideListing, TideTerm, null, null, out wire, out info);
+        using HttpWebResponse r = channel.FileRequestDL(Proto, TideVersion, session, 0, 5, 6);
         Assert.Equal("TABLES", new StreamReader(r.GetResponseStream()).ReadToEnd());
     }
 
     [Fact]
-    public void Announcements_CommentsAndRatingsAreKept()
+    public void Announcements_KeepCommentsAndRatingsAndServeAttachments()
     {
         Guid session = Login();
         IGetAnnouncementsResponse feed = channel.GetAnnouncementsRequest(Proto, DateTime.MinValue, session, Harbour, out wire, out info);
@@ -176,6 +180,7 @@ public class ProtocolTests : IDisposable
 
         Assert.Equal("Thanks", Assert.Single(channel.GetAnnouncementsRequest(Proto, DateTime.MinValue, session, Harbour, out wire, out info).Comments).Content);
         Assert.Equal(4, channel.GetAnnouncementScores(Proto, session, Harbour, out wire, out info).AnnouncementScores[spring]);
+        Assert.Equal("spring-chart", Assert.Single(channel.GetAnnouncementAttachments(Proto, session, spring, out wire, out info).Attachments).Name);
     }
 
     [Fact]

@@ -189,6 +189,8 @@ namespace RALROZA.Tests
             var flow = Post("storefront/flowStoreListings", new { Batches = new object[0], PublisherId = 1 }, session);
             var cells = Assert.Single(flow["data"]["Batches"])["Nodes"];
             Assert.Equal(new[] { 0, 1 }, cells.Select(c => (int)c["Index"]));
+            Assert.Equal(new[] { true, false }, cells.Select(c => (bool)c["IsFirst"]));
+            Assert.Equal(new[] { false, true }, cells.Select(c => (bool)c["IsLast"]));
 
             Guid tide = Guid.Parse("5b000000-0001-4000-8000-000000000001");
             Guid term = Guid.Parse("3c000000-0001-4000-8000-000000000001");
@@ -255,15 +257,18 @@ namespace RALROZA.Tests
         }
 
         [Fact]
-        public void ReadingTimeOfTheOpenBooksIsRecordedAndHandedToTheServer()
+        public void PauseAndStopRecordTheOpenBooksAsViewedAndTheirReadingTimeForTheServer()
         {
             Guid session = Login();
             int version = OpenBook(session, true);
             var configuration = app.CommonFactory.CreateConfiguration(app.AppSession.LoggedInSessions[session].User);
             Guid titleRef = configuration.VersionInfo[version].TitleRef;
 
+            StaticRouteContext.SaveLocations();
             StaticRouteContext.RecordActivities();
 
+            Assert.NotEqual(default, Assert.Single(configuration.VersionLicenseInfo.Values).LastViewed);
+            Assert.NotEqual(default, Assert.Single(configuration.TitleLicenseInfo.Values).LastViewed);
             Assert.Contains("activity " + titleRef + " x1", server.Received);
             Assert.Empty(configuration.GetCurrentActivities());
         }
@@ -317,7 +322,7 @@ namespace RALROZA.Tests
         /// <summary>
         /// The platform services the routes ask for: EmptyCK's key, no native purchases.
         /// </summary>
-        private class TestPlatformFactory : IPlatformFactory
+        internal class TestPlatformFactory : IPlatformFactory
         {
             public ICK CreateCK() => new EmptyCK();
             public IFileManager CreateFileManager(string rootPath) => null;

@@ -108,6 +108,7 @@ namespace RALROZA.Tests
 
         [Theory]
         [InlineData("fox*", new[] { 2, 4 })]
+        [InlineData("\\fox", new[] { 2, 4 })]
         [InlineData("red fox", new[] { 2, 4 })]
         [InlineData("red & lazy", new[] { 2 })]
         [InlineData("lazy | barn", new[] { 3, 2, 4 })]

@@ -15,6 +15,7 @@ using RALROZA.Interfaces;
 using RALROZA.Model.Interfaces.Configuration;
 using RALROZA.Model.Interfaces.MetaContent;
 using RALROZA.Model.sqlitenet.Configuration;
+using RALROZA.Model.sqlitenet.MetaUserContent;
 using RALROZA.Presenters.Default;
 using RALROZA.Presenters.Interfaces;
 using RALROZA.Utility.Enums;

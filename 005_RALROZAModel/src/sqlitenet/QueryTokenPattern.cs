@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Text;
 
+using RALROZA.Utility;
 using RALROZA.Utility.Enums;
 using RALROZA.Utility.Interfaces;
 
@@ -8,7 +9,7 @@ namespace RALROZA.Model.sqlitenet
 {
     /// <summary>
     /// Turns the query tokens of one term or name into a LIKE pattern (ESCAPE '\'): a wildcard
-    /// token matches any run of characters ("?" one character), the other tokens match as typed.
+    /// token matches any run of characters, the other tokens match as typed (escapes removed).
     /// </summary>
     public static class QueryTokenPattern
     {
@@ -21,10 +22,10 @@ namespace RALROZA.Model.sqlitenet
             {
                 if (!token.Escaped && (token.Type & TOKENTYPE.WILD) > 0)
                 {
-                    sb.Append(token.Token == "?" ? "_" : "%");
+                    sb.Append('%');
                     continue;
                 }
-                foreach (var c in token.Token ?? "")
+                foreach (var c in token.Escaped ? token.Token.UnscapeString() : token.Token ?? "")
                 {
                     if (c == '%' || c == '_' || c == '\\')
                         sb.Append('\\');

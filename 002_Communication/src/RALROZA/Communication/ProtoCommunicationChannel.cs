@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using Common.Communication;
 using RALROZA.Common;
 using RALROZA.Common.Professor;
+using RALROZA.Utility;
 using RALROZA.Model;
 using System.Net.Http;
 using Newtonsoft;

@@ -31,7 +31,7 @@ namespace RALROZA.Common
     /// </summary>
     public interface ITerminalRequest
     {
-        StatusCode Check() => StatusCode.SUCCESS;
+        StatusCode Check() => throw new NotSupportedException();
     }
 
     /// <summary>

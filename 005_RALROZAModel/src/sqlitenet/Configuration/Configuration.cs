@@ -378,6 +378,21 @@ namespace RALROZA.Model.sqlitenet.Configuration
             return licence != null && (licence.AccessAfterExpiration || licence.EndDate > DateTime.UtcNow);
         }
 
+        /// <summary>
+        /// Stamps the initialized user's licences of the version and of its title as viewed now.
+        /// </summary>
+        public void UpdateLastViewed(int versionId)
+        {
+            DateTime now = DateTime.UtcNow;
+            db.Execute("UPDATE VersionLicense SET LastViewed = ? WHERE LocalVersionId = ? AND UserId = ?", now, versionId, InitializedUserId);
+            TitleLicense licence = GetTitleLicenseOfVersion(versionId);
+            if (licence != null)
+            {
+                licence.LastViewed = now;
+                db.Update(licence);
+            }
+        }
+
         #endregion
 
         #region Library versions and activities
@@ -759,7 +774,6 @@ namespace RALROZA.Model.sqlitenet.Configuration
         public void DecrementOfflineLogins(int versionId) => throw new NotSupportedException();
         public void DeleteLicensing(int versionId, bool enforceDeletion) => throw new NotSupportedException();
         public Tuple<byte[], byte[]> GetSplashPages(int versionId) => throw new NotSupportedException();
-        public void UpdateLastViewed(int versionId) => throw new NotSupportedException();
         public void UpdateCopyLicense(int remainingTerms, int titleId) => throw new NotSupportedException();
         public void SetMigrationCompleted(int currentMigVersionId, int versionId) => throw new NotSupportedException();
         public void DeleteMigrationSet(IMigrationSet set) => throw new NotSupportedException();

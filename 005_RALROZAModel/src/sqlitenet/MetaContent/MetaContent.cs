@@ -14,9 +14,9 @@ namespace RALROZA.Model.sqlitenet.MetaContent
 {
     /// <summary>
     /// The structure index of a book, read from its keyed content file: headers (Parent 0 is the
-    /// top level), spine, term positions, fields and field ranges. Also its write side.
+    /// top level), spine, term positions, fields and field ranges.
     /// </summary>
-    public class MetaContent : IMetaContent, IMetaContentGen
+    public class MetaContent : IMetaContent
     {
         private readonly SQLiteConnection connection;
 
@@ -319,66 +319,6 @@ namespace RALROZA.Model.sqlitenet.MetaContent
         public string TranslateHeaderToPersistentDoc(int headId)
         {
             throw new NotSupportedException();
-        }
-
-        // Write side.
-
-        public void AddAggTerm(string value, HashSet<int> docs)
-        {
-            connection.Insert(new AggTerm { Value = value, HeadIds = docs });
-        }
-
-        public void AddFieldRangeToDoc(int fId, int docId, int rangeStartTermIndex, int rangeStartTermCharIndex, int rangeEndTermIndex, int rangeEndTermCharIndex)
-        {
-            connection.Insert(new FieldRangeToDoc { FieldId = fId, DocId = docId, StartTerm = rangeStartTermIndex, StartChar = rangeStartTermCharIndex, EndTerm = rangeEndTermIndex, EndChar = rangeEndTermCharIndex });
-        }
-
-        public void AddFieldToTerm(int fId, HashSet<int> terms)
-        {
-            connection.InsertOrReplace(new FieldToTerm { Id = fId, TermIds = terms });
-        }
-
-        /// <summary>
-        /// Adds a header after the last one, under parentId (0 for the top level).
-        /// </summary>
-        public void AddHeader(int parentId, string title)
-        {
-            var id = connection.ExecuteScalar<int>("SELECT IFNULL(MAX(Id), 0) FROM Header") + 1;
-            connection.Insert(new Header { Id = id, Parent = parentId, Value = title });
-            if (parentId != 0)
-                connection.Execute("UPDATE Header SET ChildCount = ChildCount + 1 WHERE Id = ?", parentId);
-        }
-
-        public void AddHeaders(IEnumerable<IHeader> contents)
-        {
-            connection.InsertAll(contents.Select(X => new Header { Id = X.Id, Value = X.Value, Parent = X.Parent, ChildCount = X.ChildCount }));
-        }
-
-        public void AddTermToDoc(int headId, int[] contentList)
-        {
-            connection.InsertAll(contentList.Select((X, i) => new TermToDoc { HeadId = headId, TermId = X, Position = i }));
-            connection.InsertOrReplace(new MetaDocument { Id = headId, Content = contentList });
-            AllLastDocPositions[headId] = contentList.Length - 1;
-        }
-
-        public void AddTermToDoc(int headId, int termId, int position)
-        {
-            connection.Insert(new TermToDoc { HeadId = headId, TermId = termId, Position = position });
-        }
-
-        public void AddTermToTitle(int headId, int[] contentList)
-        {
-            connection.InsertAll(contentList.Select((X, i) => new TermToTitle(headId, X, i)));
-        }
-
-        public void AddTermToTitle(int headId, int termId, int position)
-        {
-            connection.Insert(new TermToTitle(headId, termId, position));
-        }
-
-        public void AddResourceMeta(int id, string title, string description, ResourceType resourceType)
-        {
-            connection.Insert(new ResourceMeta { Id = id, Title = title, Description = description, Type = resourceType });
         }
     }
 }

@@ -3,6 +3,7 @@ using RALROZA.Common;
 using Common.Communication;
 using Common.Utility;
 using RALROZA.Model;
+using RALROZA.Utility;
 using System;
 using System.Text.Json.Serialization;
 

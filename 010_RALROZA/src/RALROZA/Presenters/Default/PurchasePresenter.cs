@@ -13,17 +13,16 @@ namespace RALROZA.Presenters.Default
 		private readonly IConfiguration configuration;
 		private readonly ISyncManager syncManager;
 		private readonly ILogManager log;
-
-		public string ProductIdPrefix { get; }
-		public string Language { get; }
+		private readonly string productIdPrefix;
+		private readonly string language;
 
 		public PurchasePresenter(IConfiguration configuration, ISyncManager syncManager, string productIdPrefix, string language, ILogManager log)
 		{
 			this.configuration = configuration;
 			this.syncManager = syncManager;
 			this.log = log;
-			ProductIdPrefix = productIdPrefix;
-			Language = language;
+			this.productIdPrefix = productIdPrefix;
+			this.language = language;
 		}
 
 		/// <summary>
