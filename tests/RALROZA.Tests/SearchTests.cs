@@ -171,16 +171,18 @@ namespace RALROZA.Tests
             range.DocId = 3;
             range.Start = new Position(2, 0);
             range.End = new Position(3, 0);
-            var note = book.UserContent.AddAnnotation("The quick fox is lazy", type.Id, new[] { range });
+            var note = book.UserContent.AddAnnotation("The quick fox is lazy walrus", type.Id, new[] { range });
             var indexer = new UserContentIndexer(new UserContentTokenizer());
             indexer.Index(note.Note);
-            var ids = indexer.Terms.Select(x => simple.UniqueTerms[x]).ToArray();
+            var ids = new List<int>();
+            simple.IndexString(ids, string.Join(" ", indexer.Terms));
             var gen = (IMetaUserContentGen)book.MetaUserContent;
-            gen.AddMetaAnnotation(note.Id, ids);
+            gen.AddMetaAnnotation(note.Id, ids.ToArray());
             foreach (var id in ids.Distinct())
                 gen.AddTermToAnnotation(id, new HashSet<int> { note.Id });
 
             Assert.Equal(new[] { 3 }, Search("[an reminders: quick]"));
+            Assert.Equal(new[] { 3 }, Search("[an reminders: walrus]"));
             Assert.Empty(Search("[an reminders: dog]"));
         }
 

@@ -5,6 +5,7 @@ using System.Linq;
 using SQLite;
 
 using RALROZA.Common;
+using RALROZA.Indexer.Implementation;
 using RALROZA.Model.Interfaces.Content;
 using RALROZA.Model.Interfaces.MetaContent;
 using RALROZA.Model.Interfaces.MetaUserContent;
@@ -285,9 +286,16 @@ namespace RALROZA.Model.sqlitenet.MetaUserContent
             connection.InsertOrReplace(note);
         }
 
+        /// <summary>
+        /// A term's text is the note's own word at the term's place (a word only in a note has no
+        /// row in the book's Term table), so AddMetaAnnotation comes first.
+        /// </summary>
         public void AddTermToAnnotation(int termId, HashSet<int> annotations)
         {
-            connection.InsertOrReplace(new TermToAnnotation { TermId = termId, Value = content?.GetTermString(termId), AnnotationIds = annotations });
+            var note = MetaNotesOf(annotations).First(X => X.Content.Contains(termId));
+            var indexer = new UserContentIndexer(new UserContentTokenizer());
+            indexer.Index(connection.Find<Annotation>(note.AnnotationId).Note);
+            connection.InsertOrReplace(new TermToAnnotation { TermId = termId, Value = indexer.Terms[Array.IndexOf(note.Content, termId)], AnnotationIds = annotations });
         }
     }
 }
