@@ -264,6 +264,13 @@ namespace RALROZA.Search.Implementation
                         entries[ctr] = new KeyValuePair<IComplexToken, TOKENTYPE>(preProcessGroup.Groups[coveredGroups].GroupResultToken, kind);
                         if (kind == NotGroupOperand && resultToken == null)
                             resultToken = ProcessNotGroup(preProcessGroup, book, resultToken, ref coveredGroups, ref ctr, generateRanges);
+                        else if (ctr >= 2 && entries[ctr - 2].Value == NotGroupOperand)
+                        {
+                            // As in ProcessTerms, the negated parts before are taken from the group.
+                            var groupToken = ProcessGroup(preProcessGroup, book, null, ref coveredGroups, ctr, generateRanges);
+                            resolveSimple(resultToken, ref groupToken, TOKENTYPE.EXCEPT, book);
+                            resultToken = groupToken;
+                        }
                         else
                             resultToken = ProcessGroup(preProcessGroup, book, resultToken, ref coveredGroups, ctr, generateRanges);
                     }

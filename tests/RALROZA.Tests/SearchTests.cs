@@ -113,6 +113,7 @@ namespace RALROZA.Tests
         [InlineData("red & lazy", new[] { 2 })]
         [InlineData("lazy | barn", new[] { 3, 2, 4 })]
         [InlineData("red NT fox", new[] { 1 })]
+        [InlineData("NT fox (red)", new[] { 1 })]
         [InlineData("\"red fox\"", new[] { 2 })]
         [InlineData("\"fox red\"", new int[0])]
         [InlineData("[fd title: foxes]", new[] { 2 })]
