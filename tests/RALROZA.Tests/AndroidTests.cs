@@ -40,7 +40,7 @@ namespace RALROZA.Tests
 
             // The installed package, with the branding repository's SiteUrl pointed at this server.
             string apk = Path.Combine(root, "apk");
-            foreach (string file in new[] { "AndroidManifest.xml", "Assets/BrandingRepository.db", "Resources/layout/main_activity.xml" })
+            foreach (string file in new[] { "AndroidManifest.xml", "Assets/BrandingRepository.db", "Assets/YOUR_SERVICE_ACCOUNT_KEY.json", "Resources/layout/main_activity.xml" })
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(apk, file)));
                 File.Copy(Path.Combine(AppContext.BaseDirectory, file), Path.Combine(apk, file));
@@ -158,6 +158,7 @@ namespace RALROZA.Tests
         public void CreditPackPurchaseLeftUnpaidSendsNothingOnItsSocket()
         {
             var session = Login();
+            Assert.Equal(2, Post(new { url = "storefront/getCreditPacks", sequence = "1", session, data = new { } })["data"]["CreditPacks"].Count());
 
             var reply = Post(new { url = "storefront/createCreditPurchaseIntent", sequence = "2", session, data = new { CreditPackId = "Coins-100" } });
             Assert.Equal("Success", (string)reply["status"]);

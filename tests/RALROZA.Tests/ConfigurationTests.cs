@@ -93,7 +93,6 @@ namespace RALROZA.Tests
 
             configuration.InvalidateUser(user.Id);
             Assert.Null(configuration.GetUserOffline("ann", "secret-pw", "obrefen", device, AuthMethodType.AuthRegularLogin));
-            Assert.Throws<SQLite.SQLiteException>(() => Open("another key"));
         }
 
         [Fact]

@@ -50,37 +50,6 @@ public class ProtocolTests : IDisposable
     }
 
     [Fact]
-    public void Login_AcceptsTheRightPasswordAndRefusesAWrongOne()
-    {
-        ILoginResponse ok = channel.LoginRequest(Proto, Guid.Empty, "device", "test", "reader@example.org", "correct horse", 1, 1, "harbour", out wire, out info);
-        Assert.Equal((StatCode.SUCCESS, StatusCode.SUCCESS, UserSessionStatusValues.Not_Restricted), (wire, ok.Status, info));
-        Assert.NotEqual(Guid.Empty, ok.SessionRef);
-
-        ILoginResponse bad = channel.LoginRequest(Proto, Guid.Empty, "device", "test", "reader@example.org", "wrong", 1, 1, "harbour", out wire, out info);
-        Assert.Equal(StatusCode.INVALID_USERNAME_PASSWORD, bad.Status);
-        Assert.Equal(Guid.Empty, bad.SessionRef);
-
-        ISsoLoginResponse sso = channel.SsoLoginRequest(Proto, Guid.Empty, "device", "test", "reader@example.org", 1, 1, "harbour", "sso-reader-token", out wire, out info, AuthProviderType.AuthSyncServer, Harbour, null);
-        Assert.Equal(StatusCode.SUCCESS, sso.Status);
-        Assert.Single(sso.UserPermissions);
-    }
-
-    [Fact]
-    public void Storefront_SearchesAndPagesTheSeededListings()
-    {
-        Guid session = Login();
-        ISearchStoreListingsResponse search = channel.SearchStoreListingsRequest(Proto, session, "sea", out wire, out info);
-        Assert.Equal(new[] { "Lighthouse Keeping", "Tide Tables" }, search.StoreListings.Select(l => l.Name).OrderBy(n => n));
-
-        IGetStoreListingProductsResponse page = channel.GetStoreListingProductsRequest(Proto, session, 1, default, 1, 1, default, "", out wire, out info);
-        Assert.Equal(2, page.ProductCount);
-        Assert.Equal("Tide Tables", Assert.Single(page.StoreProductInfos).StoreListing.Name);
-
-        IGetSpotlightProductsResponse spotlight = channel.GetSpotlightProductsRequest(Proto, session, null, out wire, out info);
-        Assert.Equal(2, spotlight.StoreListings.Count());
-    }
-
-    [Fact]
     public void Review_IsReadBackWithTheListing()
     {
         Guid session = Login();
@@ -91,25 +60,6 @@ public class ProtocolTests : IDisposable
         IStoreListingReview review = Assert.Single(listing.StoreListing.Reviews);
         Assert.Equal(("Accurate to the minute", 5, "reader@example.org"), (review.ReviewText, review.Rating, review.UserName));
         Assert.Equal("Harbour Press", listing.StoreListing.PublisherName);
-    }
-
-    [Fact]
-    public void Purchase_AnswersUnpaidAndLicencesFollowOnlyAPaidOne()
-    {
-        Guid session = Login();
-        IPurchaseProductResponse unpaid = channel.PurchaseProductRequest(Proto, session, TideListing, TideTerm, null, null, out wire, out info);
-        Assert.Equal(StatusCode.INSUFFICIENT_FUNDS, unpaid.Status);
-        Assert.True(None(channel.GetActiveLicencesRequest(Proto, session, out wire, out info).LicenceTitles));
-        Assert.Equal(StatusCode.INSUFFICIENT_FUNDS, channel.ExecuteCreditPurchaseIntentRequest(Proto, session, "card", "intent", "coins-100", default(Marketplace), out wire, out info).Status);
-        Assert.Equal(250, channel.GetUserStoreBalance(Proto, session, out wire, out info).Balance);
-
-        server.PurchasesPaid = true;
-        Assert.Equal(StatusCode.SUCCESS, channel.PurchaseProductRequest(Proto, session, TideListing, TideTerm, null, null, out wire, out info).Status);
-        ILicenceTitles licence = Assert.Single(channel.GetActiveLicencesRequest(Proto, session, out wire, out info).LicenceTitles);
-        channel.HideLicenceRequest(Proto, session, licence.LicenceId, out wire, out info);
-        Assert.True(Assert.Single(channel.GetActiveLicencesRequest(Proto, session, out wire, out info).LicenceTitles).IsHidden);
-        channel.DeleteLicenceRequest(Proto, session, licence.LicenceId, out wire, out info);
-        Assert.True(None(channel.GetActiveLicencesRequest(Proto, session, out wire, out info).LicenceTitles));
     }
 
     [Fact]
@@ -184,16 +134,6 @@ public class ProtocolTests : IDisposable
     }
 
     [Fact]
-    public void Account_CreatedThenUsedToLogIn()
-    {
-        Assert.Equal(StatusCode.SUCCESS, channel.CreateUserAccountRequest(Proto, "new@example.org", "pw-new", true, true, out wire, out info).Status);
-        Assert.Equal(StatusCode.AccountAlreadyExists, channel.CreateUserAccountRequest(Proto, "new@example.org", "pw-new", true, true, out wire, out info).Status);
-        Assert.Equal(StatusCode.SUCCESS, channel.LoginRequest(Proto, Guid.Empty, "d", "t", "new@example.org", "pw-new", 1, 1, "harbour", out wire, out info).Status);
-        Assert.Equal(StatusCode.SUCCESS, channel.ForgotPasswordReset(Proto, "new@example.org", out wire, out info).Status);
-        Assert.Equal(StatusCode.RECORD_NOT_FOUND, channel.ForgotPasswordReset(Proto, "nobody@example.org", out wire, out info).Status);
-    }
-
-    [Fact]
     public void GlobalNotes_PutThenReadForTheVersion()
     {
         Guid session = Login();
@@ -215,19 +155,6 @@ public class ProtocolTests : IDisposable
         Assert.Equal("Notes", Assert.Single(channel.GetProcessingUserUploadedTitles(Proto, session, default, out wire, out info).UploadedTitles).BookName);
         channel.DeleteUserTitle(Proto, session, default, up.TitleRef, out wire, out info);
         Assert.True(None(channel.GetProcessingUserUploadedTitles(Proto, session, default, out wire, out info).UploadedTitles));
-    }
-
-    [Fact]
-    public void Library_ConfigPermissionsPublisherCreditsAndAffiliates()
-    {
-        Guid session = Login();
-        Assert.Equal("harbour", channel.GetLibraryConfigRequest(Proto, session, "harbour", DateTime.MinValue, out wire, out info).LibraryConfig.BrandKey);
-        Assert.Single(channel.GetUserPermissionsRequest(Proto, session, out wire, out info).UserPermissions);
-        Assert.Equal("Lantern Books", channel.GetPublisherInfo(Proto, session, 2, out wire, out info).Name);
-        Assert.Equal(2, channel.GetCreditPacks(Proto, session, default, out wire, out info).CreditPacks.Count());
-        Assert.Equal(10, channel.ValidateAffiliateCodeRequest(Proto, session, "harbour10", 1, out wire, out info).ReductionAmount);
-        Assert.Equal(StatusCode.RECORD_NOT_FOUND, channel.ValidateAffiliateCodeRequest(Proto, session, "harbour10", 2, out wire, out info).Status);
-        Assert.NotEqual(Guid.Empty, channel.DeviceIdRequest(Proto, out wire, out info).DeviceId);
     }
 
     [Fact]

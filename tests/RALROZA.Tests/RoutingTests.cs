@@ -143,6 +143,12 @@ namespace RALROZA.Tests
             var again = Post("login/login", new { Username = Reader, Password = ReaderPassword });
             Assert.Equal(StatusCode.Success, Result(again));
             Assert.Equal(StatusCode.UncaughtFail, Result(Post("login/login", new { Username = Reader })));
+
+            Assert.Equal("UnknownError", (string)Post("login/ssoLogin", new { })["status"]);
+            app.ActiveBrand.IsMicrosoftSsoEnabled = true;
+            var sso = Post("login/ssoLogin", new { });
+            Assert.Equal(StatusCode.Success, Result(sso));
+            Assert.Single(sso["data"]["UserPermissions"]);
         }
 
         [Fact]
@@ -206,6 +212,7 @@ namespace RALROZA.Tests
             Post("storefront/purchaseProduct", new { StoreListingRef = tide, StoreListingTermRef = term }, session);
             long licence = (long)Assert.Single(Post("storefront/getActiveLicences", new { }, session)["data"]["Licences"])["LicenceId"];
             Assert.Equal("Success", (string)Post("storefront/hideLicence", new { LicenceId = licence }, session)["status"]);
+            Assert.True((bool)Assert.Single(Post("storefront/getActiveLicences", new { }, session)["data"]["Licences"])["IsHidden"]);
             Assert.Equal("Success", (string)Post("storefront/deleteLicence", new { LicenceId = licence }, session)["status"]);
             Assert.Empty(Post("storefront/getActiveLicences", new { }, session)["data"]["Licences"]);
 
@@ -217,6 +224,7 @@ namespace RALROZA.Tests
             var code = Post("storefront/validateAffiliateCode", new { AffiliateCode = "HARBOUR10", PublisherId = 1 }, session)["data"];
             Assert.Equal(1, (long)code["AffiliateCodeId"]);
             Assert.Equal(10, (int)code["ReductionAmount"]);
+            Assert.Equal(JTokenType.Null, Post("storefront/validateAffiliateCode", new { AffiliateCode = "HARBOUR10", PublisherId = 2 }, session)["data"]["AffiliateCodeId"].Type);
         }
 
         [Fact]
@@ -332,9 +340,22 @@ namespace RALROZA.Tests
             public INativeMediaHandler CreateNativeMediaHandler(IProgress<ExternalLinkingPayload> externalLinkProg, ExternalLinkingPayload flatPayload, string prefixUrl, Regex vuforia, Regex extLink) => throw new NotSupportedException();
             public INativePrintHandler CreateNativePrintHandler() => throw new NotSupportedException();
             public IShutdownHandler CreateShutdownHandler(string dataRedirectUrl) => throw new NotSupportedException();
-            public INativeSsoHandler CreateNativeSsoHandler(string microsoftClientId) => throw new NotSupportedException();
+            public INativeSsoHandler CreateNativeSsoHandler(string microsoftClientId) => new SsoHandler();
             public INativeOptionsHandler CreateNativeOptionsHandler() => throw new NotSupportedException();
             public string TriggerNativeFileSelector(string title, string defaultExtension, string filter) => throw new NotSupportedException();
+        }
+
+        /// <summary>
+        /// The platform's sign-in, answered as Microsoft would for the seeded reader.
+        /// </summary>
+        private class SsoHandler : INativeSsoHandler
+        {
+            public string ClientId { get; set; }
+            public bool IsLoggedIn { get; set; }
+            public Task<AuthenticatedUser> SsoLoginAsync(string tenantOverride) => throw new NotSupportedException();
+            public Task<AuthenticatedUser> SsoLoginWindowsAsync(string tenantOverride) => throw new NotSupportedException();
+            public Task<AuthenticatedUser> SsoLoginXamarinAsync(string tenantOverride) => Task.FromResult(new AuthenticatedUser(Reader, "sso-reader-token"));
+            public Task SsoLogoutAsync(string tenantOverride) => throw new NotSupportedException();
         }
     }
 }

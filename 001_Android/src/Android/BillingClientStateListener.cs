@@ -89,13 +89,15 @@ namespace Android
             }
             else
             {
-                connectionTaskCompletionSource.TrySetResult(false);
+                connectionTaskCompletionSource.SetResult(false);
             }
         }
 
         public void OnBillingServiceDisconnected()
         {
-            connectionTaskCompletionSource.TrySetResult(false);
+            // SetResult throws if the task was already completed, so a disconnect arriving after a
+            // setup failure raises here.
+            connectionTaskCompletionSource.SetResult(false);
         }
     }
 }

@@ -28,14 +28,7 @@ namespace Android
             this.logger = logger;
             this.handler = handler;
 
-            try
-            {
-                this.billingHelper = new GooglePlayBillingHelper();
-            }
-            catch (Exception e)
-            {
-                logger?.Error("Error adding Google Play billing helper: " + e.Message);
-            }
+            this.billingHelper = new GooglePlayBillingHelper();
 
             var pendingPurchasesParams = PendingPurchasesParams.NewBuilder()
                 .EnableOneTimeProducts()

@@ -43,7 +43,6 @@ namespace RALROZA.Model.sqlitenet.Configuration
             db = SqliteKey.Open(dbPath, key);
             db.CreateTable<User>();
             db.CreateTable<Device>();
-            db.CreateTable<A>();
             db.CreateTable<ConfigPair>();
             db.CreateTable<TitleLicense>();
             db.CreateTable<VersionLicense>();
@@ -454,55 +453,6 @@ namespace RALROZA.Model.sqlitenet.Configuration
 
         #endregion
 
-        #region A
-
-        public IA GetA(int b)
-        {
-            return db.Find<A>(b);
-        }
-
-        public void InsertA(IA b)
-        {
-            InsertA(b.a, b.b);
-        }
-
-        public void InsertA(int a, string b)
-        {
-            db.InsertOrReplace(new A { a = a, b = b });
-        }
-
-        public void InsertALots(IEnumerable<IA> b)
-        {
-            db.RunInTransaction(() =>
-            {
-                foreach (IA item in b)
-                {
-                    InsertA(item);
-                }
-            });
-        }
-
-        public void DeleteA(int b)
-        {
-            db.Delete<A>(b);
-        }
-
-        public KeyValuePair<bool, string> IsA(int c)
-        {
-            A row = db.Find<A>(c);
-            return new KeyValuePair<bool, string>(row != null, row?.b);
-        }
-
-        public void ValidateA(int versionId)
-        {
-            if (!IsA(versionId).Key)
-            {
-                throw new UnauthorizedAccessException("Version " + versionId + " is not validated.");
-            }
-        }
-
-        #endregion
-
         #region Announcements
 
         public void SaveAnnouncements(IEnumerable<IAnnouncement> announcement)
@@ -726,6 +676,13 @@ namespace RALROZA.Model.sqlitenet.Configuration
         public Dictionary<int, ITitleInfoLocal> TitleInfo => throw new NotSupportedException();
         public void AddAboutListResource(int versionId, IEnumerable<IResource> list) => throw new NotSupportedException();
         public void AddAboutListResource(int versionId, int resourceId, string content) => throw new NotSupportedException();
+        public IA GetA(int b) => throw new NotSupportedException();
+        public void InsertA(IA b) => throw new NotSupportedException();
+        public void InsertA(int a, string b) => throw new NotSupportedException();
+        public void InsertALots(IEnumerable<IA> b) => throw new NotSupportedException();
+        public void DeleteA(int b) => throw new NotSupportedException();
+        public KeyValuePair<bool, string> IsA(int c) => throw new NotSupportedException();
+        public void ValidateA(int versionId) => throw new NotSupportedException();
         public bool AddIncompleteTransactionRecord(string transactionId, Guid sessionRef) => throw new NotSupportedException();
         public void DeleteDownloadState(int versionId) => throw new NotSupportedException();
         public bool DeleteIncompleteTransactionRecord(string transactionId) => throw new NotSupportedException();
