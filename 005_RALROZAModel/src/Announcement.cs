@@ -25,4 +25,6 @@ public class Announcement : IAnnouncement
     [ProtoMember(10)] public bool IsPublic { get; set; }
     [ProtoMember(11)] public DateTime PublishBy { get; set; }
     [ProtoMember(12)] public bool IsNew { get; set; }
+    /// <summary>Not on the wire: the publisher whose sync stored the announcement here.</summary>
+    public Guid PublisherRef { get; set; }
 }

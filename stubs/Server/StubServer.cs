@@ -364,9 +364,11 @@ public sealed class StubServer : IDisposable
         });
 
         // Announcements
-        On<GetAnnouncements, GetAnnouncementsResponse>(WireCommunicationType.GET_ANNOUNCEMENT_DATA_REQUEST, (r, _) =>
+        On<GetAnnouncements, GetAnnouncementsResponse>(WireCommunicationType.GET_ANNOUNCEMENT_DATA_REQUEST, (r, u) =>
         {
-            List<Announcement> list = seed.Announcements.Where(a => a.PublisherId == Publisher(r.PublisherRef)?.Id && a.PublishBy <= DateTime.UtcNow && a.LastModificationDate > r.ServerTimeStamp).ToList();
+            // Each user's copy is new until that user's read receipt for it came in.
+            List<Announcement> list = seed.Announcements.Where(a => a.PublisherId == Publisher(r.PublisherRef)?.Id && a.PublishBy <= DateTime.UtcNow && a.LastModificationDate > r.ServerTimeStamp)
+                .Select(a => { Announcement copy = ProtoBuf.Serializer.DeepClone(a); copy.IsNew = !readReceipts.Contains((a.TableGuid, u.UserId)); return copy; }).ToList();
             return new GetAnnouncementsResponse { Announcements = list, Rejections = new List<Announcement>(), Comments = comments.Where(c => list.Any(a => a.TableId == c.AnnouncementId)).ToList() };
         });
         On<GetAnnouncementScores, GetAnnouncementScoresResponse>(WireCommunicationType.GET_ANNOUNCEMENT_SCORES_REQUEST, (r, _) => new GetAnnouncementScoresResponse

@@ -137,21 +137,24 @@ namespace RALROZA.Tests
         }
 
         [Fact]
-        public void ConfigurationChangeToFrenchSetsTheLocalizationCulture()
+        public void ConfigurationChangeToFrenchReadsTheFrenchStrings()
         {
             try
             {
                 Java.Util.Locale.Default = new Java.Util.Locale("fr");
                 ActivityThread.ChangeConfiguration(new Android.Content.Res.Configuration());
 
-                Assert.Equal("fr", Localization.MediaView.Culture.Name);
                 Assert.Equal("fr", Localization.UserBookUploads.Culture.Name);
+                Assert.Equal("Choisir une application.", Localization.MediaView.LABEL_CHOOSE_APP);
+                Assert.Equal("Mot de passe", Localization.LoginView.LABEL_LOGIN_PASSWORD_PROMPT);
+                Assert.Equal("Abandonner", Localization.Application.ALERT_DISCARD);
             }
             finally
             {
                 Java.Util.Locale.Default = new Java.Util.Locale("en");
                 ActivityThread.ChangeConfiguration(new Android.Content.Res.Configuration());
             }
+            Assert.Equal("Choose App.", Localization.MediaView.LABEL_CHOOSE_APP);
         }
 
         [Fact]

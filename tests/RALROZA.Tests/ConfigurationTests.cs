@@ -100,7 +100,7 @@ namespace RALROZA.Tests
         {
             var configuration = Open();
             var publisher = Guid.NewGuid();
-            var kept = new Announcement { TableId = 1, TableGuid = Guid.NewGuid(), Title = "kept" };
+            var kept = new Announcement { TableId = 1, TableGuid = Guid.NewGuid(), Title = "kept", PublisherRef = publisher };
             var rejected = new Announcement { TableId = 2, TableGuid = Guid.NewGuid(), Title = "rejected" };
             configuration.SaveAnnouncements(new IAnnouncement[] { kept, rejected });
             configuration.UpdateAnnouncementConfig(AnnouncementConfigKey.LastParsedDate, new DateTime(2026, 1, 2, 3, 4, 5, DateTimeKind.Utc).ToString("o"));

@@ -309,6 +309,27 @@ namespace RALROZA.Tests
         }
 
         [Fact]
+        public void AnnouncementsAreListedPerPublisherWithTheUsersReadMarks()
+        {
+            var user = app.AppSession.LoggedInSessions[Login()].User;
+            var sync = app.CommonFactory.CreateSyncManager(false, Guid.Parse(user.SessionUID));
+            var harbour = Guid.Parse("6f1c2a10-0001-4000-8000-000000000001");
+            var lantern = Guid.Parse("6f1c2a10-0002-4000-8000-000000000002");
+            var presenter = new AnnouncementPresenter(app.CommonFactory.CreateConfiguration(user), sync);
+
+            presenter.DownloadNewAnnouncements(sync, harbour);
+            presenter.DownloadNewAnnouncements(sync, lantern);
+            Assert.Equal(new[] { "Reading room hours", "Spring tides" }, presenter.GetAllAnnouncements(harbour).Select(a => a.Announcement.Title));
+            Assert.Equal("New lantern series", Assert.Single(presenter.GetAllAnnouncements(lantern)).Announcement.Title);
+
+            presenter.MarkAnnouncementAsRead(Guid.Parse("4d000000-0001-4000-8000-000000000001"));
+            // The same user's next sync on another device carries the read mark from the server.
+            var other = new AnnouncementPresenter(new Configuration(Path.Combine(root, "other.db"), "key", null, null, null, null), sync);
+            other.DownloadNewAnnouncements(sync, harbour);
+            Assert.Equal(new[] { ("Reading room hours", true), ("Spring tides", false) }, other.GetAllAnnouncements(harbour).Select(a => (a.Announcement.Title, a.Announcement.IsNew)));
+        }
+
+        [Fact]
         public void LoginPresenterMapsWireCodesToViewCodes()
         {
             Assert.Equal(StatusCode.Success, LoginPresenter.ToViewCode(StatusCode.SUCCESS));

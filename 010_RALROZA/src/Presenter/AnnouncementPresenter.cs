@@ -28,9 +28,10 @@ namespace Presenter
         {
             try
             {
-                DateTime lastSync = configuration.GetLastAnnouncementSync();
                 // The last announcement-sync time from configuration sets the window, so only
-                // announcements the server reports after it come back for this publisher.
+                // announcements the server reports after it come back for this publisher; a
+                // publisher with none stored yet is synced from the start.
+                DateTime lastSync = configuration.GetAllAnnouncements(publisher).Any() ? configuration.GetLastAnnouncementSync() : DateTime.MinValue;
                 IGetAnnouncementsResponse response = syncManager.DownloadAnnouncements(lastSync, publisher);
 
                 // A null response yields an empty list, while a non-success status below yields
@@ -54,6 +55,10 @@ namespace Presenter
                 // Notifications are computed before saving, so the announcements in this response
                 // are compared against the state stored from earlier syncs.
                 IEnumerable<IAnnouncement> notify = GetAnnouncementsToNotify(response.Announcements);
+                foreach (RALROZA.Model.Announcement announcement in response.Announcements)
+                {
+                    announcement.PublisherRef = publisher;
+                }
                 configuration.SaveAnnouncements(response.Announcements);
                 // The parse timestamp is written in round-trip "o" format using UTC.
                 configuration.UpdateAnnouncementConfig(AnnouncementConfigKey.LastParsedDate, DateTime.UtcNow.ToString("o"));

@@ -480,12 +480,12 @@ namespace RALROZA.Model.sqlitenet.Configuration
         }
 
         /// <summary>
-        /// Newest first, each with its tags, counts and the publisher's score for it.
+        /// The publisher's announcements, newest first, each with its tags, counts and score.
         /// </summary>
         public IEnumerable<IAnnouncementViewModel> GetAllAnnouncements(Guid publisherRef)
         {
             Dictionary<Guid, int> scores = GetScores(publisherRef);
-            return db.Table<Announcement>().OrderByDescending(a => a.CreationDate).ToList().Select(a => new global::Model.Announcement.AnnouncementViewModel
+            return db.Table<Announcement>().Where(a => a.PublisherRef == publisherRef).OrderByDescending(a => a.CreationDate).ToList().Select(a => new global::Model.Announcement.AnnouncementViewModel
             {
                 Announcement = a,
                 Score = scores.TryGetValue(a.TableGuid, out int score) ? score : 0,
