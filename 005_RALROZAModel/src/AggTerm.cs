@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Text;
 
 using ProtoBuf;
 using SQLite;
@@ -13,17 +12,17 @@ namespace RALROZA.Model
     /// A term with every header it occurs in; the header ids are stored packed in HeadIdsValue.
     /// </summary>
     [ProtoContract]
-    public class AggTerm : ICommonAggTerm
+    public class AggTerm : IntValuePair, ICommonAggTerm
     {
         public void Dispose()
         {
         }
 
         [ProtoMember(1), PrimaryKey, AutoIncrement]
-        public int Id { get; set; }
+        public override int Id { get; set; }
 
         [ProtoMember(2), Indexed]
-        public string Value { get; set; }
+        public override string Value { get; set; }
 
         [ProtoMember(3)]
         public byte[] HeadIdsValue
@@ -34,24 +33,5 @@ namespace RALROZA.Model
 
         [Ignore]
         public HashSet<int> HeadIds { get; set; } = new HashSet<int>();
-
-        public int CompareTo(IIntValuePair other)
-        {
-            return other == null ? 1 : Id.CompareTo(other.Id);
-        }
-
-        public bool Equals(IIntValuePair other)
-        {
-            return other != null && Id == other.Id;
-        }
-
-        public override int GetHashCode()
-        {
-            return Id;
-        }
-
-        public void AppendToStringBuilder(StringBuilder sb)
-        {
-        }
     }
 }

@@ -1,5 +1,3 @@
-using System.Text;
-
 using ProtoBuf;
 using SQLite;
 
@@ -13,13 +11,13 @@ namespace RALROZA.Model
     /// A named, coloured kind of highlight or note (Value is the name).
     /// </summary>
     [ProtoContract]
-    public class AnnotationType : IAnnotationType
+    public class AnnotationType : IntValuePair, IAnnotationType
     {
         [ProtoMember(1), PrimaryKey, AutoIncrement]
-        public int Id { get; set; }
+        public override int Id { get; set; }
 
         [ProtoMember(2), Indexed]
-        public string Value { get; set; }
+        public override string Value { get; set; }
 
         [ProtoMember(3)]
         public int UserId { get; set; }
@@ -32,24 +30,5 @@ namespace RALROZA.Model
 
         [ProtoMember(6)]
         public DateTime LastUpdate { get; set; }
-
-        public int CompareTo(IIntValuePair other)
-        {
-            return other == null ? 1 : Id.CompareTo(other.Id);
-        }
-
-        public bool Equals(IIntValuePair other)
-        {
-            return other != null && Id == other.Id;
-        }
-
-        public override int GetHashCode()
-        {
-            return Id;
-        }
-
-        public void AppendToStringBuilder(StringBuilder sb)
-        {
-        }
     }
 }

@@ -1,5 +1,3 @@
-using System.Text;
-
 using ProtoBuf;
 using SQLite;
 
@@ -13,13 +11,13 @@ namespace RALROZA.Model
     /// A bookmark (Value is its name).
     /// </summary>
     [ProtoContract]
-    public class Favourite : IFavourite
+    public class Favourite : IntValuePair, IFavourite
     {
         [ProtoMember(1), PrimaryKey, AutoIncrement]
-        public int Id { get; set; }
+        public override int Id { get; set; }
 
         [ProtoMember(2)]
-        public string Value { get; set; }
+        public override string Value { get; set; }
 
         [ProtoMember(3), Indexed]
         public int DocumentId { get; set; }
@@ -47,24 +45,5 @@ namespace RALROZA.Model
 
         [ProtoMember(11)]
         public int Spine { get; set; }
-
-        public int CompareTo(IIntValuePair other)
-        {
-            return other == null ? 1 : Id.CompareTo(other.Id);
-        }
-
-        public bool Equals(IIntValuePair other)
-        {
-            return other != null && Id == other.Id;
-        }
-
-        public override int GetHashCode()
-        {
-            return Id;
-        }
-
-        public void AppendToStringBuilder(StringBuilder sb)
-        {
-        }
     }
 }

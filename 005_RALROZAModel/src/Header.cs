@@ -1,5 +1,4 @@
 using System;
-using System.Text;
 
 using ProtoBuf;
 using SQLite;
@@ -14,17 +13,17 @@ namespace RALROZA.Model
     /// The search fields are not stored.
     /// </summary>
     [ProtoContract]
-    public class Header : IExtendedHeader
+    public class Header : IntValuePair, IExtendedHeader
     {
         public void Dispose()
         {
         }
 
         [ProtoMember(1), PrimaryKey]
-        public int Id { get; set; }
+        public override int Id { get; set; }
 
         [ProtoMember(2)]
-        public string Value { get; set; }
+        public override string Value { get; set; }
 
         [ProtoMember(3), Indexed]
         public int Parent { get; set; }
@@ -50,33 +49,14 @@ namespace RALROZA.Model
             return other == null ? 1 : Id.CompareTo(other.Id);
         }
 
-        public int CompareTo(IIntValuePair other)
-        {
-            return other == null ? 1 : Id.CompareTo(other.Id);
-        }
-
         public bool Equals(IHeader other)
         {
             return other != null && Id == other.Id;
         }
 
-        public bool Equals(IIntValuePair other)
-        {
-            return other != null && Id == other.Id;
-        }
-
-        public override int GetHashCode()
-        {
-            return Id;
-        }
-
         public object Clone()
         {
             return MemberwiseClone();
-        }
-
-        public void AppendToStringBuilder(StringBuilder sb)
-        {
         }
     }
 }

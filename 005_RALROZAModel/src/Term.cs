@@ -1,5 +1,3 @@
-using System.Text;
-
 using ProtoBuf;
 using SQLite;
 
@@ -9,35 +7,16 @@ using RALROZA.Model.Interfaces.Content;
 namespace RALROZA.Model
 {
     [ProtoContract]
-    public class Term : ITerm
+    public class Term : IntValuePair, ITerm
     {
         public void Dispose()
         {
         }
 
         [ProtoMember(1), PrimaryKey]
-        public int Id { get; set; }
+        public override int Id { get; set; }
 
         [ProtoMember(2), Indexed]
-        public string Value { get; set; }
-
-        public int CompareTo(IIntValuePair other)
-        {
-            return other == null ? 1 : Id.CompareTo(other.Id);
-        }
-
-        public bool Equals(IIntValuePair other)
-        {
-            return other != null && Id == other.Id;
-        }
-
-        public override int GetHashCode()
-        {
-            return Id;
-        }
-
-        public void AppendToStringBuilder(StringBuilder sb)
-        {
-        }
+        public override string Value { get; set; }
     }
 }
