@@ -58,7 +58,7 @@ namespace RALROZA.Model.sqlitenet.Book
 
         public void LoadMetaUserContent(string iebKey, string userContentPath, ILogManager logManager)
         {
-            MetaUserContent = new sqlitenet.MetaUserContent.MetaUserContent(iebKey, userContentPath, logManager, Content, MetaContent);
+            MetaUserContent = new sqlitenet.MetaUserContent.MetaUserContent(iebKey, userContentPath, logManager, MetaContent);
         }
 
         public void DisposeBook()

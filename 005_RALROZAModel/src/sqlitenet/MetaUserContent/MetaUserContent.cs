@@ -22,12 +22,10 @@ namespace RALROZA.Model.sqlitenet.MetaUserContent
     public class MetaUserContent : IMetaUserContent, IMetaUserContentGen
     {
         private readonly SQLiteConnection connection;
-        private readonly IContent content;
         private readonly IMetaContent metaContent;
 
-        public MetaUserContent(string iebKey, string userContentPath, ILogManager logManager, IContent content, IMetaContent metaContent)
+        public MetaUserContent(string iebKey, string userContentPath, ILogManager logManager, IMetaContent metaContent)
         {
-            this.content = content;
             this.metaContent = metaContent;
             connection = SqliteKey.Open(userContentPath, iebKey);
             connection.CreateTable<AnnotationType>();
