@@ -452,12 +452,12 @@ namespace RALROZA.AndroidReader
 
                 if (concreteWebView == null || main == null) return; // Note: Probably not the best way to handle this
 
-                concreteWebView.Settings.AllowContentAccess = true;
-                concreteWebView.Settings.AllowFileAccess = true;
-                concreteWebView.Settings.AllowUniversalAccessFromFileURLs = true;
+                concreteWebView.Settings.AllowContentAccess = false;
+                concreteWebView.Settings.AllowFileAccess = false;
+                concreteWebView.Settings.AllowUniversalAccessFromFileURLs = false;
                 concreteWebView.Settings.JavaScriptEnabled = true;
                 concreteWebView.Settings.DomStorageEnabled = true;
-                concreteWebView.Settings.MixedContentMode = MixedContentHandling.AlwaysAllow;
+                concreteWebView.Settings.MixedContentMode = MixedContentHandling.NeverAllow;
 
                 var client = new OverriddenWebClient(this, externalLinkProg, flatPayload, prefixUrl, vuforia, extLink);
                 concreteWebView.SetWebViewClient(client);
@@ -496,12 +496,12 @@ namespace RALROZA.AndroidReader
 
                     if (concreteWebView == null || main == null) return; // Note: Probably not the best way to handle this
 
-                    concreteWebView.Settings.AllowContentAccess = true;
-                    concreteWebView.Settings.AllowFileAccess = true;
-                    concreteWebView.Settings.AllowUniversalAccessFromFileURLs = true;
+                    concreteWebView.Settings.AllowContentAccess = false;
+                    concreteWebView.Settings.AllowFileAccess = false;
+                    concreteWebView.Settings.AllowUniversalAccessFromFileURLs = false;
                     concreteWebView.Settings.JavaScriptEnabled = true;
                     concreteWebView.Settings.DomStorageEnabled = true;
-                    concreteWebView.Settings.MixedContentMode = MixedContentHandling.AlwaysAllow; 
+                    concreteWebView.Settings.MixedContentMode = MixedContentHandling.NeverAllow; 
                     concreteWebView.Settings.MediaPlaybackRequiresUserGesture = false;
                     var client = new OverriddenWebClient(this, externalLinkProg, flatPayload, prefixUrl, vuforia, extLink);
                     concreteWebView.SetWebViewClient(client);
@@ -590,7 +590,7 @@ namespace RALROZA.AndroidReader
                     {
                         var nvr = linkTail.Split(new char[] { '?' }, 2);
 
-                        if (linkTail.StartsWith("NAV", StringComparison.OrdinalIgnoreCase) && flatPayload != null)
+                        if (linkTail.StartsWith("NAV", StringComparison.OrdinalIgnoreCase) && flatPayload != null && nvr.Length > 1)
                         {
                             var urlParams = nvr[1].Split(',');
                             int number = 0;
