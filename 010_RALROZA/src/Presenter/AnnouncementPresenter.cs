@@ -80,9 +80,16 @@ namespace Presenter
                     configuration.RemoveRejectedComments(response.Comments.Where(c => c.CommentState == 2));
                 }
 
-                // FetchScores throws on a non-success status, and the outer catch turns that into
-                // an empty list even though announcements were already saved.
-                FetchScores(publisher);
+                // FetchScores throws on a non-success status; that failure is logged here so the
+                // attachment downloads and notifications still go ahead.
+                try
+                {
+                    FetchScores(publisher);
+                }
+                catch (Exception ex)
+                {
+                    Log.Error(ex);
+                }
 
                 // Each announcement triggers its own attachment request, and DownloadAttachments
                 // logs its failures instead of throwing, so one failure does not stop the loop.
