@@ -94,11 +94,13 @@ namespace RALROZA.Search.Implementation
                     case "7":
                     case "8":
                     case "9":
+                        Match numberMatch = tokenRemaped[loopIndex];
+                        loopIndex += numberMatch.Length - 1;
 
                         // the first item always just calcualtes a starting state, this doesnt have to be the first writen character, but it will be the first processed
                         if (currentAction.Equals(default(KeyValuePair<IComplexToken, bool>)))
                         {
-                            int numAsInt = int.Parse(tokenRemaped[loopIndex].Value);
+                            int numAsInt = int.Parse(numberMatch.Value);
                             // A number with no partial result is skipped and leaves the running
                             // result unchanged.
                             if (!psudoResult.ContainsKey(numAsInt))
@@ -108,7 +110,7 @@ namespace RALROZA.Search.Implementation
                             currentAction = new(new ComplexToken().Merge(psudoResult[numAsInt], activeBook), true);
                             break;
                         }
-                        int numAsIntB = int.Parse(tokenRemaped[loopIndex].Value);
+                        int numAsIntB = int.Parse(numberMatch.Value);
                         if (!psudoResult.ContainsKey(numAsIntB))
                             break;
                         if (currentAction.Value) // intersect with
