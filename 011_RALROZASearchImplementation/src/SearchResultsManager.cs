@@ -142,13 +142,13 @@ namespace RALROZA.Search.Implementation
             results.AddRange(hits);
             UserformSubmissionResults  = communityHits;
             userFormSubmissionResults.AddRange(communityHits);
-            var headerBuffer = TocResults;
+            var headerBuffer = new Dictionary<int, IExtendedHeader>();
 
             logger.InfoFormat("Preparing sort operation for {1} results. Elapsed: {0}", sw.ElapsedMilliseconds, results.Count);
             // Orders content hits by reading position (spine id). A header with SpineId 0 takes
             // its parent's spine id; a header that can't be loaded sorts before every loaded one.
-            // Headers fetched here are cached in TocResults, which is the same dictionary
-            // GetHeader uses for clones.
+            // Headers fetched here are cached in a local buffer, apart from the clones that
+            // GetHeader keeps in TocResults.
             results.Sort((x, y) => {
                 if (!headerBuffer.ContainsKey(x))
                 {
@@ -345,12 +345,17 @@ namespace RALROZA.Search.Implementation
         }
 
         /// <summary>
-        /// Any header already added to TocResults is returned as it is from then on. That includes
-        /// the uncloned headers cached by the sort in DoSearch.
+        /// Any header already added to TocResults is returned as it is from then on. It holds
+        /// only clones; the sort in DoSearch keeps its own buffer.
         /// </summary>
         private IExtendedHeader ReturnInternalClone(int key)
         {
-            IExtendedHeader clone = (IExtendedHeader)book.MetaContent.GetHeader(key).Clone();
+            var source = book.MetaContent.GetHeader(key);
+            if (source == null)
+            {
+                return null;
+            }
+            IExtendedHeader clone = (IExtendedHeader)source.Clone();
             TocResults.Add(key, clone);
             return clone;
         }
@@ -374,6 +379,10 @@ namespace RALROZA.Search.Implementation
             foreach (var result in results)
             {
                 var header = GetHeader(result);
+                if (header == null)
+                {
+                    continue;
+                }
                 headResults.Add(header);
                 //Add score amnt to header
                 if (this.ComplexToken.ScoreDataByHeader.ContainsKey(header.Id))
@@ -398,11 +407,11 @@ namespace RALROZA.Search.Implementation
 
         private IExtendedHeader UpdateTitledHeader(IExtendedHeader header)
         {
-            if (string.IsNullOrWhiteSpace(header.Value))
+            if (string.IsNullOrWhiteSpace(header.Value) && header.Parent > 0)
             {
                 header = GetHeader(header.Parent);
             }
-            if (string.IsNullOrWhiteSpace(header.Value))
+            if (string.IsNullOrWhiteSpace(header.Value) && header.Parent > 0)
             {
                 header = GetHeader(header.Parent);
             }
