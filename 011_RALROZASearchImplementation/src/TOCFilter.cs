@@ -151,6 +151,10 @@ namespace RALROZA.Search.Implementation
             {
                 idx2 = ~idx2;
             }
+            else
+            {
+                idx2++;
+            }
             if (idx2 - idx > 0)
             {
                 // Drops child nodes that now fall inside the new node's range, because the new
@@ -223,7 +227,7 @@ namespace RALROZA.Search.Implementation
                             return val;
                         }
                         seek = book.MetaContent.GetHeader(seek.Parent);
-                    } while (seek.Parent != 0);
+                    } while (seek != null);
                     maxSpineId = book.MetaContent.MaxSpineId;
                     endingRange = book.MetaContent.SpineToHeader[maxSpineId];
                     val.UnionWith(book.MetaContent.GetDocumentRange(minNodeParentSpineId, maxSpineId));

@@ -30,12 +30,13 @@ namespace RALROZA.Tests
         private static readonly ILogManager Log = DispatchProxy.Create<ILogManager, NullLog>();
         private const string Key = "search-test-key";
 
-        // Header 1 holds 2 and 3; 4 is a second top-level header. Titles are h1 fields.
+        // Header 1 holds 2 and 3, and 3 holds 5; 4 is a second top-level header. Titles are h1 fields.
         private static readonly (int Id, int Parent, string Xhtml)[] Sections =
         {
             (1, 0, "<html><body><h1>Animals</h1><p>Animals of the red forest.</p></body></html>"),
             (2, 1, "<html><body><h1>Foxes</h1><p>The red fox jumps over the lazy dog. A fox is quick.</p></body></html>"),
             (3, 1, "<html><body><h1>Dogs</h1><p>The lazy dog sleeps.</p></body></html>"),
+            (5, 3, "<html><body><h1>Puppies</h1><p>Puppies play.</p></body></html>"),
             (4, 0, "<html><body><h1>Birds</h1><p>Birds watch foxes from the red barn, fox and all.</p></body></html>"),
         };
 
@@ -135,8 +136,13 @@ namespace RALROZA.Tests
             var restored = new TOCFilter(book);
             restored.Parse(filter.ToString());
 
-            Assert.Equal(new[] { 1, 3 }, restored.Filter.OrderBy(x => x));
+            Assert.Equal(new[] { 1, 3, 5 }, restored.Filter.OrderBy(x => x));
             Assert.Equal(new[] { 1 }, Search("red", restored.Filter));
+
+            // The last child of header 1 ends before the next top-level header 4.
+            var lastChild = new TOCFilter(book);
+            lastChild.ModifySelections(3, true);
+            Assert.Equal(new[] { 3, 5 }, lastChild.Filter.OrderBy(x => x));
         }
 
         [Fact]
