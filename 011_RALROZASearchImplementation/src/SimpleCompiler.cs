@@ -342,9 +342,9 @@ namespace RALROZA.Search.Implementation
                 var current = tokens[nextIndex++];
                 // Tokens with this bit set are phrase words. Others are alternatives joined to the
                 // last word's set, or the terminator checked below.
-                if ((current.ParseState & (ParseResult)0x1) == (ParseResult)0x1)
+                if ((current.ParseState & ParseResult.TERM) == ParseResult.TERM)
                 {
-                    if (current.ParseState.HasFlag((ParseResult)0x8000000000))
+                    if (current.ParseState.HasFlag(ParseResult.FalseTerm))
                     {
                         break;
                     }
@@ -562,9 +562,9 @@ namespace RALROZA.Search.Implementation
             while (formattedPosition < tokens.Count())
             {
                 var current = tokens[formattedPosition++];
-                if ((current.ParseState & (ParseResult)0x1) == (ParseResult)0x1)
+                if ((current.ParseState & ParseResult.TERM) == ParseResult.TERM)
                 {
-                    if (current.ParseState.HasFlag((ParseResult)0x8000000000) || current.ParseState.HasFlag((ParseResult)0x8000))
+                    if (current.ParseState.HasFlag(ParseResult.FalseTerm) || current.ParseState.HasFlag(ParseResult.ZeroResult))
                     {
                         break;
                     }
@@ -1880,9 +1880,9 @@ namespace RALROZA.Search.Implementation
             while (nextIndex < tokens.Count())
             {
                 var current = tokens[nextIndex++];
-                if ((current.ParseState & (ParseResult)0x1) == (ParseResult)0x1)
+                if ((current.ParseState & ParseResult.TERM) == ParseResult.TERM)
                 {
-                    if (current.ParseState.HasFlag((ParseResult)0x8000000000))
+                    if (current.ParseState.HasFlag(ParseResult.FalseTerm))
                     {
                         break;
                     }
@@ -2167,7 +2167,7 @@ namespace RALROZA.Search.Implementation
             while (formattedPosition < tokens.Count())
             {
                 var current = tokens[formattedPosition++];
-                if ((current.ParseState & (ParseResult)0x1) == (ParseResult)0x1)
+                if ((current.ParseState & ParseResult.TERM) == ParseResult.TERM)
                 {
                     // Only the exact parse state that ConvertPhraseToProx gives its synthetic
                     // closing bracket ends the term list here. Other closing tokens with extra
@@ -2419,7 +2419,7 @@ namespace RALROZA.Search.Implementation
             while (formattedPosition < tokens.Count())
             {
                 var current = tokens[formattedPosition++];
-                if ((current.ParseState & (ParseResult)0x1) == (ParseResult)0x1)
+                if ((current.ParseState & ParseResult.TERM) == ParseResult.TERM)
                 {
                     // A term that parsed as false or zero-result ends the term list, just like a
                     // closing token.

@@ -20,7 +20,7 @@ static internal partial class SimpleParser
 
         // Only the bits in this mask carry over from the previous formatted token. The AND on the
         // next line drops every other bit of that token's state.
-        parsedTerms.ParseState = (ParseResult)44422419200;
+        parsedTerms.ParseState = ParseResult.InheritMask;
         if (manager.formattedTokens.Count > 0)
             parsedTerms.ParseState &= manager.formattedTokens.Last().ParseState;
         else
@@ -84,8 +84,8 @@ static internal partial class SimpleParser
     {
         const TOKENTYPE PARSE_OFF_VAL = ~(TOKENTYPE.HIGHLIGHTWORD);
 
-        ParseResult local_ParseResult_CTR = (ParseResult)0;
-        local_ParseResult_CTR |= manager.formattedTokens.Last().ParseState & (ParseResult)44422419200;
+        ParseResult local_ParseResult_CTR = ParseResult.NULL;
+        local_ParseResult_CTR |= manager.formattedTokens.Last().ParseState & ParseResult.InheritMask;
         ComplexToken parsedTerms = null;
         int newqtCTR = 0;
         int tokenCTR = queryTokenCTR + 1;
@@ -182,7 +182,7 @@ static internal partial class SimpleParser
     {
         const TOKENTYPE PARSE_OFF_VAL = ~TOKENTYPE.METAWORD;
 
-        ParseResult local_ParseResult_CTR = manager.formattedTokens.Last().ParseState & (ParseResult)44422419200;
+        ParseResult local_ParseResult_CTR = manager.formattedTokens.Last().ParseState & ParseResult.InheritMask;
         ComplexToken parsedTerms = null;
         int newqtCTR = 0;
         // The term ends at the first token whose type has no bits outside METAWORD.
@@ -254,7 +254,7 @@ static internal partial class SimpleParser
     internal static void ParseLParen(IInternalSearchManager manager, ref int queryTokenCTR, ref List<IQueryToken> activeTerm)
     {
         int consumed = 1;
-        ComplexToken parsedTerms = new((ParseResult)44422419200);
+        ComplexToken parsedTerms = new(ParseResult.InheritMask);
 
         if (manager.formattedTokens.Count > 0)
         {
@@ -287,7 +287,7 @@ static internal partial class SimpleParser
     /// </summary>
     internal static void ParseRParen(IInternalSearchManager manager, ref int queryTokenCTR, ref List<IQueryToken> activeTerm)
     {
-        ComplexToken parsedTerms = new ComplexToken((ParseResult)44422419200);
+        ComplexToken parsedTerms = new ComplexToken(ParseResult.InheritMask);
         parsedTerms.ParseState &= manager.formattedTokens.Last().ParseState;
         int consumed = 1;
 
@@ -299,12 +299,12 @@ static internal partial class SimpleParser
             manager.rawTokens[queryTokenCTR + consumed].Type == TOKENTYPE.HRPAREN ||
             manager.rawTokens[queryTokenCTR + consumed].Type == TOKENTYPE.RPAREN)
         {
-            parsedTerms.ParseState = ((ParseResult)44422419200U) & manager.formattedTokens.Last().ParseState;
+            parsedTerms.ParseState = ParseResult.InheritMask & manager.formattedTokens.Last().ParseState;
             parsedTerms.ParseState |= ParseResult.TERMMUSTMATCH | ParseResult.MATCH;
         }
         else
         {
-            parsedTerms.ParseState = ((ParseResult)44422419200U) & manager.formattedTokens.Last().ParseState;
+            parsedTerms.ParseState = ParseResult.InheritMask & manager.formattedTokens.Last().ParseState;
             // A term directly after the closing paren is joined to it by an implicit AND. The AND
             // bit is added to the paren token's type.
             manager.rawTokens[queryTokenCTR].Type |= TOKENTYPE.ANDEQ;
@@ -328,8 +328,8 @@ static internal partial class SimpleParser
     {
         const TOKENTYPE PARSE_OFF_VAL = ~TOKENTYPE.HIGHLIGHTWORD; ;
 
-        ParseResult local_ParseResult_CTR = (ParseResult)0;
-        local_ParseResult_CTR |= manager.formattedTokens.Last().ParseState & (ParseResult)44422419200;
+        ParseResult local_ParseResult_CTR = ParseResult.NULL;
+        local_ParseResult_CTR |= manager.formattedTokens.Last().ParseState & ParseResult.InheritMask;
         ComplexToken parsedTerms = null;
         int newqtCTR = 0;
         int tokenCTR = queryTokenCTR + 1;
@@ -417,7 +417,7 @@ static internal partial class SimpleParser
     {
         const TOKENTYPE PARSE_OFF_VAL = ~TOKENTYPE.METAWORD;
 
-        ParseResult local_ParseResult_CTR = manager.formattedTokens.Last().ParseState & (ParseResult)44422419200;
+        ParseResult local_ParseResult_CTR = manager.formattedTokens.Last().ParseState & ParseResult.InheritMask;
         ComplexToken parsedTerms = null;
         int newqtCTR = 0;
         int tokenCTR = queryTokenCTR + 1;

@@ -19,7 +19,7 @@ namespace RALROZA.Search.Implementation
         /// Bitmask of raw token types that may continue a note term; scanning stops at the first
         /// raw token outside this set.
         /// </summary>
-        private const long NoteTermTokenTypes = 1341644865L;
+        private const long NoteTermTokenTypes = (long)TOKENTYPE.TERMPART;
 
         /// <summary>
         /// Groups the raw tokens from queryTokenCTR up to the first non-name type into one
