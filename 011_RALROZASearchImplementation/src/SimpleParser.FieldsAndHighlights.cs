@@ -84,8 +84,8 @@ static internal partial class SimpleParser
     {
         const TOKENTYPE PARSE_OFF_VAL = ~(TOKENTYPE.HIGHLIGHTWORD);
 
-        ParseResult local_ParseResult_CTR = ParseResult.NULL;
-        local_ParseResult_CTR |= manager.formattedTokens.Last().ParseState & ParseResult.InheritMask;
+        ParseResult parseState = ParseResult.NULL;
+        parseState |= manager.formattedTokens.Last().ParseState & ParseResult.InheritMask;
         ComplexToken parsedTerms = null;
         int newqtCTR = 0;
         int tokenCTR = queryTokenCTR + 1;
@@ -97,7 +97,7 @@ static internal partial class SimpleParser
             {
                 // The token is added with the inherited state only. Its final state is assigned at
                 // the end, once resolution is done.
-                parsedTerms = new(manager.rawTokens.GetRange(queryTokenCTR, tokenCTR - queryTokenCTR), local_ParseResult_CTR);
+                parsedTerms = new(manager.rawTokens.GetRange(queryTokenCTR, tokenCTR - queryTokenCTR), parseState);
                 manager.formattedTokens.Add(parsedTerms);
                 newqtCTR = tokenCTR;
                 break;
@@ -114,7 +114,7 @@ static internal partial class SimpleParser
 
             if (parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].Count > 0)
             {
-                local_ParseResult_CTR |= ParseResult.MATCH;
+                parseState |= ParseResult.MATCH;
                 parsedTerms.Terms.UnionWith(parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].Keys);
                 manager.TermSubset.UnionWith(manager.Book.MetaContent.GetTermsForField(parsedTerms.Terms));
             }
@@ -136,26 +136,26 @@ static internal partial class SimpleParser
             {
                 if (parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].Any(X => X.Value.ToLower().Equals(wildedQuery[0].Escaped ? Regexes.UnscapeString(wildedQuery[0].Token.ToLower()) : wildedQuery[0].Token.ToLower())))
                 {
-                    local_ParseResult_CTR |= ParseResult.MATCH | ParseResult.WILD;
+                    parseState |= ParseResult.MATCH | ParseResult.WILD;
                     parsedTerms.Terms.Add(parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].First(X => X.Value.ToLower().Equals(wildedQuery[0].Escaped ? Regexes.UnscapeString(wildedQuery[0].Token.ToLower()) : wildedQuery[0].Token.ToLower())).Key);
                     manager.TermSubset.UnionWith(manager.Book.MetaContent.GetTermsForField(parsedTerms.Terms));
                 }
                 else
                 {
-                    local_ParseResult_CTR |= ParseResult.MOD;
+                    parseState |= ParseResult.MOD;
                 }
             }
             else if (parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].Count == 1)
             {
                 if (parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].First().Value.ToLower().Equals(wildedQuery[0].Escaped ? Regexes.UnscapeString(wildedQuery[0].Token.ToLower()) : wildedQuery[0].Token.ToLower()))
                 {
-                    local_ParseResult_CTR |= ParseResult.MATCH | ParseResult.WILD;
+                    parseState |= ParseResult.MATCH | ParseResult.WILD;
                     parsedTerms.Terms.Add(parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].First().Key);
                     manager.TermSubset.UnionWith(manager.Book.MetaContent.GetTermsForField(parsedTerms.Terms));
                 }
                 else
                 {
-                    local_ParseResult_CTR |= ParseResult.MOD;
+                    parseState |= ParseResult.MOD;
                 }
             }
         }
@@ -164,13 +164,13 @@ static internal partial class SimpleParser
         // token, and the cursor moves to the end, so nothing after it is parsed.
         if (parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].Count == 0)
         {
-            local_ParseResult_CTR |= ParseResult.EXCLUDE;
+            parseState |= ParseResult.EXCLUDE;
             parsedTerms.QueryTokens = manager.rawTokens.GetRange(queryTokenCTR, manager.rawTokens.Count - queryTokenCTR);
             newqtCTR = manager.rawTokens.Count;
         }
 
         activeTerm = parsedTerms.QueryTokens;
-        parsedTerms.ParseState = local_ParseResult_CTR;
+        parsedTerms.ParseState = parseState;
         queryTokenCTR = newqtCTR; ;
     }
 
@@ -182,7 +182,7 @@ static internal partial class SimpleParser
     {
         const TOKENTYPE PARSE_OFF_VAL = ~TOKENTYPE.METAWORD;
 
-        ParseResult local_ParseResult_CTR = manager.formattedTokens.Last().ParseState & ParseResult.InheritMask;
+        ParseResult parseState = manager.formattedTokens.Last().ParseState & ParseResult.InheritMask;
         ComplexToken parsedTerms = null;
         int newqtCTR = 0;
         // The term ends at the first token whose type has no bits outside METAWORD.
@@ -190,7 +190,7 @@ static internal partial class SimpleParser
         {
             if ((manager.rawTokens[tokenCTR].Type & PARSE_OFF_VAL) == 0)
             {
-                parsedTerms = new(manager.rawTokens.GetRange(queryTokenCTR, tokenCTR - queryTokenCTR), local_ParseResult_CTR);
+                parsedTerms = new(manager.rawTokens.GetRange(queryTokenCTR, tokenCTR - queryTokenCTR), parseState);
                 manager.formattedTokens.Add(parsedTerms);
                 newqtCTR = tokenCTR;
                 break;
@@ -205,7 +205,7 @@ static internal partial class SimpleParser
                 .ToDictionary(X => X.Id, X => X.Value));
             if (parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].Count > 0)
             {
-                local_ParseResult_CTR |= ParseResult.MATCH;
+                parseState |= ParseResult.MATCH;
             }
         }
         else
@@ -220,21 +220,21 @@ static internal partial class SimpleParser
             // With several prefix matches, MATCH|WILD requires an exact, case-sensitive value
             // equal to the raw token. With one match, the comparison ignores case.
             if (parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].Count > 1)
-                local_ParseResult_CTR |= (parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].ContainsValue(wildedQuery[0].Token) ? ParseResult.MATCH | ParseResult.WILD : ParseResult.MOD);
+                parseState |= (parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].ContainsValue(wildedQuery[0].Token) ? ParseResult.MATCH | ParseResult.WILD : ParseResult.MOD);
             else if (parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].Count == 1)
-                local_ParseResult_CTR |= (parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].First().Value.ToLower().Equals(wildedQuery[0].Token.ToLower()) ? ParseResult.MATCH | ParseResult.WILD : ParseResult.MOD);
+                parseState |= (parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].First().Value.ToLower().Equals(wildedQuery[0].Token.ToLower()) ? ParseResult.MATCH | ParseResult.WILD : ParseResult.MOD);
         }
 
         // A term with no candidates in the subset excludes the rest of the query, as with field
         // names.
         if (parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].Count == 0)
         {
-            local_ParseResult_CTR |= ParseResult.EXCLUDE;
+            parseState |= ParseResult.EXCLUDE;
             parsedTerms.QueryTokens = manager.rawTokens.GetRange(queryTokenCTR, manager.rawTokens.Count - queryTokenCTR);
             newqtCTR = manager.rawTokens.Count;
         }
         activeTerm = parsedTerms.QueryTokens;
-        parsedTerms.ParseState = local_ParseResult_CTR;
+        parsedTerms.ParseState = parseState;
         queryTokenCTR = newqtCTR;
     }
 
@@ -328,8 +328,8 @@ static internal partial class SimpleParser
     {
         const TOKENTYPE PARSE_OFF_VAL = ~TOKENTYPE.HIGHLIGHTWORD; ;
 
-        ParseResult local_ParseResult_CTR = ParseResult.NULL;
-        local_ParseResult_CTR |= manager.formattedTokens.Last().ParseState & ParseResult.InheritMask;
+        ParseResult parseState = ParseResult.NULL;
+        parseState |= manager.formattedTokens.Last().ParseState & ParseResult.InheritMask;
         ComplexToken parsedTerms = null;
         int newqtCTR = 0;
         int tokenCTR = queryTokenCTR + 1;
@@ -339,7 +339,7 @@ static internal partial class SimpleParser
             // HIGHLIGHTWORD.
             if ((manager.rawTokens[tokenCTR].Type & PARSE_OFF_VAL) == 0)
             {
-                parsedTerms = new(manager.rawTokens.GetRange(queryTokenCTR, tokenCTR - queryTokenCTR), local_ParseResult_CTR);
+                parsedTerms = new(manager.rawTokens.GetRange(queryTokenCTR, tokenCTR - queryTokenCTR), parseState);
                 manager.formattedTokens.Add(parsedTerms);
                 newqtCTR = tokenCTR;
                 break;
@@ -354,7 +354,7 @@ static internal partial class SimpleParser
                 .ToDictionary(X => X.Id, X => X.Value));
             if (parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].Count > 0)
             {
-                local_ParseResult_CTR |= ParseResult.MATCH;
+                parseState |= ParseResult.MATCH;
                 parsedTerms.Terms.UnionWith(parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].Keys);
                 manager.TermSubset.UnionWith(manager.Book.MetaUserContent.GetTermsForHighlight(parsedTerms.Terms));
             }
@@ -370,7 +370,7 @@ static internal partial class SimpleParser
             {
                 if (parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].Any(X => X.Value.ToLower().Equals(wildedQuery[0].Escaped ? Regexes.UnscapeString(wildedQuery[0].Token.ToLower()) : wildedQuery[0].Token.ToLower())))
                 {
-                    local_ParseResult_CTR |= ParseResult.MATCH | ParseResult.WILD;
+                    parseState |= ParseResult.MATCH | ParseResult.WILD;
                     // Unlike field names, every resolved highlight id becomes a term, not just the
                     // first.
                     parsedTerms.Terms.UnionWith(parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].Keys);
@@ -378,20 +378,20 @@ static internal partial class SimpleParser
                 }
                 else
                 {
-                    local_ParseResult_CTR |= ParseResult.MOD;
+                    parseState |= ParseResult.MOD;
                 }
             }
             else if (parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].Count == 1)
             {
                 if (parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].First().Value.ToLower().Equals(wildedQuery[0].Escaped ? Regexes.UnscapeString(wildedQuery[0].Token.ToLower()) : wildedQuery[0].Token.ToLower()))
                 {
-                    local_ParseResult_CTR |= ParseResult.MATCH | ParseResult.WILD;
+                    parseState |= ParseResult.MATCH | ParseResult.WILD;
                     parsedTerms.Terms.UnionWith(parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].Keys);
                     manager.TermSubset.UnionWith(manager.Book.MetaUserContent.GetTermsForHighlight(parsedTerms.Terms));
                 }
                 else
                 {
-                    local_ParseResult_CTR |= ParseResult.MOD;
+                    parseState |= ParseResult.MOD;
                 }
             }
         }
@@ -399,13 +399,13 @@ static internal partial class SimpleParser
         // An unresolved highlight name is marked EXCLUDE and consumes the rest of the query.
         if (parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].Count == 0)
         {
-            local_ParseResult_CTR |= ParseResult.EXCLUDE;
+            parseState |= ParseResult.EXCLUDE;
             parsedTerms.QueryTokens = manager.rawTokens.GetRange(queryTokenCTR, manager.rawTokens.Count - queryTokenCTR);
             newqtCTR = manager.rawTokens.Count;
         }
 
         activeTerm = parsedTerms.QueryTokens;
-        parsedTerms.ParseState = local_ParseResult_CTR;
+        parsedTerms.ParseState = parseState;
         queryTokenCTR = newqtCTR;
     }
 
@@ -417,7 +417,7 @@ static internal partial class SimpleParser
     {
         const TOKENTYPE PARSE_OFF_VAL = ~TOKENTYPE.METAWORD;
 
-        ParseResult local_ParseResult_CTR = manager.formattedTokens.Last().ParseState & ParseResult.InheritMask;
+        ParseResult parseState = manager.formattedTokens.Last().ParseState & ParseResult.InheritMask;
         ComplexToken parsedTerms = null;
         int newqtCTR = 0;
         int tokenCTR = queryTokenCTR + 1;
@@ -426,7 +426,7 @@ static internal partial class SimpleParser
             // The term ends at the first token whose type has no bits outside METAWORD.
             if ((manager.rawTokens[tokenCTR].Type & PARSE_OFF_VAL) == 0)
             {
-                parsedTerms = new(manager.rawTokens.GetRange(queryTokenCTR, tokenCTR - queryTokenCTR) ,local_ParseResult_CTR);
+                parsedTerms = new(manager.rawTokens.GetRange(queryTokenCTR, tokenCTR - queryTokenCTR) ,parseState);
                 manager.formattedTokens.Add(parsedTerms);
                 newqtCTR = tokenCTR;
                 break;
@@ -442,7 +442,7 @@ static internal partial class SimpleParser
                 .ToDictionary(X => X.Id, X => X.Value));
             if (parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].Count > 0)
             {
-                local_ParseResult_CTR |= ParseResult.MATCH;
+                parseState |= ParseResult.MATCH;
             }
         }
         else
@@ -456,22 +456,22 @@ static internal partial class SimpleParser
             // Several candidates need an exact, case-sensitive value. A single candidate is
             // compared ignoring case.
             if (parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].Count > 1)
-                local_ParseResult_CTR |= (parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].ContainsValue(wildedQuery[0].Token) ? ParseResult.MATCH | ParseResult.WILD : ParseResult.MOD);
+                parseState |= (parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].ContainsValue(wildedQuery[0].Token) ? ParseResult.MATCH | ParseResult.WILD : ParseResult.MOD);
             else if (parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].Count == 1)
-                local_ParseResult_CTR |= (parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].First().Value.ToLower().Equals(wildedQuery[0].Token.ToLower()) ? ParseResult.MATCH | ParseResult.WILD : ParseResult.MOD);
+                parseState |= (parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].First().Value.ToLower().Equals(wildedQuery[0].Token.ToLower()) ? ParseResult.MATCH | ParseResult.WILD : ParseResult.MOD);
         }
 
         // No candidate in the subset marks EXCLUDE and moves the cursor to the end of the raw
         // tokens.
         if (parsedTerms.RelatedTermsForRangeGrouping[manager.RangeId].Count == 0)
         {
-            local_ParseResult_CTR |= ParseResult.EXCLUDE;
+            parseState |= ParseResult.EXCLUDE;
             parsedTerms.QueryTokens = manager.rawTokens.GetRange(queryTokenCTR, manager.rawTokens.Count - queryTokenCTR);
             newqtCTR = manager.rawTokens.Count;
         }
 
         activeTerm = parsedTerms.QueryTokens;
-        parsedTerms.ParseState = local_ParseResult_CTR;
+        parsedTerms.ParseState = parseState;
         queryTokenCTR = newqtCTR;
     }
 
