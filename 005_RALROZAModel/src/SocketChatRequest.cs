@@ -70,7 +70,7 @@ namespace RALROZA.Model
         {
             get
             {
-                return Model as Common.Professor.ICogniAIModel;
+                return Model;
             }
         }
 

@@ -324,7 +324,7 @@ namespace RALROZA.Search.Implementation
             PreProcessGroup tokenResults = SimpleCompiler.PreProcessParseEngine(this, searchSet, true, true, token);
 
             stp.Stop();
-            Logger.Info((object)("THE RECURSIVE PARSING AND SEARCHING TREE TOOK " + stp.ElapsedMilliseconds.ToString() + " TO RUN THE SEARCH"));
+            Logger.Info("THE RECURSIVE PARSING AND SEARCHING TREE TOOK " + stp.ElapsedMilliseconds.ToString() + " TO RUN THE SEARCH");
             return new(tokenResults.GroupResultToken, tokenResults.CommunityResultToken);
         }
 

@@ -138,7 +138,7 @@ namespace Presenter
             // sent and the method returns false.
             if (!configuration.SubmitAnnouncementRating(userUID, announcementRef)) return false;
             syncManager.SubmitAnnouncementRating(rating, announcementRef);
-            configuration.UpdateAnnouncementScore((int)rating, announcementRef, publisherRef);
+            configuration.UpdateAnnouncementScore(rating, announcementRef, publisherRef);
             return true;
         }
 

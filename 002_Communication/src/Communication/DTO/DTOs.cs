@@ -742,7 +742,7 @@ namespace Communication.DTO
 			{
 				// The getter builds a new dictionary on every call, so changes made to the
 				// returned dictionary are not written back to _Tags.
-				if(_Tags !=null) return _Tags.ToDictionary(kvp => kvp.Key, kvp => kvp.Value.OfType<ITag>() as IEnumerable<ITag>);
+				if(_Tags !=null) return _Tags.ToDictionary(kvp => kvp.Key, kvp => kvp.Value.OfType<ITag>());
 				else return null;
 			}
 			set

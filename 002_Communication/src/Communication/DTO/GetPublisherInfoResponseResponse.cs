@@ -41,7 +41,7 @@ namespace Communication.DTO
         /// Null becomes an empty LibraryConfigComm. A non-null value of another ILibraryConfig type
         /// turns into null through the 'as' cast, so the getter can still return null.
         /// </summary>
-        public ILibraryConfig LibraryConfig { get { return (ILibraryConfig)_LibraryConfig; } set { _LibraryConfig = value == null ? new LibraryConfigComm() : value as LibraryConfigComm; } }
+        public ILibraryConfig LibraryConfig { get { return _LibraryConfig; } set { _LibraryConfig = value == null ? new LibraryConfigComm() : value as LibraryConfigComm; } }
         #endregion
     }
 }

@@ -16,8 +16,8 @@ public class RedeemOfflinePackage : IRedeemOfflinePackageRegistration, IRequestP
     {
         // ProtocolId and SessionRef are read through IRequestPattern, so the source object must
         // implement that interface as well. If it does not, the cast throws InvalidCastException.
-        ProtocolId = ((IRequestPattern)offlinePackageReq).ProtocolId;
-        SessionRef = ((IRequestPattern)offlinePackageReq).SessionRef;
+        ProtocolId = offlinePackageReq.ProtocolId;
+        SessionRef = offlinePackageReq.SessionRef;
         License    = offlinePackageReq.License;
     }
 

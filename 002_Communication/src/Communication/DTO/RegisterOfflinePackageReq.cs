@@ -17,8 +17,8 @@ public class RegisterOfflinePackageReq : IRegisterOfflinePackageReq, IRequestPat
     {
         // The source must also implement IRequestPattern, otherwise this cast throws
         // InvalidCastException.
-        ProtocolId = ((IRequestPattern)offlinePackageReq).ProtocolId;
-        SessionRef = ((IRequestPattern)offlinePackageReq).SessionRef;
+        ProtocolId = offlinePackageReq.ProtocolId;
+        SessionRef = offlinePackageReq.SessionRef;
         UserId     = offlinePackageReq.UserId;
     }
     /// <summary>

@@ -472,7 +472,7 @@ namespace RALROZA.Communication
                     {
                         // The proto DTO is turned into its interface form by Transform before it
                         // is returned.
-                        return ((RequestPublisherTitlesResponse)ProtoBuf.Serializer.Deserialize<RequestPublisherTitlesResponse>(stream)).Transform();
+                        return ProtoBuf.Serializer.Deserialize<RequestPublisherTitlesResponse>(stream).Transform();
                     }
                 }
             }
@@ -508,7 +508,7 @@ namespace RALROZA.Communication
                     using (MemoryStream stream = new MemoryStream(response.ReturnPackage))
                     {
                         // Same decode-then-Transform pattern as the publisher titles request.
-                        return ((RequestNextNPublisherTitlesResponse)ProtoBuf.Serializer.Deserialize<RequestNextNPublisherTitlesResponse>(stream)).Transform();
+                        return ProtoBuf.Serializer.Deserialize<RequestNextNPublisherTitlesResponse>(stream).Transform();
                     }
                 }
             }
