@@ -415,11 +415,9 @@ namespace RALROZA.Search.Implementation
             {
                 header = GetHeader(header.Parent);
             }
-            // cloned is the same reference as header; both counters grow on the same clone.
-            var cloned = header;
-            cloned.HitCount++;
+            header.HitCount++;
             header.IsHit = true;
-            cloned.ChildrenHitCount++;
+            header.ChildrenHitCount++;
             return header;
         }
 
@@ -432,8 +430,7 @@ namespace RALROZA.Search.Implementation
             var parentheader = GetHeader(header.Parent);
             while (parentheader != null)
             {
-                var cloned = parentheader;
-                cloned.HitCount += 1;
+                parentheader.HitCount += 1;
                 parentheader = GetHeader(parentheader.Parent);
             }
         }

@@ -105,12 +105,10 @@ namespace RALROZA.WebInterpreter
             try
             {
                 DecodeUrl(urlFromRoot, out string assemblyPath, out string baseUrl, out string json, out bool noInitVariable);
-                var fixedUrl = assemblyPath;
-
-                string fileType = Path.GetExtension(fixedUrl);
+                string fileType = Path.GetExtension(assemblyPath);
                 byte[] data = null;
 
-                using (Stream stream = Assembly.GetManifestResourceStream(fixedUrl))
+                using (Stream stream = Assembly.GetManifestResourceStream(assemblyPath))
                     if (stream != null)
                         using (var ms = new MemoryStream())
                         {

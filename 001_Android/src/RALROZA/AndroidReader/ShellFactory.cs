@@ -708,8 +708,7 @@ namespace RALROZA.AndroidReader
             }
 
             //Create the file
-            var toWrite = resource;
-            System.IO.File.WriteAllBytes(Path.Combine(filePath, fileName), toWrite);
+            System.IO.File.WriteAllBytes(Path.Combine(filePath, fileName), resource);
 
             new AlertDialog.Builder(MainActivity.Instance).SetTitle(MediaView.LABEL_VIEWSHARE_TITLE).SetItems(new string[] { MediaView.LABEL_VIEW_RESOURCE, MediaView.LABEL_SHARE_RESOURCE }, (object sender, DialogClickEventArgs args) =>
             {
@@ -773,8 +772,7 @@ namespace RALROZA.AndroidReader
                 fileName += "." + extension;
 
             //Create the file
-            var toWrite = resource;
-            System.IO.File.WriteAllBytes(Path.Combine(path, fileName), toWrite);
+            System.IO.File.WriteAllBytes(Path.Combine(path, fileName), resource);
 
             //Show it
             mediaVideo.SetVideoPath(string.Format("file://{0}", Path.Combine(path, Android.Net.Uri.Encode(fileName))));
