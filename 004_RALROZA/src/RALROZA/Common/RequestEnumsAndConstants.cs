@@ -40,14 +40,9 @@ namespace RALROZA.Common
         AnnotationTransport = 1ul << 28,                    // 268435456
         VersionMeta = 1ul << 29,                            // 536870912
         HardResource = 1ul << 30,                           // 1073741824
+        UserFormSubmission = 1ul << 36,                     // 68719476736
         /// <summary>
-        /// This value is VersionMeta | HardResource (536870912 + 1073741824). HasFlag(VersionMeta)
-        /// or HasFlag(HardResource) is therefore also true for it.
-        /// </summary>
-        UserFormSubmission = (1ul << 30 | 1ul << 29),       // 1610612736
-        /// <summary>
-        /// Bit 31 is the highest used so far. The ulong base type leaves bits 32 to 63 free for new
-        /// tables.
+        /// The ulong base type leaves bits 37 to 63 free for new tables.
         /// </summary>
         UserFormDefinition = ( 1ul << 31 ),             // 2147483648 
         PanCollection = 1ul << 32,
