@@ -611,12 +611,9 @@ public class TitleActivity : ITitleActivity
 	[ProtoMember(1)]
 	public Guid TitleRef { get; set; }
 	[ProtoMember(2)]
-	public List<TitleUse> _Activity { get; set; }
+	public List<TitleUse> _Activity { get; set; } = new List<TitleUse>();
 	public IEnumerable<ITitleUse> Activity {
 		get {
-			// This throws if _Activity is null. That can happen after protobuf-net builds an
-			// instance with no activity, since the parameterless constructor leaves the list
-			// unset.
 			return _Activity.OfType<ITitleUse>();
 		}
 		set {
