@@ -232,12 +232,14 @@ public class AnnotationTypeData : IntValuePairData, IAnnotationTypeData
 
     private AnnotationTypeData() {}
     /// <summary>
-    /// The base copies Id and Value. UserId and RowUID are not copied, so they keep their defaults.
+    /// The base copies Id and Value.
     /// </summary>
     public AnnotationTypeData(IAnnotationTypeData data) : base(data)
     {
+        UserId = data.UserId;
         Color = data.Color;
         LastUpdate = data.LastUpdate;
+        RowUID = data.RowUID;
     }
 }
 

@@ -7,6 +7,7 @@ namespace RALROZA.Common
     /// </summary>
     public interface IAnnotationTypeData : IIntValuePairData, IUserContentData
     {
+        int UserId { get; set; }
         string Color { get; set; }
         DateTime LastUpdate { get; set; }
     }
