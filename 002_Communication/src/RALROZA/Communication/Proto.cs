@@ -762,9 +762,7 @@ internal class ComTransformAttribute : Attribute
                 {
                     if(o is IComTransformProperty) ((IComTransformProperty)o).TransformStep(target, t);
                 }
-                // This reads attributes of the PropertyInfo's runtime type, not of the property's
-                // value type.
-                foreach(object o in t.GetType().GetCustomAttributes(true))
+                foreach(object o in t.PropertyType.GetCustomAttributes(true))
                 {
                     if(o is IComTransformClass) ((IComTransformClass)o).TransformStep(t.GetValue(target, null), target);
                 }
